@@ -1,0 +1,35 @@
+using System;
+using System.Threading.Tasks;
+using Android.OS;
+using Esri.ArcGISRuntime.Internal;
+
+namespace Esri.ArcGISRuntime.Internal
+{
+    internal class Dispatcher
+    {
+        private static Handler _handler = new Handler(Looper.MainLooper);
+
+        internal static void RunAsyncAction(Action a, bool highPriority = true)
+        {
+            _handler.Post(a);
+        }
+
+        internal static Task InvokeAsync(Action a)
+        {
+            var tcs = new TaskCompletionSource<bool>();
+            RunAsyncAction(() =>
+            {
+                try
+                {
+                    a();
+                    tcs.TrySetResult(true);
+                }
+                catch (Exception ex)
+                {
+                    tcs.TrySetException(ex);
+                }
+            });
+            return tcs.Task;
+        }
+    }
+}
