@@ -201,7 +201,7 @@ namespace Com.Google.Archivepatcher.Shared
 			}
 
 			[global::Android.Runtime.Register ("values", "()[Lcom/google/archivepatcher/shared/PartiallyUncompressingPipe$Mode;", "")]
-			public static global::Com.Google.Archivepatcher.Shared.PartiallyUncompressingPipe.Mode[] Values ()
+			public static unsafe global::Com.Google.Archivepatcher.Shared.PartiallyUncompressingPipe.Mode[] Values ()
 			{
 				const string __id = "values.()[Lcom/google/archivepatcher/shared/PartiallyUncompressingPipe$Mode;";
 				var __rm = _members.StaticMethods.InvokeObjectMethod (__id, null);

@@ -38,7 +38,7 @@ namespace Com.Google.Archivepatcher.Shared {
 
 		[global::Android.Runtime.RegisterAttribute (".ctor", "()V", "")]
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage ("Trimming", "IL2026:RequiresUnreferencedCode", Justification = "https://github.com/dotnet/android/issues/3389")]
-		public DeltaFriendlyFile ()
+		public unsafe DeltaFriendlyFile ()
 			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (Handle != IntPtr.Zero)
