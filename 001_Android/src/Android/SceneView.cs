@@ -728,7 +728,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
             // Handle all other directly manaipulation cases only if the current operation matches this manager
             if ((ActiveManipulation == CurrentManipulation.PanZoomRotate) ||
-                (ActiveManipulation == CurrentManipulation.Unknown))
+                (ActiveManipulation == CurrentManipulation.None))
             {
                 // Manage pinch zoom order of operations to avoid large jumps when two finger interactions begin
                 if (_currentPointerCount != device.PointerCount)

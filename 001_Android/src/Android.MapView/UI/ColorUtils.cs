@@ -11,7 +11,7 @@ namespace Esri.ArcGISRuntime.Internal
 {
     internal static class ColorUtils
     {
-        public static NetColor FromCoreToPlatformColor(CoreColor coreColor)
+        public static NetColor FromCoreToPlatformColor(this CoreColor coreColor)
         {
             if (coreColor is null)
             {

@@ -15,7 +15,7 @@ namespace Esri.ArcGISRuntime.UI
 
         public DeviceIndependentPointingDevice(PointerDeviceType type)
         {
-            Type = type;
+            Type = (DeviceType)type;
         }
 
         internal int PointerID { get; private set; }

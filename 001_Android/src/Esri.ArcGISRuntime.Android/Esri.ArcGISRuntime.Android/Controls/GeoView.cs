@@ -2097,6 +2097,12 @@ namespace Esri.ArcGISRuntime.UI.Controls
             return new PointF((float)corePoint.X, (float)corePoint.Y);
         }
 
+        internal CoreCoordinate2D GetCenterOfView()
+        {
+            var size = GetCoreViewSize();
+            return TransformToDrawSurface(size.Width / 2.0, size.Height / 2.0);
+        }
+
         #endregion helpers
 
         #region GeometryEditor helpers
@@ -2374,7 +2380,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
         public event EventHandler NavigationCompleted;
 
         /// <summary>Gets the current rendering status of the view.</summary>
-        public DrawStatus DrawStatus => _coreReference.DrawStatus;
+        public DrawStatus DrawStatus => (DrawStatus)_coreReference.DrawStatus;
 
         #endregion
 

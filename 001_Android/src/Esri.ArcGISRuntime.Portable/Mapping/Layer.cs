@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Esri.ArcGISRuntime.Data;
+using Esri.ArcGISRuntime.Internal;
+using Esri.ArcGISRuntime.Symbology;
+using RuntimeCoreNet.GeneratedWrappers;
+
+namespace Esri.ArcGISRuntime.Mapping
+{
+    public abstract class Layer
+    {
+        private protected Layer(CoreLayer coreLayer)
+        {
+            CoreLayer = coreLayer;
+            CoreWrappers.Register(coreLayer, this);
+        }
+
+        internal CoreLayer CoreLayer { get; }
+
+        // The sources of the layer's data, shown in the view's attribution bar.
+        public string Attribution
+        {
+            get => CoreLayer.Attribution;
+            set => CoreLayer.Attribution = value;
+        }
+
+        // The layer built for this core layer; a new one from the factory if there is none yet.
+        internal static Layer CreateFromCore(CoreLayer coreLayer, Func<CoreLayer, Layer> create) =>
+            create == null ? CoreWrappers.Find<Layer>(coreLayer) : CoreWrappers.GetOrCreate(coreLayer, create);
+    }
+
+    public class FeatureLayer : Layer
+    {
+        public FeatureLayer(FeatureTable featureTable) : base(new CoreFeatureLayer(featureTable.CoreFeatureTable))
+        {
+            FeatureTable = featureTable;
+            featureTable.Layer = this;
+        }
+
+        public FeatureTable FeatureTable { get; }
+
+        public Renderer Renderer { get; set; }
+    }
+
+    // The layers of a map or scene, kept in step with the core's list.
+    public sealed class LayerCollection : Collection<Layer>
+    {
+        private readonly CoreList<CoreLayer> _coreLayers;
+
+        internal LayerCollection(CoreList<CoreLayer> coreLayers)
+        {
+            _coreLayers = coreLayers;
+        }
+
+        protected override void InsertItem(int index, Layer item)
+        {
+            base.InsertItem(index, item);
+            _coreLayers.Insert(index, item.CoreLayer);
+        }
+
+        protected override void SetItem(int index, Layer item)
+        {
+            base.SetItem(index, item);
+            _coreLayers.SetAt(index, item.CoreLayer);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            _coreLayers.RemoveAt(index);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            _coreLayers.Clear();
+        }
+    }
+
+    public sealed class IdentifyLayerResult
+    {
+        private IdentifyLayerResult(Layer layerContent, IReadOnlyList<GeoElement> geoElements)
+        {
+            LayerContent = layerContent;
+            GeoElements = geoElements;
+        }
+
+        public Layer LayerContent { get; }
+
+        public IReadOnlyList<GeoElement> GeoElements { get; }
+
+        internal static IdentifyLayerResult CreateFromCore(CoreIdentifyLayerResult coreResult) => coreResult == null ? null
+            : new IdentifyLayerResult(Layer.CreateFromCore(coreResult.Layer, null), coreResult.GeoElements.Select(CoreWrappers.Find<GeoElement>).ToList());
+    }
+
+    [Flags]
+    public enum LayerViewStatus
+    {
+        Active = 1,
+        NotVisible = 2,
+        Error = 4,
+    }
+
+    public sealed class LayerViewState
+    {
+        private LayerViewState(LayerViewStatus status, Exception error)
+        {
+            Status = status;
+            Error = error;
+        }
+
+        public LayerViewStatus Status { get; }
+
+        public Exception Error { get; }
+
+        internal static LayerViewState CreateFromCore(CoreLayerViewState coreState) => coreState == null ? null
+            : new LayerViewState((LayerViewStatus)coreState.Status, coreState.Error == null ? null : new Exception(coreState.Error.Message));
+    }
+
+    public sealed class LayerViewStateChangedEventArgs : EventArgs
+    {
+        internal LayerViewStateChangedEventArgs(Layer layer, LayerViewState layerViewState)
+        {
+            Layer = layer;
+            LayerViewState = layerViewState;
+        }
+
+        public Layer Layer { get; }
+
+        public LayerViewState LayerViewState { get; }
+    }
+}

@@ -1,0 +1,226 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading;
+using Esri.ArcGISRuntime.Data;
+using Esri.ArcGISRuntime.Internal;
+using Esri.ArcGISRuntime.Mapping;
+using Esri.ArcGISRuntime.Symbology;
+using RuntimeCoreNet.GeneratedWrappers;
+
+namespace Esri.ArcGISRuntime.UI
+{
+    public class Graphic : GeoElement, INotifyPropertyChanged
+    {
+        private Geometry.Geometry _geometry;
+        private Symbol _symbol;
+
+        public Graphic() : this(null, null)
+        {
+        }
+
+        public Graphic(Geometry.Geometry geometry) : this(geometry, null)
+        {
+        }
+
+        public Graphic(Geometry.Geometry geometry, Symbol symbol) : this(new CoreGraphic())
+        {
+            Geometry = geometry;
+            Symbol = symbol;
+        }
+
+        private Graphic(CoreGraphic coreGraphic)
+        {
+            CoreGraphic = coreGraphic;
+            CoreWrappers.Register(coreGraphic, this);
+            Attributes = new AttributeDictionary(null);
+            _geometry = Esri.ArcGISRuntime.Geometry.Geometry.CreateFromCore(coreGraphic.Geometry);
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        internal CoreGraphic CoreGraphic { get; }
+
+        public IDictionary<string, object> Attributes { get; }
+
+        public Geometry.Geometry Geometry
+        {
+            get => _geometry;
+            set
+            {
+                _geometry = value;
+                CoreGraphic.Geometry = value?.CoreGeometry;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Geometry)));
+            }
+        }
+
+        public Symbol Symbol
+        {
+            get => _symbol;
+            set
+            {
+                _symbol = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Symbol)));
+            }
+        }
+
+        // The overlay holding the graphic.
+        public GraphicsOverlay GraphicsOverlay { get; internal set; }
+
+        internal static Graphic CreateFromCore(CoreGraphic coreGraphic) => CoreWrappers.GetOrCreate(coreGraphic, c => new Graphic(c));
+    }
+
+    // The graphics of an overlay, kept in step with the core's list.
+    public sealed class GraphicCollection : Collection<Graphic>
+    {
+        private readonly GraphicsOverlay _owner;
+
+        internal GraphicCollection(GraphicsOverlay owner)
+        {
+            _owner = owner;
+            foreach (var coreGraphic in owner.CoreGraphicsOverlay.Graphics.Items)
+            {
+                var graphic = Graphic.CreateFromCore(coreGraphic);
+                graphic.GraphicsOverlay = owner;
+                Items.Add(graphic);
+            }
+        }
+
+        private CoreList<CoreGraphic> CoreGraphics => _owner.CoreGraphicsOverlay.Graphics;
+
+        protected override void InsertItem(int index, Graphic item)
+        {
+            base.InsertItem(index, item);
+            item.GraphicsOverlay = _owner;
+            CoreGraphics.Insert(index, item.CoreGraphic);
+        }
+
+        protected override void SetItem(int index, Graphic item)
+        {
+            this[index].GraphicsOverlay = null;
+            base.SetItem(index, item);
+            item.GraphicsOverlay = _owner;
+            CoreGraphics.SetAt(index, item.CoreGraphic);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            this[index].GraphicsOverlay = null;
+            base.RemoveItem(index);
+            CoreGraphics.RemoveAt(index);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var graphic in this)
+            {
+                graphic.GraphicsOverlay = null;
+            }
+            base.ClearItems();
+            CoreGraphics.Clear();
+        }
+    }
+
+    public class GraphicsOverlay
+    {
+        public GraphicsOverlay() : this(new CoreGraphicsOverlay())
+        {
+        }
+
+        private GraphicsOverlay(CoreGraphicsOverlay coreGraphicsOverlay)
+        {
+            CoreGraphicsOverlay = coreGraphicsOverlay;
+            CoreWrappers.Register(coreGraphicsOverlay, this);
+            Graphics = new GraphicCollection(this);
+        }
+
+        internal CoreGraphicsOverlay CoreGraphicsOverlay { get; }
+
+        public GraphicCollection Graphics { get; }
+
+        public Renderer Renderer { get; set; }
+
+        internal static GraphicsOverlay CreateFromCore(CoreGraphicsOverlay coreGraphicsOverlay) =>
+            CoreWrappers.GetOrCreate(coreGraphicsOverlay, c => new GraphicsOverlay(c));
+    }
+
+    // The overlays of a view, kept in step with the core's list.
+    public sealed class GraphicsOverlayCollection : Collection<GraphicsOverlay>
+    {
+        public GraphicsOverlayCollection() : this(new CoreGraphicsOverlayCollection())
+        {
+        }
+
+        private GraphicsOverlayCollection(CoreGraphicsOverlayCollection coreReference)
+        {
+            CoreReference = coreReference;
+            CoreWrappers.Register(coreReference, this);
+            foreach (var coreOverlay in coreReference.Items)
+            {
+                Items.Add(GraphicsOverlay.CreateFromCore(coreOverlay));
+            }
+        }
+
+        internal CoreGraphicsOverlayCollection CoreReference { get; }
+
+        internal static GraphicsOverlayCollection CreateFromCore(CoreGraphicsOverlayCollection coreReference, SynchronizationContext synchronizationContext) =>
+            CoreWrappers.GetOrCreate(coreReference, c => new GraphicsOverlayCollection(c));
+
+        protected override void InsertItem(int index, GraphicsOverlay item)
+        {
+            base.InsertItem(index, item);
+            CoreReference.Insert(index, item.CoreGraphicsOverlay);
+        }
+
+        protected override void SetItem(int index, GraphicsOverlay item)
+        {
+            base.SetItem(index, item);
+            CoreReference.SetAt(index, item.CoreGraphicsOverlay);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            CoreReference.RemoveAt(index);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            CoreReference.Clear();
+        }
+    }
+
+    public sealed class IdentifyGraphicsOverlayResult
+    {
+        private IdentifyGraphicsOverlayResult(GraphicsOverlay graphicsOverlay, IReadOnlyList<Graphic> graphics)
+        {
+            GraphicsOverlay = graphicsOverlay;
+            Graphics = graphics;
+        }
+
+        public GraphicsOverlay GraphicsOverlay { get; }
+
+        public IReadOnlyList<Graphic> Graphics { get; }
+
+        internal static IdentifyGraphicsOverlayResult CreateFromCore(CoreIdentifyGraphicsOverlayResult coreResult) => coreResult == null ? null
+            : new IdentifyGraphicsOverlayResult(GraphicsOverlay.CreateFromCore(coreResult.GraphicsOverlay), coreResult.Graphics.Select(Graphic.CreateFromCore).ToList());
+    }
+
+    internal sealed class IdentifyGraphicsOverlayResultList : ReadOnlyCollection<IdentifyGraphicsOverlayResult>
+    {
+        internal IdentifyGraphicsOverlayResultList(CoreArray coreArray)
+            : base(Enumerable.Range(0, coreArray.Size).Select(i => IdentifyGraphicsOverlayResult.CreateFromCore((CoreIdentifyGraphicsOverlayResult)coreArray.At(i))).ToList())
+        {
+        }
+    }
+
+    internal sealed class IdentifyLayerResultList : ReadOnlyCollection<IdentifyLayerResult>
+    {
+        internal IdentifyLayerResultList(CoreArray coreArray)
+            : base(Enumerable.Range(0, coreArray.Size).Select(i => IdentifyLayerResult.CreateFromCore((CoreIdentifyLayerResult)coreArray.At(i))).ToList())
+        {
+        }
+    }
+}

@@ -1,0 +1,72 @@
+// Stand-in for the Android platform (Mono.Android): android.graphics.drawable(s) and their shapes. Nothing is drawn
+// on this host: Draw hands the shape and paint over as Android does, to a Canvas that keeps nothing.
+using Android.Graphics.Drawables.Shapes;
+
+namespace Android.Graphics.Drawables
+{
+    public abstract class Drawable : Java.Lang.Object
+    {
+        public abstract void Draw(Canvas canvas);
+
+        public abstract void SetAlpha(int alpha);
+
+        public virtual int Alpha => 255;
+    }
+
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+
+        public override int Alpha => Color.A;
+
+        public override void Draw(Canvas canvas)
+        {
+        }
+
+        public override void SetAlpha(int alpha) => Color = new Color(Color.R, Color.G, Color.B, (byte)alpha);
+    }
+
+    public class ShapeDrawable : Drawable
+    {
+        public ShapeDrawable(Shape shape)
+        {
+            Shape = shape;
+        }
+
+        public Shape Shape { get; set; }
+
+        public Paint Paint { get; } = new Paint();
+
+        public override int Alpha => Paint.Alpha;
+
+        public override void Draw(Canvas canvas) => OnDraw(Shape, canvas, Paint);
+
+        public override void SetAlpha(int alpha) => Paint.Alpha = alpha;
+
+        protected virtual void OnDraw(Shape shape, Canvas canvas, Paint paint) => shape.Draw(canvas, paint);
+    }
+}
+
+namespace Android.Graphics.Drawables.Shapes
+{
+    public abstract class Shape : Java.Lang.Object
+    {
+        public abstract void Draw(Canvas canvas, Paint paint);
+    }
+
+    public class PathShape : Shape
+    {
+        public PathShape(Path path, float stdWidth, float stdHeight)
+        {
+        }
+
+        public override void Draw(Canvas canvas, Paint paint)
+        {
+        }
+    }
+}
