@@ -1,12 +1,15 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
+using Android.OS;
 using Android.Views;
 
 namespace Tests
 {
-    // Does the host's part for the view tests: lays views out as a window does, and waits for what other
-    // threads (the main looper, the rendering thread, gesture timeouts) report.
+    // Does the host's part for the view tests: lays views out as a window does, sends touches as a touch screen
+    // does (event times on the uptime clock), and waits for what other threads report (the main looper, the
+    // rendering thread, gesture timeouts).
     static class Host
     {
         public static readonly TimeSpan Timeout = TimeSpan.FromSeconds(15);
@@ -28,5 +31,68 @@ namespace Tests
                 Thread.Sleep(5);
             }
         }
+
+        // One touch event: one point per finger down, in pointer-id order.
+        public static void Touch(View view, MotionEventActions action, long downTime, long eventTime, params (float X, float Y)[] fingers)
+        {
+            var e = fingers.Length == 1
+                ? MotionEvent.Obtain(downTime, eventTime, action, fingers[0].X, fingers[0].Y, 0)
+                : MotionEvent.Obtain(downTime, eventTime, action, fingers.Length, Enumerable.Range(0, fingers.Length).ToArray(),
+                    fingers.Select(f => new MotionEvent.PointerCoords { X = f.X, Y = f.Y }).ToArray(), 0, 1, 1, 0, 0, 0, 0);
+            view.DispatchTouchEvent(e);
+        }
+
+        public static long Tap(View view, float x, float y, long start = 0)
+        {
+            start = start == 0 ? SystemClock.UptimeMillis() : start;
+            Touch(view, MotionEventActions.Down, start, start, (x, y));
+            Touch(view, MotionEventActions.Up, start, start + 50, (x, y));
+            return start + 50;
+        }
+
+        public static void DoubleTap(View view, float x, float y) => Tap(view, x, y, Tap(view, x, y) + 100);
+
+        // A one-finger drag in even steps, stepMillis apart; a short step time makes a fast drag (a flick).
+        public static void Drag(View view, (float X, float Y) from, (float X, float Y) to, int steps = 10, int stepMillis = 100, bool lift = true)
+        {
+            var start = SystemClock.UptimeMillis();
+            Touch(view, MotionEventActions.Down, start, start, from);
+            Move(view, start, start, steps, stepMillis, i => Lerp(from, to, i / (float)steps));
+            if (lift)
+                Touch(view, MotionEventActions.Up, start, start + steps * stepMillis, to);
+        }
+
+        // Two fingers, from one pair of points to another in even steps; they go down and lift one after the other.
+        public static void TwoFingers(View view, ((float X, float Y) A, (float X, float Y) B) from, ((float X, float Y) A, (float X, float Y) B) to, int steps = 10, int stepMillis = 50)
+        {
+            var start = SystemClock.UptimeMillis();
+            Touch(view, MotionEventActions.Down, start, start, from.A);
+            Touch(view, MotionEventActions.PointerDown | (MotionEventActions)(1 << 8), start, start, from.A, from.B);
+            Move(view, start, start, steps, stepMillis, i => (Lerp(from.A, to.A, i / (float)steps), Lerp(from.B, to.B, i / (float)steps)));
+            var end = start + steps * stepMillis;
+            Touch(view, MotionEventActions.PointerUp | (MotionEventActions)(1 << 8), start, end, to.A, to.B);
+            Touch(view, MotionEventActions.Up, start, end, to.A);
+        }
+
+        // Two fingers put down and lifted together.
+        public static void TwoFingerTap(View view, (float X, float Y) a, (float X, float Y) b)
+            => TwoFingers(view, (a, b), (a, b), steps: 0);
+
+        static void Move(View view, long downTime, long start, int steps, int stepMillis, Func<int, (float, float)> at)
+        {
+            for (var i = 1; i <= steps; i++)
+                Touch(view, MotionEventActions.Move, downTime, start + i * stepMillis, at(i));
+        }
+
+        static void Move(View view, long downTime, long start, int steps, int stepMillis, Func<int, ((float, float), (float, float))> at)
+        {
+            for (var i = 1; i <= steps; i++)
+            {
+                var (a, b) = at(i);
+                Touch(view, MotionEventActions.Move, downTime, start + i * stepMillis, a, b);
+            }
+        }
+
+        static (float, float) Lerp((float X, float Y) a, (float X, float Y) b, float t) => (a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
     }
 }
