@@ -31,6 +31,25 @@ namespace Android.Graphics.Drawables
         public override void SetAlpha(int alpha) => Color = new Color(Color.R, Color.G, Color.B, (byte)alpha);
     }
 
+    // Draws its bitmap; an ImageView shows a bitmap through one.
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable(Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        public Bitmap Bitmap { get; }
+
+        public override void Draw(Canvas canvas)
+        {
+        }
+
+        public override void SetAlpha(int alpha)
+        {
+        }
+    }
+
     public class ShapeDrawable : Drawable
     {
         public ShapeDrawable(Shape shape)
@@ -59,14 +78,16 @@ namespace Android.Graphics.Drawables.Shapes
         public abstract void Draw(Canvas canvas, Paint paint);
     }
 
+    // Draws its path with the paint (Android first scales it from the standard size to the shape's size).
     public class PathShape : Shape
     {
+        readonly Path path;
+
         public PathShape(Path path, float stdWidth, float stdHeight)
         {
+            this.path = path;
         }
 
-        public override void Draw(Canvas canvas, Paint paint)
-        {
-        }
+        public override void Draw(Canvas canvas, Paint paint) => canvas.DrawPath(path, paint);
     }
 }

@@ -165,6 +165,9 @@ namespace Android.Graphics
 
     public class Canvas : Java.Lang.Object
     {
+        public virtual void DrawPath(Path path, Paint paint)
+        {
+        }
     }
 
     public class SurfaceTexture : Java.Lang.Object

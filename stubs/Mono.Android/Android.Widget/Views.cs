@@ -122,8 +122,11 @@ namespace Android.Widget
         public void SetImageBitmap(Bitmap bm)
         {
             bitmap = bm;
+            Drawable = new Android.Graphics.Drawables.BitmapDrawable(bm);
             RequestLayout();
         }
+
+        public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
 
         public void SetMaxWidth(int maxWidth)
         {
