@@ -141,7 +141,16 @@ internal abstract class CoreGeoView
     }
 
     public bool IsPaused() => _isPaused;
-    public void Pause(CoreDevice device, CoreGraphicsHardwareResources resources) => _isPaused = true;
+
+    // Whether the device holds what the view drew with: a pause may release it, the next draw makes it again.
+    internal bool HasGraphicsResources { get; private set; }
+
+    public void Pause(CoreDevice device, CoreGraphicsHardwareResources resources)
+    {
+        _isPaused = true;
+        if (resources == CoreGraphicsHardwareResources.DestroyResources)
+            HasGraphicsResources = false;
+    }
 
     public virtual void Resume(CoreDevice device)
     {
@@ -161,8 +170,12 @@ internal abstract class CoreGeoView
             _drawRequested?.DrawRequested();
     }
 
+    // Drawing puts the graphics in the view's spatial reference: one the core cannot project fails the draw.
     public void Draw(CoreDevice device)
     {
+        foreach (var graphic in GraphicsOverlays?.Items.SelectMany(o => o.Graphics.Items) ?? Enumerable.Empty<CoreGraphic>())
+            CoreGeometryEngine.Project(graphic.Geometry, SpatialReference);
+        HasGraphicsResources = true;
         _drawnContentVersion = CoreContent.Version;
         _needsDraw = false;
         SetDrawStatus(CoreDrawStatus.InProgress);

@@ -40,6 +40,12 @@ namespace Android.Graphics
             return (pixels[i + 3] << 24) | (pixels[i] << 16) | (pixels[i + 1] << 8) | pixels[i + 2];
         }
 
+        public void SetPixel(int x, int y, Color color)
+        {
+            var i = (y * Width + x) * 4;
+            (pixels[i], pixels[i + 1], pixels[i + 2], pixels[i + 3]) = (color.R, color.G, color.B, color.A);
+        }
+
         // Copies the buffer's bytes into the pixels as they are, as Android does.
         public void CopyPixelsFromBuffer(Java.Nio.Buffer src)
         {

@@ -181,6 +181,11 @@ namespace Esri.ArcGISRuntime.UI
         internal CoreGrid CoreGrid { get; } = new CoreGrid();
     }
 
+    // Lines of latitude and longitude.
+    public sealed class LatitudeLongitudeGrid : Grid
+    {
+    }
+
     public sealed class LocationDisplay
     {
         private readonly CoreLocationDisplay _coreLocationDisplay;
