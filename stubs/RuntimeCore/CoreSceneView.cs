@@ -221,22 +221,31 @@ internal sealed class CoreSceneView : CoreGeoView
     public void InteractionZoomInAnimated(CoreCoordinate2D screenPoint, double factor) => Navigate(() => ZoomTowards(ScreenToBaseSurface(screenPoint) ?? Target, factor));
     public void InteractionZoomOutAnimated(CoreCoordinate2D screenPoint, double factor) => Navigate(() => ZoomTowards(ScreenToBaseSurface(screenPoint) ?? Target, 1 / factor));
 
-    // Moves the camera over the ground so that the origin follows a finger moved by (dx, dy) pixels.
+    // Moves the camera over the ground so that the origin follows a finger moved by (dx, dy) pixels: the camera
+    // shifts by what lies between the origin and the ground that shows where the finger went.
     public void InteractionUpdatePanOrigin(double dx, double dy)
     {
         _lastPan = (dx, dy);
-        double metersPerPixel = Distance(_origin ?? Target) / FocalY, h = _camera.Heading * Math.PI / 180;
-        double east = (-dx * Math.Cos(h) + dy * Math.Sin(h)) * metersPerPixel, north = (dx * Math.Sin(h) + dy * Math.Cos(h)) * metersPerPixel;
-        SetCamera(_camera.MoveTo(CoreCamera.Offset(_camera.Location, east, north, 0)));
+        var origin = _origin ?? Target;
+        var at = ToScreen(origin);
+        var to = at == null ? null : ScreenToBaseSurface(new CoreCoordinate2D { X = at.Value.X + dx, Y = at.Value.Y + dy });
+        if (to != null)
+            SetCamera(_camera.MoveTo(new CorePoint(_camera.Location.X + origin.X - to.X, _camera.Location.Y + origin.Y - to.Y, _camera.Location.Z, s_wgs84)));
     }
 
-    // Orbits the camera around the origin, looking at it.
+    // Orbits the camera around the origin: turns it about the vertical through the origin, then tilts it about the
+    // level line k through the origin across the view (Rodrigues' rotation), so the origin keeps its place on the screen.
     public void InteractionUpdateRotateAroundOrigin(double deltaHeading, double deltaPitch)
     {
         var origin = _origin ?? Target;
-        double distance = Distance(origin), heading = _camera.Heading + deltaHeading, pitch = Math.Clamp(_camera.Pitch + deltaPitch, 0, 90);
-        var f = CoreCamera.Forward(heading, pitch);
-        SetCamera(new CoreCamera(CoreCamera.Offset(origin, -f.X * distance, -f.Y * distance, -f.Z * distance), heading, pitch, _camera.Roll));
+        double heading = _camera.Heading + deltaHeading, pitch = Math.Clamp(_camera.Pitch + deltaPitch, 0, 90);
+        double a = deltaHeading * Math.PI / 180, h = heading * Math.PI / 180, t = (pitch - _camera.Pitch) * Math.PI / 180;
+        var d = Local(_camera, origin);
+        Vector v = (-d.X * Math.Cos(a) - d.Y * Math.Sin(a), d.X * Math.Sin(a) - d.Y * Math.Cos(a), -d.Z);
+        Vector k = (Math.Cos(h), -Math.Sin(h), 0);
+        double kv = Dot(k, v), c = Math.Cos(t), s = Math.Sin(t);
+        Vector w = (v.X * c + k.Y * v.Z * s + k.X * kv * (1 - c), v.Y * c - k.X * v.Z * s + k.Y * kv * (1 - c), v.Z * c + (k.X * v.Y - k.Y * v.X) * s);
+        SetCamera(new CoreCamera(CoreCamera.Offset(origin, w.X, w.Y, w.Z), heading, pitch, _camera.Roll));
     }
 
     public void InteractionUpdateHeadingAndPitch(double deltaHeading, double deltaPitch) => SetCamera(_camera.RotateTo(_camera.Heading + deltaHeading, _camera.Pitch + deltaPitch, _camera.Roll));
