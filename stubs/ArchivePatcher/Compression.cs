@@ -213,11 +213,11 @@ namespace com.google.archivepatcher.shared
 
         public sealed class Mode : java.lang.Enum
         {
-            public static readonly Mode COPY = new Mode("COPY", 0);
-            public static readonly Mode UNCOMPRESS_NOWRAP = new Mode("UNCOMPRESS_NOWRAP", 1);
-            public static readonly Mode UNCOMPRESS_WRAPPED = new Mode("UNCOMPRESS_WRAPPED", 2);
+            public static readonly Mode COPY = new Mode("COPY");
+            public static readonly Mode UNCOMPRESS_NOWRAP = new Mode("UNCOMPRESS_NOWRAP");
+            public static readonly Mode UNCOMPRESS_WRAPPED = new Mode("UNCOMPRESS_WRAPPED");
 
-            Mode(string name, int ordinal) : base(name, ordinal) {}
+            Mode(string name) : base(name) {}
 
             public static Mode[] values() => new[] { COPY, UNCOMPRESS_NOWRAP, UNCOMPRESS_WRAPPED };
 

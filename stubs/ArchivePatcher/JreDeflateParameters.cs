@@ -70,8 +70,8 @@ namespace com.google.archivepatcher.shared
         public int strategy;
         public bool nowrap;
 
-        JreDeflateParameters(int level, int strategy, bool nowrap, int ordinal)
-            : base($"LEVEL{level}_STRATEGY{strategy}_{(nowrap ? "NOWRAP" : "WRAP")}", ordinal)
+        JreDeflateParameters(int level, int strategy, bool nowrap)
+            : base($"LEVEL{level}_STRATEGY{strategy}_{(nowrap ? "NOWRAP" : "WRAP")}")
         {
             this.level = level;
             this.strategy = strategy;
@@ -84,7 +84,7 @@ namespace com.google.archivepatcher.shared
             for (var level = 1; level <= 9; level++)
                 for (var strategy = 0; strategy <= 2; strategy++)
                     foreach (var nowrap in new[] { true, false })
-                        all.Add(new JreDeflateParameters(level, strategy, nowrap, all.Count));
+                        all.Add(new JreDeflateParameters(level, strategy, nowrap));
             return all.ToArray();
         }
 

@@ -27,8 +27,6 @@ namespace com.google.archivepatcher.shared
         public object getMetadata() => metadata;
 
         public int compareTo(TypedRange other) => offset.CompareTo(other.offset);
-
-        public override string ToString() => $"offset {offset}, length {length}, metadata {metadata}";
     }
 
     // Makes a copy of a file in which each listed range of deflated data stands uncompressed, so that a delta
@@ -71,11 +69,11 @@ namespace com.google.archivepatcher.shared
     {
         public sealed class CompatibilityWindowId : java.lang.Enum
         {
-            public static readonly CompatibilityWindowId DEFAULT_DEFLATE = new CompatibilityWindowId("DEFAULT_DEFLATE", 0, 0);
+            public static readonly CompatibilityWindowId DEFAULT_DEFLATE = new CompatibilityWindowId("DEFAULT_DEFLATE", 0);
 
             public sbyte patchValue;
 
-            CompatibilityWindowId(string name, int ordinal, sbyte patchValue) : base(name, ordinal) => this.patchValue = patchValue;
+            CompatibilityWindowId(string name, sbyte patchValue) : base(name) => this.patchValue = patchValue;
 
             public static CompatibilityWindowId[] values() => new[] { DEFAULT_DEFLATE };
 
@@ -87,11 +85,11 @@ namespace com.google.archivepatcher.shared
 
         public sealed class DeltaFormat : java.lang.Enum
         {
-            public static readonly DeltaFormat BSDIFF = new DeltaFormat("BSDIFF", 0, 0);
+            public static readonly DeltaFormat BSDIFF = new DeltaFormat("BSDIFF", 0);
 
             public sbyte patchValue;
 
-            DeltaFormat(string name, int ordinal, sbyte patchValue) : base(name, ordinal) => this.patchValue = patchValue;
+            DeltaFormat(string name, sbyte patchValue) : base(name) => this.patchValue = patchValue;
 
             public static DeltaFormat[] values() => new[] { BSDIFF };
 

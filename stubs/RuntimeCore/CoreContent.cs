@@ -33,8 +33,6 @@ internal class CoreList<T>
 
     public void Add(T item) => Change(() => _items.Add(item));
     public void Insert(int index, T item) => Change(() => _items.Insert(index, item));
-    public void RemoveAt(int index) => Change(() => _items.RemoveAt(index));
-    public void SetAt(int index, T item) => Change(() => _items[index] = item);
     public void Clear() => Change(_items.Clear);
 
     private void Change(Action change)
@@ -130,7 +128,7 @@ internal sealed class CoreMap : CoreGeoModel
 
 internal sealed class CoreScene : CoreGeoModel
 {
-    public CoreScene() : base(new CoreSpatialReference(4326))
+    public CoreScene() : base(CoreSpatialReference.Wgs84)
     {
     }
 }
@@ -144,12 +142,10 @@ internal sealed record CoreBookmark(string Name, CoreViewpoint Viewpoint);
 // straight down (0) to the horizon (90), roll about the viewing direction.
 internal sealed class CoreCamera : IDisposable
 {
-    private static readonly CoreSpatialReference s_wgs84 = new CoreSpatialReference(4326);
-
     public CoreCamera(CorePoint location, double heading, double pitch, double roll)
     {
-        var p = (CorePoint)CoreGeometryEngine.Project(location, s_wgs84);
-        Location = new CorePoint(p.X, p.Y, p.HasZ ? p.Z : 0, s_wgs84);
+        var p = (CorePoint)CoreGeometryEngine.Project(location, CoreSpatialReference.Wgs84);
+        Location = new CorePoint(p.X, p.Y, p.HasZ ? p.Z : 0, CoreSpatialReference.Wgs84);
         (Heading, Pitch, Roll) = (heading, Math.Clamp(pitch, 0, 180), roll);
     }
 
@@ -176,7 +172,7 @@ internal sealed class CoreCamera : IDisposable
 
     // Moves a WGS84 location by meters east, north and up (a local flat frame).
     internal static CorePoint Offset(CorePoint location, double east, double north, double up) => new CorePoint(
-        location.X + east / (CoreGeometryEngine.MetersPerDegree * Math.Cos(location.Y * Math.PI / 180)), location.Y + north / CoreGeometryEngine.MetersPerDegree, location.Z + up, s_wgs84);
+        location.X + east / (CoreGeometryEngine.MetersPerDegree * Math.Cos(location.Y * Math.PI / 180)), location.Y + north / CoreGeometryEngine.MetersPerDegree, location.Z + up, CoreSpatialReference.Wgs84);
 
     public void Dispose()
     {

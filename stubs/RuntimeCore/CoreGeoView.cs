@@ -13,7 +13,7 @@ namespace RuntimeCoreNet.GeneratedWrappers;
 
 internal abstract class CoreGeoView
 {
-    protected const double MetersPerInch = 0.0254;
+    private const double MetersPerInch = 0.0254;
 
     // How near (device independent pixels) a drag must start to a vertex to move it.
     private const double VertexTolerance = 15;
@@ -51,12 +51,24 @@ internal abstract class CoreGeoView
     }
 
     public IntPtr Handle { get; }
-    public bool IsDisposed { get; private set; }
+
+    // Nothing disposes a view's core here: the view keeps it for its whole life.
+    public bool IsDisposed { get; }
+
     public int Width { get; private set; }
     public int Height { get; private set; }
+    protected bool HasSize => Width > 0 && Height > 0;
 
     // Physical pixels per device independent pixel (a DIP is 1/96 inch).
     protected float ScreenScale { get; private set; }
+
+    // The meters that a pixel covers at a scale.
+    protected double MetersPerPixel(double scale) => scale * MetersPerInch / (96 * ScreenScale);
+
+    protected static CoreCoordinate2D Point(double x, double y) => new CoreCoordinate2D { X = x, Y = y };
+
+    // The view's corners, clockwise from the top left.
+    protected CoreCoordinate2D[] Corners => new[] { Point(0, 0), Point(Width, 0), Point(Width, Height), Point(0, Height) };
 
     public CoreDrawStatus DrawStatus { get; private set; } = CoreDrawStatus.InProgress;
     public bool IsNavigating => _isNavigating;
@@ -72,11 +84,13 @@ internal abstract class CoreGeoView
     }
 
     // The map or scene shown.
-    protected abstract CoreGeoModel Model { get; }
+    protected CoreGeoModel Model { get; private set; }
 
     public CoreSpatialReference SpatialReference => Model?.SpatialReference;
     public string AttributionText => Model?.Attribution ?? string.Empty;
     public bool IsAttributionTextVisible { get; set; } = true;
+
+    // Only a map view may repeat the world across its width; a scene never does.
     public virtual bool IsWrapAroundEnabled => false;
 
     public CoreTimeExtent TimeExtent
@@ -106,8 +120,6 @@ internal abstract class CoreGeoView
     public CoreGraphicsOverlay SketchOverlay { get; set; }
     public CoreGeometryEditor GeometryEditor { get; set; }
 
-    public void Dispose() => IsDisposed = true;
-
     public void SetDrawRequestedCallback(ICoreCallback_GeoView_DrawRequested callback) => _drawRequested = callback;
     public void SetDrawStatusChangedCallback(ICoreCallback_GeoView_DrawStatusChanged callback) => _drawStatusChanged = callback;
     public void SetLayerViewStateChangedCallback(ICoreCallback_GeoView_LayerViewStateChanged callback) => _layerViewStateChanged = callback;
@@ -121,12 +133,12 @@ internal abstract class CoreGeoView
     {
         lock (Sync)
             (Width, Height) = (width, height);
-        OnResized();
+        ApplyPending();
         ViewChanged();
     }
 
-    // Applies what waited for a size.
-    protected abstract void OnResized();
+    // Applies what waited for a size or a map.
+    protected abstract void ApplyPending();
 
     public void SetScreenScale(float screenScale)
     {
@@ -166,7 +178,7 @@ internal abstract class CoreGeoView
             ContentChanged();
             Invalidate();
         }
-        if (!_isPaused && _hasValidSize && Width > 0 && Height > 0 && _needsDraw)
+        if (!_isPaused && _hasValidSize && HasSize && _needsDraw)
             _drawRequested?.DrawRequested();
     }
 
@@ -253,9 +265,13 @@ internal abstract class CoreGeoView
         _navigationChanged?.NavigationChanged(state);
     }
 
-    // After the map or scene was replaced; the next frame reports its layers' view states.
-    protected void ModelChanged(CoreGeoModel oldModel, CoreGeoModel newModel)
+    // Shows another map or scene; the next frame reports its layers' view states.
+    protected void SetModel(CoreGeoModel newModel)
     {
+        var oldModel = Model;
+        lock (Sync)
+            Model = newModel;
+        ApplyPending();
         newModel?.Load();
         var oldReference = oldModel?.SpatialReference;
         var newReference = newModel?.SpatialReference;
@@ -295,7 +311,7 @@ internal abstract class CoreGeoView
 
     public abstract CoreViewpoint GetCurrentViewpoint(ViewpointType viewpointType);
     protected abstract void ApplyViewpoint(CoreViewpoint viewpoint);
-    public void SetViewpoint(CoreViewpoint viewpoint) => Navigate(() => ApplyViewpoint(viewpoint));
+    public void SetViewpoint(CoreViewpoint viewpoint) => SetViewpointAsync(viewpoint);
     public CoreTask SetViewpointAsync(CoreViewpoint viewpoint, float durationSeconds = 0) => Navigate(() => ApplyViewpoint(viewpoint));
     public CoreTask SetBookmarkAsync(CoreBookmark bookmark) => SetViewpointAsync(bookmark.Viewpoint);
 

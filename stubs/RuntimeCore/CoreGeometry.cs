@@ -8,6 +8,8 @@ namespace RuntimeCoreNet.GeneratedWrappers;
 
 internal sealed class CoreSpatialReference
 {
+    public static readonly CoreSpatialReference Wgs84 = new CoreSpatialReference(4326);
+
     public CoreSpatialReference(int wkid) => Wkid = wkid;
 
     public int Wkid { get; }

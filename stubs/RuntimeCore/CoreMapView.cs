@@ -15,7 +15,6 @@ internal sealed class CoreMapView : CoreGeoView
 {
     private const double WorldWidthMeters = 2 * Math.PI * CoreGeometryEngine.EarthRadius;
 
-    private CoreMap _map;
     private CorePoint _center = new CorePoint(0, 0, double.NaN);
     private double _scale = double.NaN;
     private double _rotation;
@@ -28,21 +27,10 @@ internal sealed class CoreMapView : CoreGeoView
     {
     }
 
-    protected override CoreGeoModel Model => _map;
-
     public CoreMap Map
     {
-        get => _map;
-        set
-        {
-            var old = _map;
-            Update(() =>
-            {
-                _map = value;
-                FitPending();
-            });
-            ModelChanged(old, value);
-        }
+        get => (CoreMap)Model;
+        set => SetModel(value);
     }
 
     public double Scale => _scale;
@@ -57,15 +45,14 @@ internal sealed class CoreMapView : CoreGeoView
     public bool MagnifierEnabled { get; set; }
     public bool AllowMagnifierToPanMap { get; set; }
 
-    // Where the magnifier shows, if it does, and its pictures.
+    // Where the magnifier shows, if it does.
     internal CoreCoordinate2D? MagnifierLocation { get; private set; }
-    internal (CoreImage Mask, CoreImage Image, int Width, int Height) MagnifierImages { get; private set; }
 
     public CorePolygon VisibleArea
     {
         get
         {
-            var corners = new[] { Point(0, 0), Point(Width, 0), Point(Width, Height), Point(0, Height) }.Select(ScreenToLocation).ToList();
+            var corners = Corners.Select(ScreenToLocation).ToList();
             return corners[0] == null ? null : new CorePolygon(corners, SpatialReference);
         }
     }
@@ -74,11 +61,15 @@ internal sealed class CoreMapView : CoreGeoView
 
     public void SetScaleChangedCallback(ICoreCallback_MapView_ScaleChanged callback) => _scaleChanged = callback;
     public void SetRotationChangedCallback(ICoreCallback_MapView_RotationChanged callback) => _rotationChanged = callback;
-    public void SetMagnifierImages(CoreImage mask, CoreImage image, int width, int height) => MagnifierImages = (mask, image, width, height);
 
-    private double UnitsPerPixel => _scale * MetersPerInch / (96 * ScreenScale) / (SpatialReference?.MetersPerUnit ?? 1);
-    private double ScaleForUnitsPerPixel(double unitsPerPixel) => unitsPerPixel * (SpatialReference?.MetersPerUnit ?? 1) * 96 * ScreenScale / MetersPerInch;
-    private static CoreCoordinate2D Point(double x, double y) => new CoreCoordinate2D { X = x, Y = y };
+    // Nothing is drawn: the magnifier's pictures are not kept.
+    public void SetMagnifierImages(CoreImage mask, CoreImage image, int width, int height)
+    {
+    }
+
+    private double UnitsPerPixel => MetersPerPixel(_scale) / (SpatialReference?.MetersPerUnit ?? 1);
+    private double ScaleForUnitsPerPixel(double unitsPerPixel) => unitsPerPixel * (SpatialReference?.MetersPerUnit ?? 1) / MetersPerPixel(1);
+    private static double Normalized(double degrees) => ((degrees % 360) + 360) % 360;
 
     // The center in the view's spatial reference.
     private CorePoint Center => (CorePoint)CoreGeometryEngine.Project(_center, SpatialReference);
@@ -87,7 +78,7 @@ internal sealed class CoreMapView : CoreGeoView
     {
         lock (Sync)
         {
-            if (SpatialReference == null || double.IsNaN(_scale) || Width <= 0 || Height <= 0)
+            if (SpatialReference == null || double.IsNaN(_scale) || !HasSize)
                 return null;
             double unitsPerPixel = UnitsPerPixel, r = _rotation * Math.PI / 180;
             double dx = (screenPoint.X - Width / 2.0) * unitsPerPixel, dy = (Height / 2.0 - screenPoint.Y) * unitsPerPixel;
@@ -100,7 +91,7 @@ internal sealed class CoreMapView : CoreGeoView
     {
         lock (Sync)
         {
-            if (SpatialReference == null || double.IsNaN(_scale) || Width <= 0 || Height <= 0)
+            if (SpatialReference == null || double.IsNaN(_scale) || !HasSize)
                 return Point(double.NaN, double.NaN);
             var p = (CorePoint)CoreGeometryEngine.Project(location, SpatialReference);
             var center = Center;
@@ -142,7 +133,7 @@ internal sealed class CoreMapView : CoreGeoView
             ViewChanged();
     }
 
-    protected override void OnResized() => Update(FitPending);
+    protected override void ApplyPending() => Update(FitPending);
 
     private void MoveCenter(CorePoint location)
     {
@@ -155,7 +146,7 @@ internal sealed class CoreMapView : CoreGeoView
     {
         var before = ScreenToLocation(anchor);
         _scale = scale;
-        _rotation = ((rotation % 360) + 360) % 360;
+        _rotation = Normalized(rotation);
         var after = ScreenToLocation(anchor);
         if (before != null && after != null)
         {
@@ -179,7 +170,7 @@ internal sealed class CoreMapView : CoreGeoView
 
     private void FitPending()
     {
-        if (_pendingGeometry == null || SpatialReference == null || Width <= 0 || Height <= 0)
+        if (_pendingGeometry == null || SpatialReference == null || !HasSize)
             return;
         var extent = CoreGeometryEngine.Extent(CoreGeometryEngine.Project(_pendingGeometry, SpatialReference).Vertices, SpatialReference);
         _pendingGeometry = null;
@@ -216,7 +207,7 @@ internal sealed class CoreMapView : CoreGeoView
         {
             Fit(viewpoint.TargetGeometry, 0);
         }
-        _rotation = ((viewpoint.Rotation % 360) + 360) % 360;
+        _rotation = Normalized(viewpoint.Rotation);
     });
 
     public CoreTask SetViewpointAsync(CoreViewpoint viewpoint, float durationSeconds, AnimationCurve animationCurve) => SetViewpointAsync(viewpoint, durationSeconds);
@@ -230,7 +221,7 @@ internal sealed class CoreMapView : CoreGeoView
     }));
 
     public CoreTask SetViewpointScaleAsync(double scale) => Navigate(() => Update(() => _scale = scale));
-    public CoreTask SetViewpointRotationAsync(double angleDegrees) => Navigate(() => Update(() => _rotation = ((angleDegrees % 360) + 360) % 360));
+    public CoreTask SetViewpointRotationAsync(double angleDegrees) => Navigate(() => Update(() => _rotation = Normalized(angleDegrees)));
     public CoreTask SetViewpointGeometryAsync(CoreGeometry geometry) => SetViewpointGeometryAsync(geometry, 0);
     public CoreTask SetViewpointGeometryAsync(CoreGeometry geometry, double padding) => Navigate(() => Update(() => Fit(geometry, padding)));
 

@@ -14,9 +14,6 @@ namespace RuntimeCoreNet.GeneratedWrappers;
 
 internal sealed class CoreSceneView : CoreGeoView
 {
-    private static readonly CoreSpatialReference s_wgs84 = new CoreSpatialReference(4326);
-
-    private CoreScene _scene;
     private CoreCamera _camera = new CoreCamera(new CorePoint(0, 0, 15000000), 0, 0, 0);
     private CorePoint _origin;
     private (double X, double Y) _lastPan;
@@ -28,17 +25,10 @@ internal sealed class CoreSceneView : CoreGeoView
     {
     }
 
-    protected override CoreGeoModel Model => _scene;
-
     public CoreScene Scene
     {
-        get => _scene;
-        set
-        {
-            var old = _scene;
-            _scene = value;
-            ModelChanged(old, value);
-        }
+        get => (CoreScene)Model;
+        set => SetModel(value);
     }
 
     public double FieldOfView { get; private set; } = 55;
@@ -63,7 +53,7 @@ internal sealed class CoreSceneView : CoreGeoView
         base.Resume(device);
     }
 
-    protected override void OnResized()
+    protected override void ApplyPending()
     {
         var pending = _pendingViewpoint;
         _pendingViewpoint = null;
@@ -72,7 +62,7 @@ internal sealed class CoreSceneView : CoreGeoView
     }
 
     public CoreCamera GetCurrentViewpointCamera() => _camera;
-    public void SetViewpointCamera(CoreCamera camera) => Navigate(() => SetCamera(camera));
+    public void SetViewpointCamera(CoreCamera camera) => SetViewpointCameraAsync(camera);
     public CoreTask SetViewpointCameraAsync(CoreCamera camera, float durationSeconds = 0) => Navigate(() => SetCamera(camera));
 
     private void SetCamera(CoreCamera camera)
@@ -125,15 +115,15 @@ internal sealed class CoreSceneView : CoreGeoView
     {
         lock (Sync)
         {
-            if (Width <= 0 || Height <= 0)
+            if (!HasSize)
                 return null;
-            var p = (CorePoint)CoreGeometryEngine.Project(location, s_wgs84);
+            var p = (CorePoint)CoreGeometryEngine.Project(location, CoreSpatialReference.Wgs84);
             var axes = Axes(_camera);
             var d = Local(_camera, p);
             double depth = Dot(d, axes.Forward);
             if (depth <= 0)
-                return new CoreLocationToScreenResult(LocationVisibility.Hidden, new CoreCoordinate2D { X = double.NaN, Y = double.NaN });
-            var screen = new CoreCoordinate2D { X = Width / 2.0 + FocalX * Dot(d, axes.Right) / depth, Y = Height / 2.0 - FocalY * Dot(d, axes.Up) / depth };
+                return new CoreLocationToScreenResult(LocationVisibility.Hidden, Point(double.NaN, double.NaN));
+            var screen = Point(Width / 2.0 + FocalX * Dot(d, axes.Right) / depth, Height / 2.0 - FocalY * Dot(d, axes.Up) / depth);
             var visibility = screen.X < 0 || screen.Y < 0 || screen.X > Width || screen.Y > Height ? LocationVisibility.OutsideExtent
                 : p.HasZ && p.Z < 0 ? LocationVisibility.Occluded : LocationVisibility.Visible;
             return new CoreLocationToScreenResult(visibility, screen);
@@ -148,11 +138,11 @@ internal sealed class CoreSceneView : CoreGeoView
             var axes = Axes(_camera);
             double a = (screenPoint.X - Width / 2.0) / FocalX, b = (Height / 2.0 - screenPoint.Y) / FocalY;
             Vector ray = (axes.Forward.X + a * axes.Right.X + b * axes.Up.X, axes.Forward.Y + a * axes.Right.Y + b * axes.Up.Y, axes.Forward.Z + a * axes.Right.Z + b * axes.Up.Z);
-            if (Width <= 0 || Height <= 0 || _camera.Location.Z <= 0 || ray.Z >= 0)
+            if (!HasSize || _camera.Location.Z <= 0 || ray.Z >= 0)
                 return null;
             double t = -_camera.Location.Z / ray.Z;
             var hit = CoreCamera.Offset(_camera.Location, ray.X * t, ray.Y * t, 0);
-            return new CorePoint(hit.X, hit.Y, 0, s_wgs84);
+            return new CorePoint(hit.X, hit.Y, 0, CoreSpatialReference.Wgs84);
         }
     }
 
@@ -167,10 +157,9 @@ internal sealed class CoreSceneView : CoreGeoView
     protected override CorePoint FromScreen(CoreCoordinate2D screenPoint) => ScreenToBaseSurface(screenPoint);
 
     // The ground at the view's center, else below the camera.
-    private CorePoint Target => ScreenToBaseSurface(new CoreCoordinate2D { X = Width / 2.0, Y = Height / 2.0 }) ?? new CorePoint(_camera.Location.X, _camera.Location.Y, 0, s_wgs84);
+    private CorePoint Target => ScreenToBaseSurface(Point(Width / 2.0, Height / 2.0)) ?? new CorePoint(_camera.Location.X, _camera.Location.Y, 0, CoreSpatialReference.Wgs84);
 
     private double Distance(CorePoint location) => Math.Sqrt(Dot(Local(_camera, location), Local(_camera, location)));
-    private double MetersPerPixelForScale(double scale) => scale * MetersPerInch / (96 * ScreenScale);
 
     // The ground the view centers on, at the scale of a pixel there; or the extent of the ground the corners show.
     public override CoreViewpoint GetCurrentViewpoint(ViewpointType viewpointType)
@@ -180,11 +169,10 @@ internal sealed class CoreSceneView : CoreGeoView
             var target = Target;
             if (viewpointType == ViewpointType.BoundingGeometry)
             {
-                var corners = new[] { (0, 0), (Width, 0), (Width, Height), (0, Height) }
-                    .Select(c => ScreenToBaseSurface(new CoreCoordinate2D { X = c.Item1, Y = c.Item2 })).Where(p => p != null).ToList();
-                return new CoreViewpoint(corners.Count > 1 ? CoreGeometryEngine.Extent(corners, s_wgs84) : target, double.NaN, _camera.Heading, _camera);
+                var corners = Corners.Select(ScreenToBaseSurface).Where(p => p != null).ToList();
+                return new CoreViewpoint(corners.Count > 1 ? CoreGeometryEngine.Extent(corners, CoreSpatialReference.Wgs84) : target, double.NaN, _camera.Heading, _camera);
             }
-            double scale = Height > 0 ? Distance(target) / FocalY / MetersPerPixelForScale(1) : double.NaN;
+            double scale = Height > 0 ? Distance(target) / FocalY / MetersPerPixel(1) : double.NaN;
             return new CoreViewpoint(target, scale, _camera.Heading, _camera);
         }
     }
@@ -192,7 +180,7 @@ internal sealed class CoreSceneView : CoreGeoView
     // Looks straight down on the target: from the scale's distance, or far enough to see its extent.
     protected override void ApplyViewpoint(CoreViewpoint viewpoint)
     {
-        if (viewpoint.Camera != null || Width <= 0 || Height <= 0)
+        if (viewpoint.Camera != null || !HasSize)
         {
             if (viewpoint.Camera != null)
                 SetCamera(viewpoint.Camera);
@@ -200,10 +188,10 @@ internal sealed class CoreSceneView : CoreGeoView
                 _pendingViewpoint = viewpoint;
             return;
         }
-        var extent = CoreGeometryEngine.Extent(CoreGeometryEngine.Project(viewpoint.TargetGeometry, s_wgs84).Vertices, s_wgs84);
+        var extent = CoreGeometryEngine.Extent(CoreGeometryEngine.Project(viewpoint.TargetGeometry, CoreSpatialReference.Wgs84).Vertices, CoreSpatialReference.Wgs84);
         double x = (extent.XMin + extent.XMax) / 2, y = (extent.YMin + extent.YMax) / 2;
         double width = (extent.XMax - extent.XMin) * CoreGeometryEngine.MetersPerDegree * Math.Cos(y * Math.PI / 180), height = (extent.YMax - extent.YMin) * CoreGeometryEngine.MetersPerDegree;
-        double distance = !double.IsNaN(viewpoint.TargetScale) ? MetersPerPixelForScale(viewpoint.TargetScale) * FocalY : Math.Max(height / Height * FocalY, width / Width * FocalX);
+        double distance = !double.IsNaN(viewpoint.TargetScale) ? MetersPerPixel(viewpoint.TargetScale) * FocalY : Math.Max(height / Height * FocalY, width / Width * FocalX);
         SetCamera(new CoreCamera(new CorePoint(x, y, distance > 0 ? distance : _camera.Location.Z), viewpoint.Rotation, 0, 0));
     }
 
@@ -228,9 +216,9 @@ internal sealed class CoreSceneView : CoreGeoView
         _lastPan = (dx, dy);
         var origin = _origin ?? Target;
         var at = ToScreen(origin);
-        var to = at == null ? null : ScreenToBaseSurface(new CoreCoordinate2D { X = at.Value.X + dx, Y = at.Value.Y + dy });
+        var to = at == null ? null : ScreenToBaseSurface(Point(at.Value.X + dx, at.Value.Y + dy));
         if (to != null)
-            SetCamera(_camera.MoveTo(new CorePoint(_camera.Location.X + origin.X - to.X, _camera.Location.Y + origin.Y - to.Y, _camera.Location.Z, s_wgs84)));
+            SetCamera(_camera.MoveTo(new CorePoint(_camera.Location.X + origin.X - to.X, _camera.Location.Y + origin.Y - to.Y, _camera.Location.Z, CoreSpatialReference.Wgs84)));
     }
 
     // Orbits the camera around the origin: turns it about the vertical through the origin, then tilts it about the

@@ -184,14 +184,12 @@ internal sealed class CoreViewLabelProperties
 {
 }
 
+// Only the background colour shows (in an exported image): no grid lines are drawn, so none are kept.
 internal sealed class CoreBackgroundGrid
 {
-    public CoreBackgroundGrid(CoreColor color, CoreColor gridLineColor, double lineWidth, double gridSize) => (Color, GridLineColor, LineWidth, GridSize) = (color, gridLineColor, lineWidth, gridSize);
+    public CoreBackgroundGrid(CoreColor color, CoreColor gridLineColor, double lineWidth, double gridSize) => Color = color;
 
     public CoreColor Color { get; set; }
-    public CoreColor GridLineColor { get; set; }
-    public double LineWidth { get; set; }
-    public double GridSize { get; set; }
     public bool IsVisible { get; set; } = true;
 }
 

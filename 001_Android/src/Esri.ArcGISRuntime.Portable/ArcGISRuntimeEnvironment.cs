@@ -1,4 +1,5 @@
 using System;
+using Esri.ArcGISRuntime.Internal;
 using RuntimeCoreNet.GeneratedWrappers;
 
 namespace Esri.ArcGISRuntime
@@ -6,7 +7,6 @@ namespace Esri.ArcGISRuntime
     public enum LoadStatus
     {
         Loaded = 0,
-        Loading = 1,
         FailedToLoad = 2,
         NotLoaded = 3,
     }
@@ -22,7 +22,7 @@ namespace Esri.ArcGISRuntime
     public sealed class TimeExtent
     {
         public TimeExtent(DateTimeOffset startTime, DateTimeOffset endTime)
-            : this(new CoreTimeExtent(new CoreDateTime(startTime.ToUnixTimeMilliseconds()), new CoreDateTime(endTime.ToUnixTimeMilliseconds())))
+            : this(new CoreTimeExtent(startTime.ToCoreDateTime(), endTime.ToCoreDateTime()))
         {
         }
 
@@ -30,10 +30,6 @@ namespace Esri.ArcGISRuntime
         {
             CoreTimeExtent = coreTimeExtent;
         }
-
-        public DateTimeOffset StartTime => DateTimeOffset.FromUnixTimeMilliseconds(CoreTimeExtent.StartTime.UnixMilliseconds);
-
-        public DateTimeOffset EndTime => DateTimeOffset.FromUnixTimeMilliseconds(CoreTimeExtent.EndTime.UnixMilliseconds);
 
         internal CoreTimeExtent CoreTimeExtent { get; }
 

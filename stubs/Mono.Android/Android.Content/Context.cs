@@ -54,7 +54,6 @@ namespace Android.Content.Res
             ScaledDensity = 2f,
             DensityDpi = DisplayMetricsDensity.Xhigh,
             Xdpi = 320f,
-            Ydpi = 320f,
         };
     }
 }

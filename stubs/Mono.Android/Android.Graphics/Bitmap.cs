@@ -1,5 +1,6 @@
 // Stand-in for the Android platform (Mono.Android): android.graphics Bitmap (ARGB_8888 pixels in memory, laid out as
-// R, G, B, A bytes as on Android) and BitmapFactory. PNG/JPEG coding is StbImageSharp's and StbImageWriteSharp's.
+// R, G, B, A bytes as on Android) and BitmapFactory. PNG/JPEG decoding is StbImageSharp's, PNG encoding
+// StbImageWriteSharp's.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -59,17 +60,10 @@ namespace Android.Graphics
 
         public Task CopyPixelsFromBufferAsync(Java.Nio.Buffer src) => Task.Run(() => CopyPixelsFromBuffer(src));
 
+        // PNG is the only format the code asks for; like Android, PNG ignores the quality.
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
-            var writer = new StbImageWriteSharp.ImageWriter();
-            if (format == CompressFormat.Jpeg)
-            {
-                writer.WriteJpg(pixels, Width, Height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, quality);
-            }
-            else
-            {
-                writer.WritePng(pixels, Width, Height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
-            }
+            new StbImageWriteSharp.ImageWriter().WritePng(pixels, Width, Height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
             return true;
         }
 
@@ -80,8 +74,6 @@ namespace Android.Graphics
             CompressFormat() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
             {
             }
-
-            public static CompressFormat Jpeg { get; } = new CompressFormat();
 
             public static CompressFormat Png { get; } = new CompressFormat();
         }

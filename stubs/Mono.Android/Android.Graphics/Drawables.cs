@@ -9,8 +9,6 @@ namespace Android.Graphics.Drawables
         public abstract void Draw(Canvas canvas);
 
         public abstract void SetAlpha(int alpha);
-
-        public virtual int Alpha => 255;
     }
 
     public class ColorDrawable : Drawable
@@ -21,8 +19,6 @@ namespace Android.Graphics.Drawables
         }
 
         public Color Color { get; set; }
-
-        public override int Alpha => Color.A;
 
         public override void Draw(Canvas canvas)
         {
@@ -60,8 +56,6 @@ namespace Android.Graphics.Drawables
         public Shape Shape { get; set; }
 
         public Paint Paint { get; } = new Paint();
-
-        public override int Alpha => Paint.Alpha;
 
         public override void Draw(Canvas canvas) => OnDraw(Shape, canvas, Paint);
 

@@ -7,10 +7,6 @@ namespace Android.Graphics
 {
     public class PointF : Java.Lang.Object
     {
-        public PointF()
-        {
-        }
-
         public PointF(float x, float y)
         {
             X = x;
@@ -24,16 +20,6 @@ namespace Android.Graphics
 
     public class Point : Java.Lang.Object
     {
-        public Point()
-        {
-        }
-
-        public Point(int x, int y)
-        {
-            X = x;
-            Y = y;
-        }
-
         public int X { get; set; }
 
         public int Y { get; set; }
@@ -41,18 +27,6 @@ namespace Android.Graphics
 
     public sealed class Rect : Java.Lang.Object
     {
-        public Rect()
-        {
-        }
-
-        public Rect(int left, int top, int right, int bottom)
-        {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
-        }
-
         public int Left { get; set; }
 
         public int Top { get; set; }
@@ -62,23 +36,12 @@ namespace Android.Graphics
         public int Bottom { get; set; }
     }
 
+    // Path keeps no outlines, so nothing reads the oval's sides.
     public class RectF : Java.Lang.Object
     {
         public RectF(float left, float top, float right, float bottom)
         {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
         }
-
-        public float Left { get; set; }
-
-        public float Top { get; set; }
-
-        public float Right { get; set; }
-
-        public float Bottom { get; set; }
     }
 
     public struct Color

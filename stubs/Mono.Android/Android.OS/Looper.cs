@@ -42,9 +42,7 @@ namespace Android.OS
             me.Queue.Run();
         }
 
-        public void Quit() => Queue.Quit(false);
-
-        public void QuitSafely() => Queue.Quit(true);
+        public void QuitSafely() => Queue.QuitSafely();
 
         // The app's main thread, started on first use: it loops for the life of the process and has a
         // SynchronizationContext that posts to it, as Xamarin.Android's main thread has.
@@ -133,13 +131,13 @@ namespace Android.OS
             }
         }
 
-        // QuitSafely still delivers the messages already due; Quit drops them all.
-        public void Quit(bool safely)
+        // The messages already due are still delivered; later ones are dropped.
+        public void QuitSafely()
         {
             lock (messages)
             {
                 var now = SystemClock.UptimeMillis();
-                messages.RemoveAll(m => !safely || m.When > now);
+                messages.RemoveAll(m => m.When > now);
                 quitting = true;
                 Monitor.PulseAll(messages);
             }
@@ -188,29 +186,5 @@ namespace Android.OS
         }
 
         public override void Post(SendOrPostCallback d, object state) => handler.Post(() => d(state));
-
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Looper.MyLooper() == handler.Looper)
-            {
-                d(state);
-                return;
-            }
-            using var done = new ManualResetEventSlim();
-            handler.Post(() =>
-            {
-                try
-                {
-                    d(state);
-                }
-                finally
-                {
-                    done.Set();
-                }
-            });
-            done.Wait();
-        }
-
-        public override SynchronizationContext CreateCopy() => this;
     }
 }

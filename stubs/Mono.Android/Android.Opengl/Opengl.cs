@@ -86,7 +86,8 @@ namespace Android.Opengl
         public static string GlGetString(int name) => name == GlVersion ? "OpenGL ES 2.0" : null;
     }
 
-    public class GLSurfaceView : SurfaceView
+    // Only its type is asked about: the views look for one among their children.
+    public class GLSurfaceView : View
     {
         public GLSurfaceView(Context context) : base(context)
         {

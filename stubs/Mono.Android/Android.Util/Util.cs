@@ -10,16 +10,11 @@ namespace Android.Util
 
     public enum DisplayMetricsDensity
     {
-        Medium = 160,
-        Default = 160,
-        High = 240,
         Xhigh = 320,
-        Xxhigh = 480,
     }
 
     public enum ComplexUnitType
     {
-        Px = 0,
         Dip = 1,
         Sp = 2,
     }
@@ -38,18 +33,12 @@ namespace Android.Util
         public DisplayMetricsDensity DensityDpi { get; set; }
 
         public float Xdpi { get; set; }
-
-        public float Ydpi { get; set; }
     }
 
     public class TypedValue : Java.Lang.Object
     {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit switch
-        {
-            ComplexUnitType.Dip => value * metrics.Density,
-            ComplexUnitType.Sp => value * metrics.ScaledDensity,
-            _ => value,
-        };
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
+            => value * (unit == ComplexUnitType.Sp ? metrics.ScaledDensity : metrics.Density);
     }
 
     // Log lines go to System.Diagnostics.Trace, this host's logcat.

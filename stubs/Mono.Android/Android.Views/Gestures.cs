@@ -333,12 +333,6 @@ namespace Android.Views
 
         public float FocusY { get; private set; }
 
-        public bool IsInProgress => inProgress;
-
-        public float CurrentSpan => currentSpan;
-
-        public float PreviousSpan => previousSpan;
-
         public float ScaleFactor => previousSpan > 0 ? currentSpan / previousSpan : 1;
 
         public bool OnTouchEvent(MotionEvent e)

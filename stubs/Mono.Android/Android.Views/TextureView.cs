@@ -1,6 +1,6 @@
-// Stand-in for the Android platform (Mono.Android): android.view TextureView and SurfaceView. The TextureView's
-// surface becomes available in the window's next frame on the main thread after it is first laid out with a
-// non-zero size, and later size changes are reported, as in a hardware-accelerated window.
+// Stand-in for the Android platform (Mono.Android): android.view TextureView. Its surface becomes available in the
+// window's next frame on the main thread after it is first laid out with a non-zero size, and later size changes are
+// reported, as in a hardware-accelerated window.
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -19,8 +19,6 @@ namespace Android.Views
         public ISurfaceTextureListener SurfaceTextureListener { get; set; }
 
         public bool IsAvailable => surface != null;
-
-        public SurfaceTexture SurfaceTexture => surface;
 
         protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
         {
@@ -52,13 +50,6 @@ namespace Android.Views
             void OnSurfaceTextureSizeChanged(SurfaceTexture surface, int width, int height);
 
             void OnSurfaceTextureUpdated(SurfaceTexture surface);
-        }
-    }
-
-    public class SurfaceView : View
-    {
-        public SurfaceView(Context context) : base(context)
-        {
         }
     }
 }

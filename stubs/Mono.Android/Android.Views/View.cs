@@ -13,7 +13,6 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8,
     }
 
@@ -28,19 +27,15 @@ namespace Android.Views
     public enum GravityFlags
     {
         NoGravity = 0,
-        CenterHorizontal = 0x01,
         Left = 0x03,
         Right = 0x05,
-        CenterVertical = 0x10,
         Center = 0x11,
-        Top = 0x30,
         Bottom = 0x50,
     }
 
+    // The type of FocusSearch's direction; no member of it is used here.
     public enum FocusSearchDirection
     {
-        Backward = 1,
-        Forward = 2,
     }
 
     public interface IViewParent : IJavaObject
@@ -53,7 +48,6 @@ namespace Android.Views
     public class View : Java.Lang.Object
     {
         const int MeasuredSizeMask = 0x00ffffff;
-        const int MeasuredStateTooSmall = 0x01000000;
 
         [ThreadStatic]
         static bool createInEditMode;
@@ -127,9 +121,10 @@ namespace Android.Views
 
         public virtual void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
 
-        public GravityFlags ForegroundGravity { get; private set; }
-
-        public virtual void SetForegroundGravity(GravityFlags gravity) => ForegroundGravity = gravity;
+        // Nothing is drawn on this host, so there is no foreground for the gravity to place.
+        public virtual void SetForegroundGravity(GravityFlags gravity)
+        {
+        }
 
         public virtual bool Clickable { get; set; }
 
@@ -178,18 +173,15 @@ namespace Android.Views
         public static int GetDefaultSize(int size, int measureSpec)
             => MeasureSpec.GetMode(measureSpec) == MeasureSpecMode.Unspecified ? size : MeasureSpec.GetSize(measureSpec);
 
-        public static int ResolveSize(int size, int measureSpec) => ResolveSizeAndState(size, measureSpec, 0) & MeasuredSizeMask;
-
-        public static int ResolveSizeAndState(int size, int measureSpec, int childMeasuredState)
+        public static int ResolveSize(int size, int measureSpec)
         {
             var specSize = MeasureSpec.GetSize(measureSpec);
-            var result = MeasureSpec.GetMode(measureSpec) switch
+            return MeasureSpec.GetMode(measureSpec) switch
             {
-                MeasureSpecMode.AtMost => size > specSize ? specSize | MeasuredStateTooSmall : size,
+                MeasureSpecMode.AtMost => Math.Min(size, specSize),
                 MeasureSpecMode.Exactly => specSize,
                 _ => size,
             };
-            return result | (childMeasuredState & unchecked((int)0xff000000));
         }
 
         // Layout
@@ -269,7 +261,7 @@ namespace Android.Views
         internal virtual void DispatchDetachedFromWindow()
         {
             OnDetachedFromWindow();
-            ViewDetachedFromWindow?.Invoke(this, new ViewDetachedFromWindowEventArgs(this));
+            ViewDetachedFromWindow?.Invoke(this, new ViewDetachedFromWindowEventArgs());
             IsAttachedToWindow = false;
         }
 
@@ -366,12 +358,6 @@ namespace Android.Views
 
         public class ViewDetachedFromWindowEventArgs : EventArgs
         {
-            public ViewDetachedFromWindowEventArgs(View detachedView)
-            {
-                DetachedView = detachedView;
-            }
-
-            public View DetachedView { get; }
         }
     }
 }

@@ -21,6 +21,7 @@ namespace Android.Views
     {
         readonly List<View> children = new List<View>();
         View touchTarget;
+        View focused;
         bool addStatesFromChildren;
 
         protected ViewGroup(Context context) : base(context)
@@ -83,6 +84,10 @@ namespace Android.Views
                 if (child == touchTarget)
                 {
                     touchTarget = null;
+                }
+                if (child == focused)
+                {
+                    focused = null;
                 }
                 children.RemoveAt(i);
                 child.ParentGroup = null;
@@ -207,25 +212,31 @@ namespace Android.Views
             return child.DispatchTouchEvent(transformed);
         }
 
-        // Focus, accessibility, transitions and drawable state are not modelled: these answer as a group with
-        // no focused child, no accessibility service and no running transition does.
+        // Focus, accessibility, context menus and action modes go up the tree as on Android; at the root there is no
+        // focusable view, accessibility service, context menu or action mode to answer. Transitions and drawable state
+        // are not modelled.
 
-        public virtual View FocusedChild => null;
+        public virtual View FocusedChild => focused;
 
         public virtual void RequestChildFocus(View child, View focused)
         {
+            this.focused = child;
+            ParentGroup?.RequestChildFocus(this, focused);
         }
 
         public virtual void ClearChildFocus(View child)
         {
+            focused = null;
+            ParentGroup?.ClearChildFocus(this);
         }
 
         public virtual void FocusableViewAvailable(View v)
         {
         }
 
-        public virtual View FocusSearch(View focused, [GeneratedEnum] FocusSearchDirection direction) => null;
+        public virtual View FocusSearch(View focused, [GeneratedEnum] FocusSearchDirection direction) => ParentGroup?.FocusSearch(focused, direction);
 
+        // Android's ViewGroup answers false: only a scrolling container can bring the rectangle on screen.
         public virtual bool RequestChildRectangleOnScreen(View child, Rect rectangle, bool immediate) => false;
 
         public virtual void AddChildrenForAccessibility(IList<View> outChildren)
@@ -239,8 +250,10 @@ namespace Android.Views
             }
         }
 
-        public virtual bool RequestSendAccessibilityEvent(View child, AccessibilityEvent e) => false;
+        public virtual bool RequestSendAccessibilityEvent(View child, AccessibilityEvent e)
+            => ParentGroup != null && OnRequestSendAccessibilityEvent(child, e) && ParentGroup.RequestSendAccessibilityEvent(this, e);
 
+        // As on Android, a group without an accessibility delegate lets its children's events go on up.
         public virtual bool OnRequestSendAccessibilityEvent(View child, AccessibilityEvent e) => true;
 
         public virtual void ClearDisappearingChildren()
@@ -267,11 +280,13 @@ namespace Android.Views
         {
         }
 
+        // Android's ViewGroup answers true: not knowing whether it scrolls, it delays its children's pressed state.
         public virtual bool ShouldDelayChildPressedState() => true;
 
-        public virtual bool ShowContextMenuForChild(View originalView) => false;
+        public virtual bool ShowContextMenuForChild(View originalView) => ParentGroup != null && ParentGroup.ShowContextMenuForChild(originalView);
 
-        public virtual ActionMode StartActionModeForChild(View originalView, ActionMode.ICallback callback) => null;
+        public virtual ActionMode StartActionModeForChild(View originalView, ActionMode.ICallback callback)
+            => ParentGroup?.StartActionModeForChild(originalView, callback);
 
         public virtual void RequestTransparentRegion(View child)
         {
@@ -283,14 +298,28 @@ namespace Android.Views
 
         public virtual IViewParent InvalidateChildInParent(int[] location, Rect dirty) => Parent;
 
-        // The visible part of a child, in this group's coordinates, is its frame clipped to this group's size.
+        // As on Android: r, in the child's coordinates, is moved into this group's (offset moves with it), clipped to
+        // this group's size when they meet, and handed on up the tree while it is visible.
         public virtual bool GetChildVisibleRect(View child, Rect r, Point offset)
         {
-            r.Left = Math.Max(child.Left, 0);
-            r.Top = Math.Max(child.Top, 0);
-            r.Right = Math.Min(child.Right, Width);
-            r.Bottom = Math.Min(child.Bottom, Height);
-            return r.Left < r.Right && r.Top < r.Bottom;
+            r.Left += child.Left;
+            r.Right += child.Left;
+            r.Top += child.Top;
+            r.Bottom += child.Top;
+            if (offset != null)
+            {
+                offset.X += child.Left;
+                offset.Y += child.Top;
+            }
+            var visible = r.Left < Width && r.Right > 0 && r.Top < Height && r.Bottom > 0;
+            if (visible)
+            {
+                r.Left = Math.Max(r.Left, 0);
+                r.Top = Math.Max(r.Top, 0);
+                r.Right = Math.Min(r.Right, Width);
+                r.Bottom = Math.Min(r.Bottom, Height);
+            }
+            return visible && ParentGroup != null ? ParentGroup.GetChildVisibleRect(this, r, offset) : visible;
         }
 
         public class LayoutParams : Java.Lang.Object
@@ -307,13 +336,6 @@ namespace Android.Views
             public int Width { get; set; }
 
             public int Height { get; set; }
-        }
-
-        public class MarginLayoutParams : LayoutParams
-        {
-            public MarginLayoutParams(int width, int height) : base(width, height)
-            {
-            }
         }
     }
 }

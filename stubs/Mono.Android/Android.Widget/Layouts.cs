@@ -73,7 +73,7 @@ namespace Android.Widget
             }
         }
 
-        public new class LayoutParams : MarginLayoutParams
+        public new class LayoutParams : ViewGroup.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
             {
@@ -201,7 +201,7 @@ namespace Android.Widget
             }
         }
 
-        public new class LayoutParams : MarginLayoutParams
+        public new class LayoutParams : ViewGroup.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
             {
@@ -287,7 +287,7 @@ namespace Android.Widget
             }
         }
 
-        public new class LayoutParams : MarginLayoutParams
+        public new class LayoutParams : ViewGroup.LayoutParams
         {
             readonly int[] rules = new int[22];
 

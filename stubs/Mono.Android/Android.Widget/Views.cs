@@ -38,8 +38,6 @@ namespace Android.Widget
         // The number of lines of the last measured text; 0 before it is measured.
         public int LineCount { get; private set; }
 
-        public float TextSize => textSize;
-
         public int CurrentTextColor { get; private set; } = unchecked((int)0xFF000000);
 
         public void SetTextColor(Color color) => CurrentTextColor = color.ToArgb();

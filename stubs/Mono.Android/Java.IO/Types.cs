@@ -5,15 +5,11 @@ using Android.Runtime;
 
 namespace Java.IO
 {
-    [Register("java/io/File", DoNotGenerateAcw = true)]
     public class File : Java.Lang.Object
     {
-        protected File(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) {}
-
         public File(string pathname) : base(Jvm.NewRef(new System.IO.FileInfo(pathname)), JniHandleOwnership.TransferLocalRef) {}
     }
 
-    [Register("java/io/OutputStream", DoNotGenerateAcw = true)]
     public abstract class OutputStream : Java.Lang.Object
     {
         protected OutputStream(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) {}
@@ -21,7 +17,6 @@ namespace Java.IO
         public virtual void Write(byte[] buffer) => ((System.IO.Stream)Jvm.Get(Handle)).Write(buffer);
     }
 
-    [Register("java/io/FilterOutputStream", DoNotGenerateAcw = true)]
     public class FilterOutputStream : OutputStream
     {
         protected FilterOutputStream(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) {}

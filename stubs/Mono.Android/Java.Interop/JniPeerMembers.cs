@@ -34,9 +34,9 @@ namespace Java.Interop
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method)]
     public sealed class JavaTypeParametersAttribute : Attribute
     {
-        public JavaTypeParametersAttribute(string[] typeParameters) => TypeParameters = typeParameters;
-
-        public string[] TypeParameters { get; }
+        public JavaTypeParametersAttribute(string[] typeParameters)
+        {
+        }
     }
 
     public sealed class JniType
@@ -45,8 +45,6 @@ namespace Java.Interop
         IntPtr classRef;
 
         internal JniType(string name) => this.name = name;
-
-        public string Name => name;
 
         // The class is looked up on first use and its reference kept, as a global class reference is.
         public JniObjectReference PeerReference

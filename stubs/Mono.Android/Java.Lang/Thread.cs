@@ -6,11 +6,8 @@ namespace Java.Lang
 {
     public class Thread : Object
     {
-        static int count;
-
         public Thread()
         {
-            Name = "Thread-" + System.Threading.Interlocked.Increment(ref count);
         }
 
         protected Thread(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)

@@ -4,7 +4,6 @@ using Android.Runtime;
 
 namespace Java.Lang
 {
-    [Register("java/lang/Enum", DoNotGenerateAcw = true)]
     public abstract class Enum : Object
     {
         protected Enum(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) {}

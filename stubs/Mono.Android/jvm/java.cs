@@ -7,21 +7,12 @@ using System.IO.Compression;
 
 namespace java.lang
 {
-    // The base of Java enums: a name and an ordinal.
+    // The base of Java enums: a named constant.
     public abstract class Enum
     {
         readonly string constantName;
-        readonly int constantOrdinal;
 
-        protected Enum(string name, int ordinal)
-        {
-            constantName = name;
-            constantOrdinal = ordinal;
-        }
-
-        public string name() => constantName;
-
-        public int ordinal() => constantOrdinal;
+        protected Enum(string name) => constantName = name;
 
         public override string ToString() => constantName;
 
@@ -40,24 +31,13 @@ namespace java.util.zip
 
         public Deflater(int level, bool nowrap)
         {
-            setLevel(level);
+            this.level = level;
             this.nowrap = nowrap;
         }
 
-        public void setLevel(int level)
-        {
-            if (level < -1 || level > 9)
-                throw new ArgumentException("invalid compression level");
-            this.level = level;
-        }
+        public void setStrategy(int strategy) => this.strategy = strategy;
 
-        public void setStrategy(int strategy)
-        {
-            if (strategy < 0 || strategy > 2)
-                throw new ArgumentException("invalid strategy");
-            this.strategy = strategy;
-        }
-
+        // Each deflate() starts a fresh stream, so there is no state left to reset.
         public void reset() {}
 
         public void end() => ended = true;
@@ -79,6 +59,7 @@ namespace java.util.zip
 
         public Inflater(bool nowrap) => this.nowrap = nowrap;
 
+        // Each inflate() starts a fresh stream, so there is no state left to reset.
         public void reset() {}
 
         public void end() => ended = true;

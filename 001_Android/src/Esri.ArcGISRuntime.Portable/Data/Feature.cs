@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Threading.Tasks;
 using Esri.ArcGISRuntime.Internal;
 using Esri.ArcGISRuntime.Mapping;
@@ -7,19 +6,16 @@ using RuntimeCoreNet.GeneratedWrappers;
 
 namespace Esri.ArcGISRuntime.Data
 {
-    public class Feature : GeoElement, INotifyPropertyChanged
+    public class Feature : GeoElement
     {
-        private Geometry.Geometry _geometry;
-
         internal Feature(FeatureTable featureTable, IEnumerable<KeyValuePair<string, object>> attributes, Geometry.Geometry geometry)
         {
             FeatureTable = featureTable;
             CoreWrappers.Register(CoreFeature, this);
             Attributes = new AttributeDictionary(attributes);
             Geometry = geometry;
+            CoreFeature.Geometry = geometry?.CoreGeometry;
         }
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         internal CoreFeature CoreFeature { get; } = new CoreFeature();
 
@@ -27,16 +23,7 @@ namespace Esri.ArcGISRuntime.Data
 
         public IDictionary<string, object> Attributes { get; }
 
-        public Geometry.Geometry Geometry
-        {
-            get => _geometry;
-            set
-            {
-                _geometry = value;
-                CoreFeature.Geometry = value?.CoreGeometry;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Geometry)));
-            }
-        }
+        public Geometry.Geometry Geometry { get; }
     }
 
     public abstract class FeatureTable

@@ -7,11 +7,9 @@ namespace Esri.ArcGISRuntime.Geometry
 {
     public enum GeometryType
     {
-        Unknown = 0,
         Point = 1,
         Envelope = 2,
         Polyline = 3,
-        Polygon = 4,
         Multipoint = 5,
     }
 
@@ -40,8 +38,8 @@ namespace Esri.ArcGISRuntime.Geometry
             _ => null,
         };
 
-        private protected static CoreSpatialReference SpatialReferenceOf(IEnumerable<MapPoint> points, SpatialReference spatialReference) =>
-            spatialReference?.CoreSpatialReference ?? points.FirstOrDefault()?.CoreGeometry.SpatialReference;
+        // The spatial reference of a multi-vertex geometry is that of its first point.
+        private protected static CoreSpatialReference SpatialReferenceOf(IEnumerable<MapPoint> points) => points.FirstOrDefault()?.CoreGeometry.SpatialReference;
     }
 
     public sealed class MapPoint : Geometry
@@ -100,8 +98,8 @@ namespace Esri.ArcGISRuntime.Geometry
 
     public sealed class Polygon : Geometry
     {
-        public Polygon(IEnumerable<MapPoint> points, SpatialReference spatialReference = null)
-            : base(new CorePolygon(points.Select(p => p.CorePoint), SpatialReferenceOf(points, spatialReference)))
+        public Polygon(IEnumerable<MapPoint> points)
+            : base(new CorePolygon(points.Select(p => p.CorePoint), SpatialReferenceOf(points)))
         {
         }
 
@@ -114,8 +112,8 @@ namespace Esri.ArcGISRuntime.Geometry
 
     public sealed class Polyline : Geometry
     {
-        public Polyline(IEnumerable<MapPoint> points, SpatialReference spatialReference = null)
-            : base(new CorePolyline(points.Select(p => p.CorePoint), SpatialReferenceOf(points, spatialReference)))
+        public Polyline(IEnumerable<MapPoint> points)
+            : base(new CorePolyline(points.Select(p => p.CorePoint), SpatialReferenceOf(points)))
         {
         }
 
@@ -126,8 +124,8 @@ namespace Esri.ArcGISRuntime.Geometry
 
     public sealed class Multipoint : Geometry
     {
-        public Multipoint(IEnumerable<MapPoint> points, SpatialReference spatialReference = null)
-            : base(new CoreMultipoint(points.Select(p => p.CorePoint), SpatialReferenceOf(points, spatialReference)))
+        public Multipoint(IEnumerable<MapPoint> points)
+            : base(new CoreMultipoint(points.Select(p => p.CorePoint), SpatialReferenceOf(points)))
         {
         }
 
@@ -167,15 +165,12 @@ namespace Esri.ArcGISRuntime.Geometry
 
     public sealed class ProximityResult
     {
-        internal ProximityResult(MapPoint coordinate, double distance)
+        internal ProximityResult(MapPoint coordinate)
         {
             Coordinate = coordinate;
-            Distance = distance;
         }
 
         public MapPoint Coordinate { get; }
-
-        public double Distance { get; }
     }
 
     // Planar operations; projection between WGS84 and Web Mercator.
@@ -195,6 +190,6 @@ namespace Esri.ArcGISRuntime.Geometry
 
         private static CorePoint Point(MapPoint point, Geometry geometry) => (CorePoint)CoreGeometryEngine.Project(point.CorePoint, geometry.CoreGeometry.SpatialReference);
 
-        private static ProximityResult Result(CoreProximityResult result) => result == null ? null : new ProximityResult(MapPoint.CreateFromCore(result.Coordinate), result.Distance);
+        private static ProximityResult Result(CoreProximityResult result) => result == null ? null : new ProximityResult(MapPoint.CreateFromCore(result.Coordinate));
     }
 }

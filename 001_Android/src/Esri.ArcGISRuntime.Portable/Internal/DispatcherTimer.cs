@@ -17,8 +17,6 @@ namespace Esri.ArcGISRuntime.Internal
 
         public TimeSpan Interval { get; set; }
 
-        public bool IsEnabled => _isEnabled;
-
         public event EventHandler Tick;
 
         public void Start()

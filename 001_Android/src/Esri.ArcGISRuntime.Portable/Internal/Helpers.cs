@@ -38,9 +38,7 @@ namespace Esri.ArcGISRuntime.Internal
     {
         internal static CoreColor FromColorToCore(this System.Drawing.Color color) => new CoreRGBColor(color.R, color.G, color.B, color.A);
 
-        internal static System.Drawing.Color FromCoreToColor(this CoreColor coreColor) => coreColor is CoreRGBColor rgb
-            ? System.Drawing.Color.FromArgb((int)rgb.Alpha, (int)rgb.Red, (int)rgb.Green, (int)rgb.Blue)
-            : System.Drawing.Color.FromArgb(0, 255, 255, 255);
+        internal static System.Drawing.Color FromCoreToColor(this CoreColor coreColor) => ColorUtils.FromCoreToPlatformColor(coreColor);
     }
 
     internal static class GCHelper

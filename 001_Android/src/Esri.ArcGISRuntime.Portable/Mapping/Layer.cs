@@ -26,25 +26,21 @@ namespace Esri.ArcGISRuntime.Mapping
             set => CoreLayer.Attribution = value;
         }
 
-        // The layer built for this core layer; a new one from the factory if there is none yet.
-        internal static Layer CreateFromCore(CoreLayer coreLayer, Func<CoreLayer, Layer> create) =>
-            create == null ? CoreWrappers.Find<Layer>(coreLayer) : CoreWrappers.GetOrCreate(coreLayer, create);
+        // The layer built for this core layer (its callers pass no factory: every core layer comes from a layer).
+        internal static Layer CreateFromCore(CoreLayer coreLayer, Func<CoreLayer, Layer> create) => CoreWrappers.Find<Layer>(coreLayer);
     }
 
     public class FeatureLayer : Layer
     {
         public FeatureLayer(FeatureTable featureTable) : base(new CoreFeatureLayer(featureTable.CoreFeatureTable))
         {
-            FeatureTable = featureTable;
             featureTable.Layer = this;
         }
-
-        public FeatureTable FeatureTable { get; }
 
         public Renderer Renderer { get; set; }
     }
 
-    // The layers of a map or scene, kept in step with the core's list.
+    // The layers of a map or scene: each one added goes into the core's list too.
     public sealed class LayerCollection : Collection<Layer>
     {
         private readonly CoreList<CoreLayer> _coreLayers;
@@ -58,24 +54,6 @@ namespace Esri.ArcGISRuntime.Mapping
         {
             base.InsertItem(index, item);
             _coreLayers.Insert(index, item.CoreLayer);
-        }
-
-        protected override void SetItem(int index, Layer item)
-        {
-            base.SetItem(index, item);
-            _coreLayers.SetAt(index, item.CoreLayer);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            _coreLayers.RemoveAt(index);
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            _coreLayers.Clear();
         }
     }
 
@@ -99,24 +77,18 @@ namespace Esri.ArcGISRuntime.Mapping
     public enum LayerViewStatus
     {
         Active = 1,
-        NotVisible = 2,
-        Error = 4,
     }
 
     public sealed class LayerViewState
     {
-        private LayerViewState(LayerViewStatus status, Exception error)
+        private LayerViewState(LayerViewStatus status)
         {
             Status = status;
-            Error = error;
         }
 
         public LayerViewStatus Status { get; }
 
-        public Exception Error { get; }
-
-        internal static LayerViewState CreateFromCore(CoreLayerViewState coreState) => coreState == null ? null
-            : new LayerViewState((LayerViewStatus)coreState.Status, coreState.Error == null ? null : new Exception(coreState.Error.Message));
+        internal static LayerViewState CreateFromCore(CoreLayerViewState coreState) => coreState == null ? null : new LayerViewState((LayerViewStatus)coreState.Status);
     }
 
     public sealed class LayerViewStateChangedEventArgs : EventArgs

@@ -1,64 +1,49 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using Esri.ArcGISRuntime.Geometry;
 using RuntimeCoreNet.GeneratedWrappers;
 
 namespace Esri.ArcGISRuntime.Mapping
 {
-    public class Map
+    // What a map and a scene share: their layers, kept in the core's model.
+    public abstract class GeoModel
+    {
+        private protected GeoModel(CoreGeoModel coreGeoModel)
+        {
+            CoreGeoModel = coreGeoModel;
+            OperationalLayers = new LayerCollection(coreGeoModel.OperationalLayers);
+        }
+
+        internal CoreGeoModel CoreGeoModel { get; }
+
+        public LayerCollection OperationalLayers { get; }
+
+        public IEnumerable<Layer> AllLayers => OperationalLayers.ToList();
+    }
+
+    public class Map : GeoModel
     {
         public Map() : this(SpatialReferences.WebMercator)
         {
         }
 
-        public Map(SpatialReference spatialReference)
+        public Map(SpatialReference spatialReference) : base(new CoreMap(spatialReference?.CoreSpatialReference))
         {
-            CoreMap = new CoreMap(spatialReference?.CoreSpatialReference);
-            OperationalLayers = new LayerCollection(CoreMap.OperationalLayers);
         }
 
-        internal CoreMap CoreMap { get; }
+        internal CoreMap CoreMap => (CoreMap)CoreGeoModel;
 
-        public LayerCollection OperationalLayers { get; }
-
-        public IEnumerable<Layer> AllLayers => OperationalLayers.ToList();
-
-        public SpatialReference SpatialReference => SpatialReference.CreateFromCore(CoreMap.SpatialReference);
-
-        // Loaded once loaded or shown in a view.
+        // Loaded once shown in a view.
         public LoadStatus LoadStatus => CoreMap.LoadStatus;
-
-        public Task LoadAsync()
-        {
-            CoreMap.Load();
-            return Task.CompletedTask;
-        }
     }
 
     // A scene is in WGS84.
-    public class Scene
+    public class Scene : GeoModel
     {
-        public Scene()
+        public Scene() : base(new CoreScene())
         {
-            CoreScene = new CoreScene();
-            OperationalLayers = new LayerCollection(CoreScene.OperationalLayers);
         }
 
-        internal CoreScene CoreScene { get; }
-
-        public LayerCollection OperationalLayers { get; }
-
-        public IEnumerable<Layer> AllLayers => OperationalLayers.ToList();
-
-        public SpatialReference SpatialReference => SpatialReference.CreateFromCore(CoreScene.SpatialReference);
-
-        public LoadStatus LoadStatus => CoreScene.LoadStatus;
-
-        public Task LoadAsync()
-        {
-            CoreScene.Load();
-            return Task.CompletedTask;
-        }
+        internal CoreScene CoreScene => (CoreScene)CoreGeoModel;
     }
 }

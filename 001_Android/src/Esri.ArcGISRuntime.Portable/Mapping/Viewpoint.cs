@@ -23,11 +23,7 @@ namespace Esri.ArcGISRuntime.Mapping
         {
         }
 
-        public Viewpoint(Geometry.Geometry targetExtent) : this(targetExtent, 0)
-        {
-        }
-
-        public Viewpoint(Geometry.Geometry targetExtent, double rotation) : this(new CoreViewpoint(targetExtent.CoreGeometry, double.NaN, rotation))
+        public Viewpoint(Geometry.Geometry targetExtent) : this(new CoreViewpoint(targetExtent.CoreGeometry, double.NaN, 0))
         {
         }
 
@@ -43,13 +39,6 @@ namespace Esri.ArcGISRuntime.Mapping
         // NaN for a bounding-geometry viewpoint.
         public double TargetScale => CoreViewpoint.TargetScale;
 
-        public double Rotation => CoreViewpoint.Rotation;
-
-        public ViewpointType ViewpointType => double.IsNaN(TargetScale) ? ViewpointType.BoundingGeometry : ViewpointType.CenterAndScale;
-
-        // The camera of a scene view's viewpoint.
-        public Camera Camera => Camera.CreateFromCore(CoreViewpoint.Camera);
-
         internal static Viewpoint CreateFromCore(CoreViewpoint coreViewpoint) => coreViewpoint == null ? null : new Viewpoint(coreViewpoint);
     }
 
@@ -57,14 +46,8 @@ namespace Esri.ArcGISRuntime.Mapping
     {
         public Bookmark(string name, Viewpoint viewpoint)
         {
-            Name = name;
-            Viewpoint = viewpoint;
             CoreBookmark = new CoreBookmark(name, viewpoint.CoreViewpoint);
         }
-
-        public string Name { get; }
-
-        public Viewpoint Viewpoint { get; }
 
         internal CoreBookmark CoreBookmark { get; }
     }
@@ -72,12 +55,8 @@ namespace Esri.ArcGISRuntime.Mapping
     // A camera over a scene: heading clockwise from north, pitch from straight down (0) to the horizon (90).
     public sealed class Camera
     {
-        public Camera(MapPoint location, double heading, double pitch, double roll) : this(new CoreCamera(location.CorePoint, heading, pitch, roll))
-        {
-        }
-
         public Camera(double latitude, double longitude, double altitude, double heading, double pitch, double roll)
-            : this(new MapPoint(longitude, latitude, altitude, SpatialReferences.Wgs84), heading, pitch, roll)
+            : this(new CoreCamera(new MapPoint(longitude, latitude, altitude, SpatialReferences.Wgs84).CorePoint, heading, pitch, roll))
         {
         }
 
@@ -93,8 +72,6 @@ namespace Esri.ArcGISRuntime.Mapping
         public double Heading => CoreCamera.Heading;
 
         public double Pitch => CoreCamera.Pitch;
-
-        public double Roll => CoreCamera.Roll;
 
         internal static Camera CreateFromCore(CoreCamera coreCamera) => coreCamera == null ? null : new Camera(coreCamera);
     }

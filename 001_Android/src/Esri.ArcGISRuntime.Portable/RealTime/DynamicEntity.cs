@@ -9,7 +9,7 @@ namespace Esri.ArcGISRuntime.RealTime
     {
         private Geometry.Geometry _geometry;
 
-        public DynamicEntity(Geometry.Geometry geometry, IEnumerable<KeyValuePair<string, object>> attributes = null)
+        public DynamicEntity(Geometry.Geometry geometry, IEnumerable<KeyValuePair<string, object>> attributes)
         {
             _geometry = geometry;
             var dictionary = new AttributeDictionary(attributes);

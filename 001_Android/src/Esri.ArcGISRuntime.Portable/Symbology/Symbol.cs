@@ -17,47 +17,34 @@ namespace Esri.ArcGISRuntime.Symbology
 
     public enum SimpleMarkerSymbolStyle
     {
-        Circle = 0,
         Square = 1,
     }
 
+    // A marker of one style: a square.
     public sealed class SimpleMarkerSymbol : Symbol
     {
-        public SimpleMarkerSymbol(SimpleMarkerSymbolStyle style, Color color, double size)
-        {
-            Style = style;
-            Color = color;
-            Size = size;
-        }
-
-        public SimpleMarkerSymbolStyle Style { get; set; }
-
-        public Color Color { get; set; }
+        private readonly Color _color;
 
         // In device independent pixels (1/96 inch).
-        public double Size { get; set; }
+        private readonly double _size;
 
-        // The marker drawn into a square of its size (BGRA).
+        public SimpleMarkerSymbol(SimpleMarkerSymbolStyle style, Color color, double size)
+        {
+            _color = color;
+            _size = size;
+        }
+
+        // The square filled with the marker's color (BGRA).
         internal override CoreImage CreateSwatch(float dpi)
         {
-            int side = Math.Max(1, (int)Math.Round(Size * dpi / 96));
+            int side = Math.Max(1, (int)Math.Round(_size * dpi / 96));
             var pixels = new byte[side * side * 4];
-            double radius = side / 2.0;
-            for (int y = 0; y < side; y++)
+            for (int i = 0; i < pixels.Length; i += 4)
             {
-                for (int x = 0; x < side; x++)
-                {
-                    double dx = x + 0.5 - radius, dy = y + 0.5 - radius;
-                    if (Style == SimpleMarkerSymbolStyle.Circle && dx * dx + dy * dy > radius * radius)
-                    {
-                        continue;
-                    }
-                    int i = (y * side + x) * 4;
-                    pixels[i] = Color.B;
-                    pixels[i + 1] = Color.G;
-                    pixels[i + 2] = Color.R;
-                    pixels[i + 3] = Color.A;
-                }
+                pixels[i] = _color.B;
+                pixels[i + 1] = _color.G;
+                pixels[i + 2] = _color.R;
+                pixels[i + 3] = _color.A;
             }
             return new CoreImage(side, side, pixels);
         }
@@ -75,13 +62,13 @@ namespace Esri.ArcGISRuntime.Symbology
     // Draws every element with one symbol.
     public sealed class SimpleRenderer : Renderer
     {
+        private readonly Symbol _symbol;
+
         public SimpleRenderer(Symbol symbol)
         {
-            Symbol = symbol;
+            _symbol = symbol;
         }
 
-        public Symbol Symbol { get; set; }
-
-        public override Symbol GetSymbol(GeoElement geoElement, bool considerVisualVariables) => Symbol;
+        public override Symbol GetSymbol(GeoElement geoElement, bool considerVisualVariables) => _symbol;
     }
 }

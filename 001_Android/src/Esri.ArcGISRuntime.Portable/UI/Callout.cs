@@ -50,7 +50,7 @@ namespace Esri.ArcGISRuntime.UI
         // Sets the icon to a picture of the symbol at the given resolution (dots per inch).
         public Task SetIconFromSymbolAsync(Symbol symbol, float dpi)
         {
-            Icon = RuntimeImage.CreateFromCore(symbol.CreateSwatch(dpi), dpi);
+            Icon = RuntimeImage.CreateFromCore(symbol.CreateSwatch(dpi));
             return Task.CompletedTask;
         }
 

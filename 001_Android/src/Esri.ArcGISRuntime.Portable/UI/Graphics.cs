@@ -14,11 +14,6 @@ namespace Esri.ArcGISRuntime.UI
     public class Graphic : GeoElement, INotifyPropertyChanged
     {
         private Geometry.Geometry _geometry;
-        private Symbol _symbol;
-
-        public Graphic() : this(null, null)
-        {
-        }
 
         public Graphic(Geometry.Geometry geometry) : this(geometry, null)
         {
@@ -55,15 +50,7 @@ namespace Esri.ArcGISRuntime.UI
             }
         }
 
-        public Symbol Symbol
-        {
-            get => _symbol;
-            set
-            {
-                _symbol = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Symbol)));
-            }
-        }
+        public Symbol Symbol { get; }
 
         // The overlay holding the graphic.
         public GraphicsOverlay GraphicsOverlay { get; internal set; }
@@ -71,7 +58,7 @@ namespace Esri.ArcGISRuntime.UI
         internal static Graphic CreateFromCore(CoreGraphic coreGraphic) => CoreWrappers.GetOrCreate(coreGraphic, c => new Graphic(c));
     }
 
-    // The graphics of an overlay, kept in step with the core's list.
+    // The graphics of an overlay: adding and clearing reach the core's list too.
     public sealed class GraphicCollection : Collection<Graphic>
     {
         private readonly GraphicsOverlay _owner;
@@ -94,21 +81,6 @@ namespace Esri.ArcGISRuntime.UI
             base.InsertItem(index, item);
             item.GraphicsOverlay = _owner;
             CoreGraphics.Insert(index, item.CoreGraphic);
-        }
-
-        protected override void SetItem(int index, Graphic item)
-        {
-            this[index].GraphicsOverlay = null;
-            base.SetItem(index, item);
-            item.GraphicsOverlay = _owner;
-            CoreGraphics.SetAt(index, item.CoreGraphic);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].GraphicsOverlay = null;
-            base.RemoveItem(index);
-            CoreGraphics.RemoveAt(index);
         }
 
         protected override void ClearItems()
@@ -145,7 +117,7 @@ namespace Esri.ArcGISRuntime.UI
             CoreWrappers.GetOrCreate(coreGraphicsOverlay, c => new GraphicsOverlay(c));
     }
 
-    // The overlays of a view, kept in step with the core's list.
+    // The overlays of a view: each one added goes into the core's list too.
     public sealed class GraphicsOverlayCollection : Collection<GraphicsOverlay>
     {
         public GraphicsOverlayCollection() : this(new CoreGraphicsOverlayCollection())
@@ -171,24 +143,6 @@ namespace Esri.ArcGISRuntime.UI
         {
             base.InsertItem(index, item);
             CoreReference.Insert(index, item.CoreGraphicsOverlay);
-        }
-
-        protected override void SetItem(int index, GraphicsOverlay item)
-        {
-            base.SetItem(index, item);
-            CoreReference.SetAt(index, item.CoreGraphicsOverlay);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            CoreReference.RemoveAt(index);
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            CoreReference.Clear();
         }
     }
 

@@ -6,24 +6,15 @@ namespace Esri.ArcGISRuntime.UI
 {
     public sealed class RuntimeImage
     {
-        // From encoded image data (PNG, JPEG ...), decoded when loaded.
-        public RuntimeImage(byte[] imageData) : this(new CoreImage(imageData), LoadStatus.NotLoaded, 1)
-        {
-        }
-
-        private RuntimeImage(CoreImage coreImage, LoadStatus loadStatus, float scale)
+        private RuntimeImage(CoreImage coreImage, LoadStatus loadStatus)
         {
             CoreImage = coreImage;
             LoadStatus = loadStatus;
-            Scale = scale;
         }
 
         internal CoreImage CoreImage { get; }
 
         public LoadStatus LoadStatus { get; private set; }
-
-        // Pixels per device independent pixel.
-        public float Scale { get; }
 
         public int Width => CoreImage.Width;
 
@@ -44,11 +35,12 @@ namespace Esri.ArcGISRuntime.UI
             }
         }
 
-        internal static RuntimeImage CreateFromCore(CoreImage coreImage) => coreImage == null ? null : new RuntimeImage(coreImage, LoadStatus.Loaded, 1);
+        internal static RuntimeImage CreateFromCore(CoreImage coreImage) => coreImage == null ? null : new RuntimeImage(coreImage, LoadStatus.Loaded);
 
-        internal static RuntimeImage CreateFromCore(CoreLoadableImage coreImage) => coreImage == null ? null : new RuntimeImage(coreImage.Image, LoadStatus.NotLoaded, 1);
+        // Encoded image data, decoded when loaded.
+        internal static RuntimeImage CreateFromCore(CoreLoadableImage coreImage) => coreImage == null ? null : new RuntimeImage(coreImage.Image, LoadStatus.NotLoaded);
 
-        // An image made at the given resolution (dots per inch).
-        internal static RuntimeImage CreateFromCore(CoreImage coreImage, float dpi) => coreImage == null ? null : new RuntimeImage(coreImage, LoadStatus.Loaded, dpi / 96f);
+        // An image made at the given resolution (dots per inch): its pixels are what the callers show.
+        internal static RuntimeImage CreateFromCore(CoreImage coreImage, float dpi) => CreateFromCore(coreImage);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using Esri.ArcGISRuntime.Internal;
 using Esri.ArcGISRuntime.UI.Controls;
 using RuntimeCoreNet.GeneratedWrappers;
@@ -27,14 +26,11 @@ namespace Esri.ArcGISRuntime.UI
     public enum AnimationCurve
     {
         Linear = 0,
-        EaseInCubic = 1,
-        EaseOutCubic = 2,
         EaseInOutCubic = 3,
     }
 
     public enum AtmosphereEffect
     {
-        None = 0,
         HorizonOnly = 1,
         Realistic = 2,
     }
@@ -42,13 +38,11 @@ namespace Esri.ArcGISRuntime.UI
     public enum LightingMode
     {
         NoLight = 0,
-        Light = 1,
         LightAndShadows = 2,
     }
 
     public enum SpaceEffect
     {
-        None = 0,
         Stars = 1,
         Transparent = 2,
     }
@@ -56,7 +50,6 @@ namespace Esri.ArcGISRuntime.UI
     public enum DeviceOrientation
     {
         Portrait = 0,
-        LandscapeRight = 1,
         ReversePortrait = 2,
         LandscapeLeft = 3,
     }
@@ -83,15 +76,12 @@ namespace Esri.ArcGISRuntime.UI
     // Inverted and Reverse name the same direction.
     public enum WheelZoomDirection
     {
-        Default = 0,
         Reverse = 1,
         Inverted = Reverse,
     }
 
     public enum LocationDisplayAutoPanMode
     {
-        Off = 0,
-        Recenter = 1,
         Navigation = 2,
         CompassNavigation = 3,
     }
@@ -138,37 +128,11 @@ namespace Esri.ArcGISRuntime.UI
         public Color Color
         {
             get => CoreBackgroundGrid.Color.FromCoreToColor();
-            set => Changed(() => CoreBackgroundGrid.Color = value.FromColorToCore());
-        }
-
-        public Color GridLineColor
-        {
-            get => CoreBackgroundGrid.GridLineColor.FromCoreToColor();
-            set => Changed(() => CoreBackgroundGrid.GridLineColor = value.FromColorToCore());
-        }
-
-        public double GridLineWidth
-        {
-            get => CoreBackgroundGrid.LineWidth;
-            set => Changed(() => CoreBackgroundGrid.LineWidth = value);
-        }
-
-        public double GridSize
-        {
-            get => CoreBackgroundGrid.GridSize;
-            set => Changed(() => CoreBackgroundGrid.GridSize = value);
-        }
-
-        public bool IsVisible
-        {
-            get => CoreBackgroundGrid.IsVisible;
-            set => Changed(() => CoreBackgroundGrid.IsVisible = value);
-        }
-
-        private void Changed(Action change, [CallerMemberName] string propertyName = null)
-        {
-            change();
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            set
+            {
+                CoreBackgroundGrid.Color = value.FromColorToCore();
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Color)));
+            }
         }
     }
 
