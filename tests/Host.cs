@@ -1,15 +1,20 @@
 using System;
+using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Android.OS;
 using Android.Views;
+using Esri.ArcGISRuntime.UI;
+using Esri.ArcGISRuntime.UI.Controls;
 
 namespace Tests
 {
     // Does the host's part for the view tests: lays views out as a window does, sends touches as a touch screen
     // does (event times on the uptime clock), and waits for what other threads report (the main looper, the
-    // rendering thread, gesture timeouts).
+    // rendering thread, gesture timeouts). It also reads what only the core view holds, as a tracing tool does.
     static class Host
     {
         public static readonly TimeSpan Timeout = TimeSpan.FromSeconds(15);
@@ -18,6 +23,16 @@ namespace Tests
         {
             view.Measure(View.MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.Exactly));
             view.Layout(0, 0, width, height);
+            return view;
+        }
+
+        // Lays a map or scene view out (through the given thread, else this one) and waits until it reports a frame drawn.
+        public static T Drawn<T>(T view, Action<Action> on = null) where T : GeoView
+        {
+            var completed = false;
+            view.DrawStatusChanged += (s, e) => completed |= e.Status == DrawStatus.Completed;
+            (on ?? (a => a()))(() => LayOut(view));
+            WaitUntil(() => completed, "the view has drawn");
             return view;
         }
 
@@ -74,6 +89,27 @@ namespace Tests
             Touch(view, MotionEventActions.Up, start, end, to.A);
         }
 
+        // Presses a finger down and waits for the view to report it held.
+        public static long Press(GeoView view, float x, float y)
+        {
+            var held = false;
+            EventHandler<GeoViewInputEventArgs> holding = (s, e) => held = true;
+            view.GeoViewHolding += holding;
+            var start = SystemClock.UptimeMillis();
+            Touch(view, MotionEventActions.Down, start, start, (x, y));
+            WaitUntil(() => held, "the finger is held");
+            view.GeoViewHolding -= holding;
+            return start;
+        }
+
+        // Two fingers 400 px apart across a point, turned by an angle (degrees, clockwise) and spread to a span,
+        // their middle moved right by a shift.
+        public static void Twist(View view, float x, float y, double degrees, float span = 400, float shift = 0)
+        {
+            float dx = (float)(span / 2 * Math.Cos(degrees * Math.PI / 180)), dy = (float)(span / 2 * Math.Sin(degrees * Math.PI / 180));
+            TwoFingers(view, ((x - 200, y), (x + 200, y)), ((x + shift - dx, y - dy), (x + shift + dx, y + dy)));
+        }
+
         // Two fingers put down and lifted together.
         public static void TwoFingerTap(View view, (float X, float Y) a, (float X, float Y) b)
             => TwoFingers(view, (a, b), (a, b), steps: 0);
@@ -94,5 +130,32 @@ namespace Tests
         }
 
         static (float, float) Lerp((float X, float Y) a, (float X, float Y) b, float t) => (a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
+
+        public static ConcurrentQueue<string> PropertyChanges(INotifyPropertyChanged source)
+        {
+            var names = new ConcurrentQueue<string>();
+            source.PropertyChanged += (s, e) => names.Enqueue(e.PropertyName);
+            return names;
+        }
+
+        // What only the core view, the rendering thread or an SDK type's core holds.
+        public static object Internal(object owner, string name)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            for (var type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                if (type.GetProperty(name, flags) is PropertyInfo property)
+                {
+                    return property.GetValue(owner);
+                }
+                if (type.GetField(name, flags) is FieldInfo field)
+                {
+                    return field.GetValue(owner);
+                }
+            }
+            throw new MissingMemberException(owner.GetType().Name, name);
+        }
+
+        public static object Core(GeoView view, string name) => Internal(Internal(view, "CoreGeoView"), name);
     }
 }

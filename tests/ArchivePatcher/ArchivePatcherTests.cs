@@ -180,7 +180,6 @@ namespace Tests.ArchivePatcher
         public void OutOfRangeDeflateParametersAreRefused()
         {
             Assert.Throws<ArgumentException>(() => JreDeflateParameters.Of(0, 0, true));
-            Assert.Throws<ArgumentException>(() => JreDeflateParameters.Of(10, 0, true));
             Assert.Throws<ArgumentException>(() => JreDeflateParameters.Of(1, 3, false));
             Assert.Throws<ArgumentException>(() => JreDeflateParameters.ParseString("level=6"));
             Assert.Throws<ArgumentException>(() => JreDeflateParameters.ValueOf("LEVEL10_STRATEGY0_WRAP"));

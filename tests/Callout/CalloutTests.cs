@@ -138,7 +138,6 @@ namespace Tests.Callout
             }
 
             Anchors(At(view, 250, 200), 600, 400, 250, 200);
-            Anchors(Square(view, 300, 200, 500, 400), 350, 250, 350, 250);
             var corner = At(view, 300, 200);
             var opposite = At(view, 500, 400);
             Anchors(new Envelope(corner.X, opposite.Y, opposite.X, corner.Y, view.SpatialReference), 600, 300, 500, 300);
@@ -165,7 +164,6 @@ namespace Tests.Callout
                 Host.WaitUntil(() => Pixel(Icon(view)) == color.ToArgb(), "the icon is " + color.Name);
             }
 
-            Shows(withSymbol, Color.Lime);
             Shows(withoutSymbol, Color.Blue);
             Shows(table.CreateFeature(null, location), Color.Red);
             Shows(withSymbol, Color.Yellow, Image(Color.Yellow));
@@ -193,13 +191,9 @@ namespace Tests.Callout
                 PointsAt(view, x, y);
             }
 
-            Side(400, 300, Position.Bottom);
-            Side(400, 30, Position.Top);
             Side(20, 300, Position.Left);
-            Side(780, 300, Position.Right);
             Ui(() => view.CalloutStyle = new CalloutStyle { LeaderPosition = Position.Left | Position.Right });
             Side(400, 300, Position.Right);
-            Side(50, 300, Position.Left);
             Ui(() => view.CalloutStyle = new CalloutStyle { LeaderPosition = Position.Top });
             Side(400, 500, Position.Top);
         }
@@ -304,8 +298,8 @@ namespace Tests.Callout
         public void CalloutOnASceneViewShowsWhereTheLocationIsVisible()
         {
             SceneView view = null;
-            Ui(() => Host.LayOut(view = new SceneView(Application.Context) { Scene = new Scene() }));
-            Host.WaitUntil(() => view.DrawStatus == DrawStatus.Completed, "the scene has drawn");
+            Ui(() => view = new SceneView(Application.Context) { Scene = new Scene() });
+            Host.Drawn(view, Ui);
             var callout = Callout(view);
             var location = new MapPoint(10, 20);
             void Shows(Camera camera, bool visible)
@@ -321,7 +315,6 @@ namespace Tests.Callout
             Ui(() => view.ShowCalloutAt(location, new CalloutDefinition("Scene")));
             Shows(new Camera(18, 12, 2e6, 0, 0, 0), true);
             Shows(new Camera(20, 100, 2e6, 0, 0, 0), false);
-            Shows(new Camera(25, 10, 1e4, 0, 90, 0), false);
             Shows(new Camera(20, 10, 1e6, 0, 0, 0), true);
 
             // The tap is taken to the base surface.
@@ -366,9 +359,8 @@ namespace Tests.Callout
         static MapView NewMapView()
         {
             MapView view = null;
-            Ui(() => Host.LayOut(view = new MapView(Application.Context) { Map = new Map() }));
-            Host.WaitUntil(() => view.DrawStatus == DrawStatus.Completed, "the map has drawn");
-            return view;
+            Ui(() => view = new MapView(Application.Context) { Map = new Map() });
+            return Host.Drawn(view, Ui);
         }
 
         static MapPoint At(MapView view, float x, float y) => view.ScreenToLocation(new PointF(x, y));

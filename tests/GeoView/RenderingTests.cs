@@ -4,30 +4,16 @@ using Esri.ArcGISRuntime.UI;
 using Esri.ArcGISRuntime.UI.Controls;
 using Xunit;
 
-namespace Tests.GeoView
+namespace Tests.GeoViews
 {
     public class RenderingTests
     {
         [Fact]
         public void MapViewWithAMapDrawsToCompletion()
-        {
-            var view = new MapView(Application.Context) { Map = new Map() };
-            var completed = false;
-            view.DrawStatusChanged += (s, e) => completed |= e.Status == DrawStatus.Completed;
-            Host.LayOut(view);
-            Host.WaitUntil(() => completed, "the map view has drawn");
-            Assert.Equal(DrawStatus.Completed, view.DrawStatus);
-        }
+            => Assert.Equal(DrawStatus.Completed, Host.Drawn(new MapView(Application.Context) { Map = new Map() }).DrawStatus);
 
         [Fact]
         public void SceneViewWithASceneDrawsToCompletion()
-        {
-            var view = new SceneView(Application.Context) { Scene = new Scene() };
-            var completed = false;
-            view.DrawStatusChanged += (s, e) => completed |= e.Status == DrawStatus.Completed;
-            Host.LayOut(view);
-            Host.WaitUntil(() => completed, "the scene view has drawn");
-            Assert.Equal(DrawStatus.Completed, view.DrawStatus);
-        }
+            => Assert.Equal(DrawStatus.Completed, Host.Drawn(new SceneView(Application.Context) { Scene = new Scene() }).DrawStatus);
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics.Tracing;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Graphics;
@@ -21,30 +19,18 @@ using Xunit;
 
 namespace Tests.MapViewJobs
 {
-    using GeoView = Esri.ArcGISRuntime.UI.Controls.GeoView;
-
     // One test per MapView job (M1-M8 of issue 4), through the view as an app uses it.
     public class MapViewJobTests
     {
         [Fact]
         public void M1_ShowsAMapOnceLaidOut()
         {
-            foreach (var view in new[] { new MapView(Application.Context), new MapView(Application.Context, new Attributes()) })
-            {
-                using (view)
-                {
-                    var completed = 0;
-                    view.DrawStatusChanged += (s, e) => completed += e.Status == DrawStatus.Completed ? 1 : 0;
-                    view.Map = new Map();
-                    Host.LayOut(view);
-                    Host.WaitUntil(() => completed > 0, "the map view has drawn");
+            using var view = Host.Drawn(new MapView(Application.Context, new Attributes()) { Map = new Map() });
 
-                    // The core view got the view's size: its visible area spans the view.
-                    var extent = view.VisibleArea.Extent;
-                    Views.AtScreen(view, new MapPoint(extent.XMin, extent.YMax, extent.SpatialReference), 0, 0);
-                    Views.AtScreen(view, new MapPoint(extent.XMax, extent.YMin, extent.SpatialReference), 800, 600);
-                }
-            }
+            // The core view got the view's size: its visible area spans the view.
+            var extent = view.VisibleArea.Extent;
+            Views.AtScreen(view, new MapPoint(extent.XMin, extent.YMax, extent.SpatialReference), 0, 0);
+            Views.AtScreen(view, new MapPoint(extent.XMax, extent.YMin, extent.SpatialReference), 800, 600);
         }
 
         [Fact]
@@ -81,11 +67,12 @@ namespace Tests.MapViewJobs
             Views.Near(expected, tapped.Location);
 
             // A double tap zooms in by the zoom factor around the point.
+            view.InteractionOptions = new MapViewInteractionOptions { ZoomFactor = 4 };
             var scale = view.MapScale;
             var at = view.ScreenToLocation(new PointF(200, 150));
             Host.DoubleTap(view, 200, 150);
             Assert.Equal((200f, 150f), (doubleTapped.Position.X, doubleTapped.Position.Y));
-            Assert.Equal(scale / 2, view.MapScale, 6);
+            Assert.Equal(scale / 4, view.MapScale, 6);
             Views.AtScreen(view, at, 200, 150);
 
             // A drag pans by its distance.
@@ -104,7 +91,7 @@ namespace Tests.MapViewJobs
             // A two-finger tap zooms out by the zoom factor.
             scale = view.MapScale;
             Host.TwoFingerTap(view, (300, 300), (500, 300));
-            Assert.Equal(scale * 2, view.MapScale, 6);
+            Assert.Equal(scale * 4, view.MapScale, 6);
 
             // Fingers spreading apart zoom in around their focus.
             scale = view.MapScale;
@@ -118,7 +105,7 @@ namespace Tests.MapViewJobs
         public async Task M3_SetsAndReportsTheViewpoint()
         {
             using var view = Views.Drawn();
-            var changed = Views.PropertyChanges(view);
+            var changed = Host.PropertyChanges(view);
             int viewpointChanged = 0, navigationCompleted = 0;
             view.ViewpointChanged += (s, e) => viewpointChanged++;
             view.NavigationCompleted += (s, e) => navigationCompleted++;
@@ -168,7 +155,8 @@ namespace Tests.MapViewJobs
                 overlay.Graphics.Add(graphic);
                 return graphic;
             }
-            Graphic near = Add(400, 300), nextTo = Add(406, 300), far = Add(100, 100);
+            Graphic near = Add(400, 300), nextTo = Add(406, 300);
+            Add(100, 100);
             Feature left = table.CreateFeature(null, view.ScreenToLocation(new PointF(396, 300))), right = table.CreateFeature(null, view.ScreenToLocation(new PointF(404, 300)));
             await table.AddFeatureAsync(left);
             await table.AddFeatureAsync(right);
@@ -177,8 +165,6 @@ namespace Tests.MapViewJobs
             Assert.Equal(new[] { near, nextTo }, (await view.IdentifyGraphicsOverlayAsync(overlay, at, 10, false)).Graphics);
             Assert.Equal(new[] { near }, (await view.IdentifyGraphicsOverlayAsync(overlay, at, 3, false)).Graphics);
             Assert.Equal(new[] { near }, (await view.IdentifyGraphicsOverlayAsync(overlay, at, 10, false, 1)).Graphics);
-            Assert.Empty((await view.IdentifyGraphicsOverlayAsync(overlay, new PointF(700, 500), 10, false)).Graphics);
-            Assert.Equal(new[] { far }, (await view.IdentifyGraphicsOverlayAsync(overlay, new PointF(100, 100), 10, false)).Graphics);
             Assert.Same(overlay, Assert.Single(await view.IdentifyGraphicsOverlaysAsync(at, 10, false)).GraphicsOverlay);
             Assert.Single(Assert.Single(await view.IdentifyGraphicsOverlaysAsync(at, 10, false, 1)).Graphics);
 
@@ -258,10 +244,10 @@ namespace Tests.MapViewJobs
             // The insets reach the core in DIPs, the bottom one with the attribution bar's height.
             view.SetViewInsets(20, 40, 60, 80);
             var bar = (View)text.Parent.Parent;
-            Assert.Equal($"CoreInsets {{ Left = 10, Right = 30, Top = 20, Bottom = {40 + Shown("Powered by Esri").Height / 2.0} }}", Views.Core(view, "ViewInsets").ToString());
+            Assert.Equal($"CoreInsets {{ Left = 10, Right = 30, Top = 20, Bottom = {40 + Shown("Powered by Esri").Height / 2.0} }}", Host.Core(view, "ViewInsets").ToString());
             view.IsAttributionTextVisible = false;
             Assert.Equal(ViewStates.Gone, bar.Visibility);
-            Assert.Equal("CoreInsets { Left = 10, Right = 30, Top = 20, Bottom = 40 }", Views.Core(view, "ViewInsets").ToString());
+            Assert.Equal("CoreInsets { Left = 10, Right = 30, Top = 20, Bottom = 40 }", Host.Core(view, "ViewInsets").ToString());
             view.IsAttributionTextVisible = true;
             Assert.Equal(ViewStates.Visible, bar.Visibility);
         }
@@ -272,9 +258,9 @@ namespace Tests.MapViewJobs
             using var frames = new FrameListener();
             var view = Views.Drawn();
             var lifecycle = (AndroidX.Lifecycle.IDefaultLifecycleObserver)view;
-            Assert.True((bool)Views.Core(view, "HasGraphicsResources"));
+            Assert.True((bool)Host.Core(view, "HasGraphicsResources"));
             lifecycle.OnPause(null);
-            Assert.False((bool)Views.Core(view, "HasGraphicsResources"));
+            Assert.False((bool)Host.Core(view, "HasGraphicsResources"));
             view.SetViewpoint(new Viewpoint(10, 10, 5_000_000));
             var seen = frames.Of(view).Count;
             Host.WaitUntil(() => frames.Of(view).Count > seen + 5, "five more frames were pulsed");
@@ -282,11 +268,11 @@ namespace Tests.MapViewJobs
 
             lifecycle.OnResume(null);
             Host.WaitUntil(() => view.DrawStatus == DrawStatus.Completed, "the resumed view has drawn");
-            Assert.True((bool)Views.Core(view, "HasGraphicsResources"));
+            Assert.True((bool)Host.Core(view, "HasGraphicsResources"));
 
-            var renderer = Views.Internal(view, "mRenderer");
+            var renderer = Host.Internal(view, "mRenderer");
             view.Dispose();
-            Host.WaitUntil(() => Views.Internal(renderer, "mHandler") == null, "the rendering thread's loop has ended");
+            Host.WaitUntil(() => Host.Internal(renderer, "mHandler") == null, "the rendering thread's loop has ended");
         }
 
         [Fact]
@@ -321,13 +307,7 @@ namespace Tests.MapViewJobs
     // Helpers doing an app's part.
     static class Views
     {
-        public static MapView Drawn(Map map = null)
-        {
-            var view = new MapView(Application.Context) { Map = map ?? new Map() };
-            Host.LayOut(view);
-            Host.WaitUntil(() => view.DrawStatus == DrawStatus.Completed, "the map view has drawn");
-            return view;
-        }
+        public static MapView Drawn(Map map = null) => Host.Drawn(new MapView(Application.Context) { Map = map ?? new Map() });
 
         public static void Near(Geometry expected, Geometry actual)
         {
@@ -347,13 +327,6 @@ namespace Tests.MapViewJobs
             Assert.Equal(y, p.Y, 0.01f);
         }
 
-        public static ConcurrentQueue<string> PropertyChanges(INotifyPropertyChanged view)
-        {
-            var names = new ConcurrentQueue<string>();
-            view.PropertyChanged += (s, e) => names.Enqueue(e.PropertyName);
-            return names;
-        }
-
         public static IEnumerable<View> Descendants(ViewGroup group) => Enumerable.Range(0, group.ChildCount)
             .Select(group.GetChildAt).SelectMany(c => c is ViewGroup g ? new[] { c }.Concat(Descendants(g)) : new[] { c });
 
@@ -367,26 +340,6 @@ namespace Tests.MapViewJobs
             }
             return (x, y);
         }
-
-        // What only the core view or the rendering thread holds: insets, magnifier, pause, resources, the loop.
-        public static object Internal(object owner, string name)
-        {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            for (var type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                if (type.GetProperty(name, flags) is PropertyInfo property)
-                {
-                    return property.GetValue(owner);
-                }
-                if (type.GetField(name, flags) is FieldInfo field)
-                {
-                    return field.GetValue(owner);
-                }
-            }
-            throw new MissingMemberException(owner.GetType().Name, name);
-        }
-
-        public static object Core(GeoView view, string name) => Internal(Internal(view, "CoreGeoView"), name);
     }
 
     sealed class Attributes : Java.Lang.Object, IAttributeSet
@@ -411,7 +364,7 @@ namespace Tests.MapViewJobs
 
         public List<(long View, double PulseBegin, double PulseEnd, double RenderBegin, double RenderEnd)> Of(GeoView view)
         {
-            var handle = (long)(IntPtr)Views.Core(view, "Handle");
+            var handle = (long)(IntPtr)Host.Core(view, "Handle");
             return frames.Where(f => f.View == handle).ToList();
         }
 

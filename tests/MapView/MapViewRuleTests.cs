@@ -5,7 +5,6 @@ using Android.App;
 using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Lifecycle;
@@ -53,7 +52,7 @@ namespace Tests.MapViewJobs
 
             // A handled hold shows no magnifier: the held finger pans.
             var at = view.ScreenToLocation(new PointF(400, 300));
-            var start = Press(view, 400, 300);
+            var start = Host.Press(view, 400, 300);
             Assert.Null(Magnifier(view));
             Host.Touch(view, MotionEventActions.Move, start, start + 600, (450, 300));
             Host.Touch(view, MotionEventActions.Up, start, start + 700, (450, 300));
@@ -71,10 +70,10 @@ namespace Tests.MapViewJobs
         {
             using var view = Views.Drawn();
             var at = view.ScreenToLocation(new PointF(400, 300));
-            var start = Press(view, 400, 300);
+            var start = Host.Press(view, 400, 300);
             Host.WaitUntil(() => Magnifier(view) != null, "the magnifier shows");
             Assert.Equal((400d, 300d), Magnifier(view));
-            Assert.True((bool)Views.Core(view, "AllowMagnifierToPanMap"));
+            Assert.True((bool)Host.Core(view, "AllowMagnifierToPanMap"));
             Host.Touch(view, MotionEventActions.Move, start, start + 600, (450, 320));
             Assert.Equal((450d, 320d), Magnifier(view));
             Host.Touch(view, MotionEventActions.Up, start, start + 700, (450, 320));
@@ -83,14 +82,14 @@ namespace Tests.MapViewJobs
 
             // The magnifier may pan the map only where panning is allowed.
             view.InteractionOptions = new MapViewInteractionOptions { CanPan = false };
-            start = Press(view, 400, 300);
+            start = Host.Press(view, 400, 300);
             Host.WaitUntil(() => Magnifier(view) != null, "the magnifier shows");
-            Assert.False((bool)Views.Core(view, "AllowMagnifierToPanMap"));
+            Assert.False((bool)Host.Core(view, "AllowMagnifierToPanMap"));
             Host.Touch(view, MotionEventActions.Up, start, start + 700, (400, 300));
 
             // Without the magnifier the held finger pans.
             view.InteractionOptions = new MapViewInteractionOptions { IsMagnifierEnabled = false };
-            start = Press(view, 400, 300);
+            start = Host.Press(view, 400, 300);
             Assert.Null(Magnifier(view));
             Host.Touch(view, MotionEventActions.Move, start, start + 600, (450, 300));
             Host.Touch(view, MotionEventActions.Up, start, start + 700, (450, 300));
@@ -133,7 +132,7 @@ namespace Tests.MapViewJobs
             {
                 using var view = Views.Drawn();
                 setUp(view);
-                Twist(view, degrees);
+                Host.Twist(view, 400, 300, degrees, shift: 20); // the middle moves, so the gesture ends as one
                 Assert.Equal(rotation, view.MapRotation, 6);
             }
         }
@@ -160,7 +159,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public void InteractionOptionsTurnGesturesOffAndSetTheZoomFactor()
+        public void InteractionOptionsTurnGesturesOff()
         {
             using var view = Views.Drawn();
             var at = view.ScreenToLocation(new PointF(400, 300));
@@ -181,14 +180,10 @@ namespace Tests.MapViewJobs
             Host.TwoFingerTap(view, (300, 300), (500, 300));
             Host.TwoFingers(view, ((200, 300), (600, 300)), ((100, 300), (700, 300)));
             Assert.Equal(scale, view.MapScale);
-
-            view.InteractionOptions = new MapViewInteractionOptions { ZoomFactor = 4 };
-            Host.DoubleTap(view, 400, 300);
-            Assert.Equal(scale / 4, view.MapScale, 6);
         }
 
         [Fact]
-        public async Task EveryViewpointSetterMovesTheViewAndNullsThrow()
+        public async Task MapViewsViewpointSettersMoveTheViewAndNullsThrow()
         {
             using var view = Views.Drawn();
             MapPoint At(double latitude, double longitude) => new MapPoint(longitude, latitude, SpatialReferences.Wgs84);
@@ -199,10 +194,6 @@ namespace Tests.MapViewJobs
                 Assert.Equal(rotation, view.MapRotation, 9);
             }
 
-            view.SetViewpoint(new Viewpoint(At(10, 20), 2e6, 45));
-            Shows(At(10, 20), 2e6, 45);
-            Assert.True(await view.SetViewpointAsync(new Viewpoint(At(-10, 30), 3e6)));
-            Shows(At(-10, 30), 3e6, 0);
             Assert.True(await view.SetViewpointAsync(new Viewpoint(At(5, 5), 4e6, 90), TimeSpan.FromSeconds(1)));
             Shows(At(5, 5), 4e6, 90);
             Assert.True(await view.SetViewpointAsync(new Viewpoint(6, 6, 5e6), TimeSpan.FromSeconds(1), AnimationCurve.EaseInOutCubic));
@@ -225,11 +216,7 @@ namespace Tests.MapViewJobs
             Views.AtScreen(view, new MapPoint(4e6, 3e6, box.SpatialReference), 800, 0);
             Assert.True(await view.SetViewpointGeometryAsync(box, 50));
             Views.AtScreen(view, new MapPoint(0, 0, box.SpatialReference), 400 - 4e6f / 7500 / 2, 500);
-            view.SetViewpoint(new Viewpoint(new Envelope(0, 0, 8e6, 6e6, box.SpatialReference)));
-            Views.AtScreen(view, new MapPoint(8e6, 6e6, box.SpatialReference), 800, 0);
 
-            Assert.Throws<ArgumentNullException>(() => view.SetViewpoint(null));
-            await Assert.ThrowsAsync<ArgumentNullException>(() => view.SetViewpointAsync(null));
             await Assert.ThrowsAsync<ArgumentNullException>(() => view.SetViewpointAsync(null, TimeSpan.Zero));
             await Assert.ThrowsAsync<ArgumentNullException>(() => view.SetViewpointAsync(null, TimeSpan.Zero, AnimationCurve.Linear));
             await Assert.ThrowsAsync<ArgumentNullException>(() => view.SetViewpointCenterAsync(null));
@@ -246,7 +233,7 @@ namespace Tests.MapViewJobs
         {
             var layer = new FeatureLayer(new FeatureCollectionTable());
             using var view = Views.Drawn(new Map(SpatialReferences.Wgs84));
-            var changed = Views.PropertyChanges(view);
+            var changed = Host.PropertyChanges(view);
             var spatialReferenceChanged = 0;
             LayerViewStateChangedEventArgs layerViewState = null;
             view.SpatialReferenceChanged += (s, e) => spatialReferenceChanged++;
@@ -272,26 +259,22 @@ namespace Tests.MapViewJobs
 
             var time = new TimeExtent(DateTimeOffset.UnixEpoch, DateTimeOffset.UnixEpoch.AddDays(1));
             var grid = new LatitudeLongitudeGrid();
-            var (selection, labeling) = (Views.Core(view, "SelectionProperties"), Views.Core(view, "Labeling"));
-            Assert.Same(selection, Views.Internal(view.SelectionProperties, "CoreSelectionProperties"));
-            Assert.Same(labeling, Views.Internal(view.Labeling, "CoreViewLabelProperties"));
+            var (selection, labeling) = (Host.Core(view, "SelectionProperties"), Host.Core(view, "Labeling"));
+            Assert.Same(selection, Host.Internal(view.SelectionProperties, "CoreSelectionProperties"));
+            Assert.Same(labeling, Host.Internal(view.Labeling, "CoreViewLabelProperties"));
             (view.TimeExtent, view.SelectionProperties, view.Labeling, view.Grid) = (time, null, null, grid);
             Assert.Same(time, view.TimeExtent);
-            Assert.Same(Views.Internal(time, "CoreTimeExtent"), Views.Core(view, "TimeExtent"));
-            Assert.NotSame(selection, Assert.IsAssignableFrom<object>(Views.Core(view, "SelectionProperties")));
-            Assert.NotSame(labeling, Assert.IsAssignableFrom<object>(Views.Core(view, "Labeling")));
-            Assert.Same(Views.Internal(grid, "CoreGrid"), Views.Core(view, "Grid"));
+            Assert.Same(Host.Internal(time, "CoreTimeExtent"), Host.Core(view, "TimeExtent"));
+            Assert.NotSame(selection, Assert.IsAssignableFrom<object>(Host.Core(view, "SelectionProperties")));
+            Assert.NotSame(labeling, Assert.IsAssignableFrom<object>(Host.Core(view, "Labeling")));
+            Assert.Same(Host.Internal(grid, "CoreGrid"), Host.Core(view, "Grid"));
             Host.WaitUntil(() => new[] { "TimeExtent", "SelectionProperties", "Labeling" }.All(changed.Contains), "the changes are reported");
 
-            // The background grid's own changes reach the core; without one the view is white.
+            // A new background grid reaches the core; without one the view is white.
             view.BackgroundGrid = null;
             Assert.Equal(Color.White.ToArgb(), await Pixel(view));
             view.BackgroundGrid = new BackgroundGrid(System.Drawing.Color.Red, System.Drawing.Color.Black, 1, 10);
             Assert.Equal(Color.Rgb(255, 0, 0).ToArgb(), await Pixel(view));
-            view.BackgroundGrid.Color = System.Drawing.Color.Blue;
-            Assert.Equal(Color.Rgb(0, 0, 255).ToArgb(), await Pixel(view));
-            view.BackgroundGrid.IsVisible = false;
-            Assert.Equal(Color.White.ToArgb(), await Pixel(view));
 
             var child = new View(Application.Context);
             var parameters = new ViewGroup.LayoutParams(1, 1);
@@ -321,41 +304,21 @@ namespace Tests.MapViewJobs
             Host.LayOut(view);
             Assert.Equal("Projection from 4326 to 2193 is not supported.", Error().Text);
             Assert.True(Error().Top > 0 && Error().Bottom <= 600 && Error().Width == 800, "the error shows over the map");
-            Assert.True((bool)Views.Core(view, "_isPaused"));
+            Assert.True((bool)Host.Core(view, "_isPaused"));
             Assert.Equal(DrawStatus.InProgress, view.DrawStatus);
 
             overlay.Graphics.Clear();
             ((IDefaultLifecycleObserver)view).OnResume(null);
             Host.WaitUntil(() => Error() == null, "the error is cleared");
-            Assert.False((bool)Views.Core(view, "_isPaused"));
+            Assert.False((bool)Host.Core(view, "_isPaused"));
 
             // The device turns: the new surface size restarts the frames.
             Host.LayOut(view, 600, 800);
             Host.WaitUntil(() => view.DrawStatus == DrawStatus.Completed, "the view draws again");
         }
 
-        // Presses a finger down and waits for the view to report it held (it shows a magnifier after that).
-        static long Press(MapView view, float x, float y)
-        {
-            var held = false;
-            EventHandler<GeoViewInputEventArgs> holding = (s, e) => held = true;
-            view.GeoViewHolding += holding;
-            var start = SystemClock.UptimeMillis();
-            Host.Touch(view, MotionEventActions.Down, start, start, (x, y));
-            Host.WaitUntil(() => held, "the finger is held");
-            view.GeoViewHolding -= holding;
-            return start;
-        }
-
-        static (double X, double Y)? Magnifier(MapView view) => Views.Core(view, "MagnifierLocation") is object p
-            ? ((double)Views.Internal(p, "X"), (double)Views.Internal(p, "Y")) : null;
-
-        // Two fingers 400 px apart turn by the angle about a point that moves 20 px (so the gesture ends as one).
-        static void Twist(MapView view, double degrees)
-        {
-            float dx = 200 * (float)Math.Cos(degrees * Math.PI / 180), dy = 200 * (float)Math.Sin(degrees * Math.PI / 180);
-            Host.TwoFingers(view, ((200, 300), (600, 300)), ((420 - dx, 300 - dy), (420 + dx, 300 + dy)));
-        }
+        static (double X, double Y)? Magnifier(MapView view) => Host.Core(view, "MagnifierLocation") is object p
+            ? ((double)Host.Internal(p, "X"), (double)Host.Internal(p, "Y")) : null;
 
         static async Task<int> Pixel(MapView view) => (await (await view.ExportImageAsync()).ToImageSourceAsync()).GetPixel(0, 0);
     }

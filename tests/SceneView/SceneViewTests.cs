@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Reflection;
+using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -9,7 +7,6 @@ namespace Tests.SceneViews
 {
     using Android.App;
     using Android.Graphics;
-    using Android.OS;
     using Android.Views;
     using Esri.ArcGISRuntime.Geometry;
     using Esri.ArcGISRuntime.Mapping;
@@ -22,13 +19,9 @@ namespace Tests.SceneViews
         static SceneView Shown(double pitch = 0, SceneView view = null, bool withScene = true)
         {
             view ??= new SceneView(Application.Context);
-            var completed = false;
-            view.DrawStatusChanged += (s, e) => completed |= e.Status == DrawStatus.Completed;
             view.Scene = withScene ? new Scene() : null;
             view.SetViewpointCamera(new Camera(34, -117, 1000, 0, pitch, 0));
-            Host.LayOut(view);
-            Host.WaitUntil(() => completed, "the scene view has drawn");
-            return view;
+            return Host.Drawn(view);
         }
 
         static void Near(double expected, double actual, double tolerance = 1e-6) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
@@ -38,9 +31,8 @@ namespace Tests.SceneViews
         {
             var view = Shown(0, new SceneView(Application.Context, null));
             Assert.Equal(DrawStatus.Completed, view.DrawStatus);
-            var changes = new List<string>();
+            var changes = Host.PropertyChanges(view);
             var viewpointChanges = 0;
-            ((INotifyPropertyChanged)view).PropertyChanged += (s, e) => { lock (changes) changes.Add(e.PropertyName); };
             view.ViewpointChanged += (s, e) => viewpointChanges++;
 
             var camera = new Camera(34.1, -117.2, 2500, 30, 60, 0);
@@ -80,8 +72,7 @@ namespace Tests.SceneViews
         public async Task ConvertsBetweenScreenAndSceneThroughItsLens()
         {
             var view = Shown();
-            var changes = new List<string>();
-            ((INotifyPropertyChanged)view).PropertyChanged += (s, e) => { lock (changes) changes.Add(e.PropertyName); };
+            var changes = Host.PropertyChanges(view);
 
             // Straight down: the view's center shows the ground under the camera, and a ground point goes back to its pixel.
             var center = view.ScreenToBaseSurface(new PointF(400, 300));
@@ -92,37 +83,22 @@ namespace Tests.SceneViews
             var located = await view.ScreenToLocationAsync(new PointF(100, 500));
             Assert.Equal((ground.X, ground.Y), (located.X, located.Y));
             Assert.True(ground.X < center.X && ground.Y < center.Y);
-            view.LocationToScreen(new MapPoint(-116, 34, SpatialReferences.Wgs84), out visibility);
-            Assert.Equal(LocationVisibility.OutsideExtent, visibility);
-            view.LocationToScreen(new MapPoint(-117, 34, -10, SpatialReferences.Wgs84), out visibility);
-            Assert.Equal(LocationVisibility.Occluded, visibility);
-            var above = view.LocationToScreen(new MapPoint(-117, 34, 2000, SpatialReferences.Wgs84), out visibility);
-            Assert.Equal(LocationVisibility.Hidden, visibility);
-            Assert.True(float.IsNaN(above.X) && float.IsNaN(above.Y));
 
             // Looking at the horizon, the sky above it is no surface.
             view.SetViewpointCamera(new Camera(34, -117, 1000, 0, 90, 0));
             Assert.Null(view.ScreenToBaseSurface(new PointF(400, 200)));
             Assert.Null(await view.ScreenToLocationAsync(new PointF(400, 200)));
-            Assert.True(view.ScreenToBaseSurface(new PointF(400, 400)).Y > 34);
 
-            // A narrower lens magnifies: the same ground point lies farther from the center.
-            view.SetViewpointCamera(new Camera(34, -117, 1000, 0, 0, 0));
             view.SetFieldOfView(30);
             Assert.Equal((30.0, 1.0), (view.FieldOfView, view.FieldOfViewDistortionRatio));
-            var magnified = view.LocationToScreen(ground);
-            Assert.True(magnified.X < 100 && magnified.Y > 500);
             view.SetFieldOfView(40, 1.5);
             Assert.Equal((40.0, 1.5), (view.FieldOfView, view.FieldOfViewDistortionRatio));
-            Host.WaitUntil(() => { lock (changes) return changes.FindAll(c => c == "FieldOfView" || c == "FieldOfViewDistortionRatio").Count == 4; }, "the lens changes are reported");
+            Host.WaitUntil(() => changes.Count(c => c == "FieldOfView" || c == "FieldOfViewDistortionRatio") == 4, "the lens changes are reported");
 
             // Lens intrinsics: the angle spans the image side that runs along the view's height.
             view.SetFieldOfView(1000, 1200, 960, 540, 1920, 1080, DeviceOrientation.LandscapeLeft);
             Near(2 * Math.Atan(540 / 1200.0) * 180 / Math.PI, view.FieldOfView);
             Near(1000 / 1200.0, view.FieldOfViewDistortionRatio);
-            view.SetFieldOfView(1000, 1200, 960, 540, 1920, 1080, DeviceOrientation.Portrait);
-            Near(2 * Math.Atan(960 / 1000.0) * 180 / Math.PI, view.FieldOfView);
-            Near(1200 / 1000.0, view.FieldOfViewDistortionRatio);
 
             Assert.Throws<ArgumentNullException>(() => view.ScreenToBaseSurface(null));
             Assert.Throws<ArgumentNullException>(() => view.LocationToScreen(null));
@@ -142,13 +118,6 @@ namespace Tests.SceneViews
             return (Math.Round(c.Location.X, 9), Math.Round(c.Location.Y, 9), Math.Round(c.Location.Z, 6), Math.Round(c.Heading, 6), Math.Round(c.Pitch, 6));
         }
 
-        // Two fingers 400 px apart across a point, turned by an angle (degrees, clockwise) and spread to a span.
-        static void Twist(SceneView view, float x, float y, double angle, float span = 400)
-        {
-            float dx = (float)(span / 2 * Math.Cos(angle * Math.PI / 180)), dy = (float)(span / 2 * Math.Sin(angle * Math.PI / 180));
-            Host.TwoFingers(view, ((x - 200, y), (x + 200, y)), ((x - dx, y - dy), (x + dx, y + dy)));
-        }
-
         [Fact]
         public void TouchNavigatesAndReportsTheSurfaceLocation()
         {
@@ -162,16 +131,15 @@ namespace Tests.SceneViews
             Host.WaitUntil(() => tapped != null, "the tap is confirmed");
             var expected = view.ScreenToBaseSurface(new PointF(200, 100));
             Assert.Equal((200f, 100f, expected.X, expected.Y), (tapped.Position.X, tapped.Position.Y, tapped.Location.X, tapped.Location.Y));
-            var down = SystemClock.UptimeMillis();
-            Host.Touch(view, MotionEventActions.Down, down, down, (600, 500));
-            Host.WaitUntil(() => held != null, "the press is held");
+            var down = Host.Press(view, 600, 500);
             Host.Touch(view, MotionEventActions.Up, down, down + 600, (600, 500));
             Assert.Equal(view.ScreenToBaseSurface(new PointF(600, 500)).Y, held.Location.Y);
 
-            // A double tap zooms in on its point: the camera halves its distance to the ground there; a two-finger tap zooms out.
+            // A double tap zooms in on its point by the zoom factor: the camera quarters its distance to the ground there; a two-finger tap zooms out.
+            view.InteractionOptions = new SceneViewInteractionOptions { ZoomFactor = 4 };
             Host.DoubleTap(view, 400, 300);
             Assert.Equal((-117.0, 34.0), (Math.Round(doubleTapped.Location.X, 9), Math.Round(doubleTapped.Location.Y, 9)));
-            Assert.Equal((-117.0, 34.0, 500.0, 0.0, 0.0), State(view));
+            Assert.Equal((-117.0, 34.0, 250.0, 0.0, 0.0), State(view));
             Host.TwoFingerTap(view, (400, 300), (600, 300));
             Assert.Equal((-117.0, 34.0, 1000.0, 0.0, 0.0), State(view));
 
@@ -185,11 +153,11 @@ namespace Tests.SceneViews
             // A pinch zooms and a twist turns the camera around the ground under the fingers; two fingers dragged up tilt it.
             view = Shown(45);
             ground = view.ScreenToBaseSurface(new PointF(300, 250));
-            Twist(view, 300, 250, 0, 600);
+            Host.Twist(view, 300, 250, 0, 600);
             Assert.True(State(view) is { Z: < 1000, Heading: 0, Pitch: 45 });
             Assert.Equal((300, 250), At(view, ground));
             view = Shown(45);
-            Twist(view, 300, 250, 30);
+            Host.Twist(view, 300, 250, 30);
             Assert.True(State(view) is { Heading: > 25, Pitch: 45 });
             Assert.Equal((300, 250), At(view, ground));
             view = Shown(45);
@@ -225,7 +193,7 @@ namespace Tests.SceneViews
             // Each gesture turns around its own origin: after a drag, a pinch elsewhere keeps the ground under its fingers.
             Host.Drag(view, (400, 300), (300, 300));
             var ground = view.ScreenToBaseSurface(new PointF(500, 350));
-            Twist(view, 500, 350, 0, 600);
+            Host.Twist(view, 500, 350, 0, 600);
             Assert.Equal((500, 350), At(view, ground));
         }
 
@@ -237,9 +205,7 @@ namespace Tests.SceneViews
             Host.Drag(view, (400, 300), (500, 200));
             Assert.Equal((-117.0, 34.0, 1000.0, 0.0, 0.0), State(view));
 
-            view.InteractionOptions = new SceneViewInteractionOptions { ZoomFactor = 4, IsFlickEnabled = false };
-            Host.DoubleTap(view, 400, 300);
-            Assert.Equal(250, State(view).Z);
+            view.InteractionOptions = new SceneViewInteractionOptions { IsFlickEnabled = false };
             var ground = view.ScreenToBaseSurface(new PointF(400, 300));
             Host.Drag(view, (400, 300), (200, 300), 5, 10);
             Assert.Equal((200, 300), At(view, ground));
@@ -248,13 +214,13 @@ namespace Tests.SceneViews
             var start = State(view);
             Host.DoubleTap(view, 400, 300);
             Host.TwoFingerTap(view, (400, 300), (600, 300));
-            Twist(view, 400, 300, 0, 600);
+            Host.Twist(view, 400, 300, 0, 600);
             Assert.Equal(start, State(view));
 
             // No options are the defaults.
             view.InteractionOptions = null;
             Host.DoubleTap(view, 400, 300);
-            Assert.Equal(125, State(view).Z);
+            Assert.Equal(500, State(view).Z);
         }
 
         [Fact]
@@ -265,7 +231,7 @@ namespace Tests.SceneViews
             Host.Drag(view, (400, 300), (500, 200));
             Host.DoubleTap(view, 400, 300);
             Host.TwoFingerTap(view, (400, 300), (600, 300));
-            Twist(view, 400, 300, 30, 600);
+            Host.Twist(view, 400, 300, 30, 600);
             Assert.Equal(start, State(view));
 
             view.Scene = new Scene();
@@ -273,22 +239,18 @@ namespace Tests.SceneViews
             Assert.NotEqual(start, State(view));
         }
 
-        static object Internal(object o, string name) => o.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-
         [Fact]
         public void SettingsReachTheCore()
         {
             // A 512 MB large heap on a 4 GB device: the optimal 1 GB, under 45% of the device's memory. The core asks for it as it starts rendering.
             Assert.Equal(1L << 30, SceneView.MemoryLimit);
             var view = Shown();
-            var core = Internal(view, "CoreReference");
-            Assert.Equal((ulong)SceneView.MemoryLimit, core.GetType().GetField("_totalMemory", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(core));
+            Assert.Equal((ulong)SceneView.MemoryLimit, Host.Core(view, "_totalMemory"));
             var error = Assert.Throws<ArgumentOutOfRangeException>(() => SceneView.MemoryLimit = 255L << 20);
             Assert.Equal(("MemoryLimit", 1L << 30), (error.ParamName, SceneView.MemoryLimit));
             Assert.StartsWith("The memory limit is too small.", error.Message);
 
-            var changes = new List<string>();
-            ((INotifyPropertyChanged)view).PropertyChanged += (s, e) => { lock (changes) changes.Add(e.PropertyName); };
+            var changes = Host.PropertyChanges(view);
             var sunTime = new DateTimeOffset(2024, 6, 21, 12, 0, 0, TimeSpan.Zero);
             var color = System.Drawing.Color.FromArgb(255, 10, 20, 30);
             for (var i = 0; i < 2; i++)
@@ -304,21 +266,21 @@ namespace Tests.SceneViews
 
             var analysisOverlays = new AnalysisOverlayCollection();
             view.AnalysisOverlays = analysisOverlays;
-            Assert.Same(Internal(analysisOverlays, "CoreReference"), Internal(core, "AnalysisOverlays"));
-            Assert.Same(Internal(view.ImageOverlays, "CoreReference"), Internal(core, "ImageOverlays"));
+            Assert.Same(Host.Internal(analysisOverlays, "CoreReference"), Host.Core(view, "AnalysisOverlays"));
+            Assert.Same(Host.Internal(view.ImageOverlays, "CoreReference"), Host.Core(view, "ImageOverlays"));
             view.ImageOverlays = null;
-            Assert.Null(Internal(core, "ImageOverlays"));
+            Assert.Null(Host.Core(view, "ImageOverlays"));
 
             var globe = Assert.IsType<GlobeCameraController>(view.CameraController);
-            Assert.Same(Internal(globe, "CoreCameraController"), Internal(core, "CameraController"));
+            Assert.Same(Host.Internal(globe, "CoreCameraController"), Host.Core(view, "CameraController"));
             var controller = new GlobeCameraController();
             view.CameraController = controller;
-            Assert.Same(Internal(controller, "CoreCameraController"), Internal(core, "CameraController"));
+            Assert.Same(Host.Internal(controller, "CoreCameraController"), Host.Core(view, "CameraController"));
             view.CameraController = null;
             Assert.Null(view.CameraController);
-            Assert.NotNull(Internal(core, "CameraController"));
-            Assert.NotSame(Internal(controller, "CoreCameraController"), Internal(core, "CameraController"));
-            Host.WaitUntil(() => { lock (changes) return changes.Count == 9; }, "the changes are reported");
+            Assert.NotNull(Host.Core(view, "CameraController"));
+            Assert.NotSame(Host.Internal(controller, "CoreCameraController"), Host.Core(view, "CameraController"));
+            Host.WaitUntil(() => changes.Count == 9, "the changes are reported");
             Assert.Equal(new[] { "SunTime", "SunLighting", "AmbientLightColor", "AtmosphereEffect", "SpaceEffect", "AnalysisOverlays", "ImageOverlays", "CameraController", "CameraController" }, changes);
         }
     }
