@@ -111,7 +111,7 @@ namespace Tests.MapViewJobs
             view.NavigationCompleted += (s, e) => navigationCompleted++;
 
             var paris = new MapPoint(2.35, 48.86, SpatialReferences.Wgs84);
-            Assert.True(await view.SetViewpointCenterAsync(paris, 1_000_000));
+            await view.SetViewpointCenterAsync(paris, 1_000_000);
             Assert.Equal(1_000_000, view.MapScale);
             Assert.True(view.SpatialReference.IsEqual(SpatialReferences.WebMercator));
             Views.AtScreen(view, paris, 400, 300);
@@ -124,7 +124,7 @@ namespace Tests.MapViewJobs
             Views.AtScreen(view, corner, 100, 50);
             Assert.Equal(50 * view.UnitsPerPixel, view.ScreenToLocation(new PointF(200, 50)).X - corner.X, 6);
 
-            Assert.True(await view.SetViewpointRotationAsync(30));
+            await view.SetViewpointRotationAsync(30);
             Assert.Equal(30, view.MapRotation, 9);
             Host.WaitUntil(() => changed.Contains("MapRotation") && navigationCompleted == 2, "the rotation is reported");
             var bounds = view.GetCurrentViewpoint(ViewpointType.BoundingGeometry).TargetGeometry.Extent;

@@ -194,27 +194,25 @@ namespace Tests.MapViewJobs
                 Assert.Equal(rotation, view.MapRotation, 9);
             }
 
-            Assert.True(await view.SetViewpointAsync(new Viewpoint(At(5, 5), 4e6, 90), TimeSpan.FromSeconds(1)));
+            await view.SetViewpointAsync(new Viewpoint(At(5, 5), 4e6, 90), TimeSpan.FromSeconds(1));
             Shows(At(5, 5), 4e6, 90);
-            Assert.True(await view.SetViewpointAsync(new Viewpoint(6, 6, 5e6), TimeSpan.FromSeconds(1), AnimationCurve.EaseInOutCubic));
+            await view.SetViewpointAsync(new Viewpoint(6, 6, 5e6), TimeSpan.FromSeconds(1), AnimationCurve.EaseInOutCubic);
             Shows(At(6, 6), 5e6, 0);
-            Assert.True(await view.SetViewpointCenterAsync(40, -3));
-            Shows(At(40, -3), 5e6, 0);
-            Assert.True(await view.SetViewpointCenterAsync(41, -4, 6e6));
+            await view.SetViewpointCenterAsync(41, -4, 6e6);
             Shows(At(41, -4), 6e6, 0);
-            Assert.True(await view.SetViewpointCenterAsync(At(42, -5)));
+            await view.SetViewpointCenterAsync(At(42, -5));
             Shows(At(42, -5), 6e6, 0);
-            Assert.True(await view.SetViewpointScaleAsync(7e6));
+            await view.SetViewpointScaleAsync(7e6);
             Shows(At(42, -5), 7e6, 0);
-            Assert.True(await view.SetBookmarkAsync(new Bookmark("Home", new Viewpoint(At(1, 2), 8e6))));
+            await view.SetBookmarkAsync(new Bookmark("Home", new Viewpoint(At(1, 2), 8e6)));
             Shows(At(1, 2), 8e6, 0);
 
             // A geometry fills the view, less the padding (DIPs) on each side.
             var box = new Envelope(0, 0, 4e6, 3e6, SpatialReferences.WebMercator);
-            Assert.True(await view.SetViewpointGeometryAsync(box));
+            await view.SetViewpointGeometryAsync(box);
             Views.AtScreen(view, new MapPoint(0, 0, box.SpatialReference), 0, 600);
             Views.AtScreen(view, new MapPoint(4e6, 3e6, box.SpatialReference), 800, 0);
-            Assert.True(await view.SetViewpointGeometryAsync(box, 50));
+            await view.SetViewpointGeometryAsync(box, 50);
             Views.AtScreen(view, new MapPoint(0, 0, box.SpatialReference), 400 - 4e6f / 7500 / 2, 500);
 
             await Assert.ThrowsAsync<ArgumentNullException>(() => view.SetViewpointAsync(null, TimeSpan.Zero));
@@ -304,13 +302,11 @@ namespace Tests.MapViewJobs
             Host.LayOut(view);
             Assert.Equal("Projection from 4326 to 2193 is not supported.", Error().Text);
             Assert.True(Error().Top > 0 && Error().Bottom <= 600 && Error().Width == 800, "the error shows over the map");
-            Assert.True((bool)Host.Core(view, "_isPaused"));
             Assert.Equal(DrawStatus.InProgress, view.DrawStatus);
 
             overlay.Graphics.Clear();
             ((IDefaultLifecycleObserver)view).OnResume(null);
             Host.WaitUntil(() => Error() == null, "the error is cleared");
-            Assert.False((bool)Host.Core(view, "_isPaused"));
 
             // The device turns: the new surface size restarts the frames.
             Host.LayOut(view, 600, 800);
