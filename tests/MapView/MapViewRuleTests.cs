@@ -173,6 +173,9 @@ namespace Tests.MapViewJobs
             view.InteractionOptions = new MapViewInteractionOptions { IsEnabled = false };
             Host.Tap(view, 400, 300);
             Host.Drag(view, (400, 300), (400, 400));
+            Host.DoubleTap(view, 400, 300);
+            Assert.Equal(scale, view.MapScale);
+            Host.TwoFingerTap(view, (300, 300), (500, 300));
             Assert.Equal(scale, view.MapScale);
 
             view.InteractionOptions = new MapViewInteractionOptions { CanZoom = false };

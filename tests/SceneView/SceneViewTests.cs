@@ -201,6 +201,9 @@ namespace Tests.SceneViews
             var view = Shown();
             view.InteractionOptions = new SceneViewInteractionOptions { IsEnabled = false };
             Host.Drag(view, (400, 300), (500, 200));
+            Host.DoubleTap(view, 400, 300);
+            Assert.Equal((-117.0, 34.0, 1000.0, 0.0, 0.0), State(view));
+            Host.TwoFingerTap(view, (400, 300), (600, 300));
             Assert.Equal((-117.0, 34.0, 1000.0, 0.0, 0.0), State(view));
 
             view.InteractionOptions = new SceneViewInteractionOptions { IsFlickEnabled = false };

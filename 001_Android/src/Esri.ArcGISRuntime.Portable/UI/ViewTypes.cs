@@ -86,13 +86,14 @@ namespace Esri.ArcGISRuntime.UI
         CompassNavigation = 3,
     }
 
+    // While IsEnabled is false, every Can… option reads false.
     public sealed class MapViewInteractionOptions
     {
         public bool IsEnabled { get; set; } = true;
-        public bool CanPan { get; set; } = true;
-        public bool CanZoom { get; set; } = true;
-        public bool CanRotate { get; set; } = true;
-        public bool CanMouseWheelZoom { get; set; } = true;
+        public bool CanPan { get => IsEnabled && field; set; } = true;
+        public bool CanZoom { get => IsEnabled && field; set; } = true;
+        public bool CanRotate { get => IsEnabled && field; set; } = true;
+        public bool CanMouseWheelZoom { get => IsEnabled && field; set; } = true;
         public bool IsFlickEnabled { get; set; } = true;
         public bool IsMagnifierEnabled { get; set; } = true;
         public bool AllowMagnifierToPan { get; set; } = true;
@@ -107,8 +108,8 @@ namespace Esri.ArcGISRuntime.UI
     public sealed class SceneViewInteractionOptions
     {
         public bool IsEnabled { get; set; } = true;
-        public bool CanZoom { get; set; } = true;
-        public bool CanMouseWheelZoom { get; set; } = true;
+        public bool CanZoom { get => IsEnabled && field; set; } = true;
+        public bool CanMouseWheelZoom { get => IsEnabled && field; set; } = true;
         public bool IsFlickEnabled { get; set; } = true;
         public double ZoomFactor { get; set; } = 2;
         public WheelZoomDirection WheelZoomDirection { get; set; }
