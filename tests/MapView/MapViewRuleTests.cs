@@ -133,6 +133,7 @@ namespace Tests.MapViewJobs
                 using var view = Views.Drawn();
                 setUp(view);
                 Host.Twist(view, 400, 300, degrees, shift: 20); // the middle moves, so the gesture ends as one
+                Host.WaitUntil(() => !view.IsNavigating, "the twist completes as its fingers lift still turning");
                 Assert.Equal(rotation, view.MapRotation, 6);
             }
         }

@@ -138,6 +138,18 @@ namespace Android.Views
                 case MotionEventActions.PointerUp:
                     downFocusX = lastFocusX = focusX;
                     downFocusY = lastFocusY = focusY;
+
+                    // A finger that lifts moving against one that stays leaves no velocity to fling with.
+                    var up = Velocity(ev.GetPointerId(ev.ActionIndex), ev.EventTime);
+                    for (var i = 0; i < ev.PointerCount; i++)
+                    {
+                        var other = Velocity(ev.GetPointerId(i), ev.EventTime);
+                        if (i != skipIndex && up.X * other.X + up.Y * other.Y < 0)
+                        {
+                            samples.Clear();
+                            break;
+                        }
+                    }
                     break;
 
                 case MotionEventActions.Down:
