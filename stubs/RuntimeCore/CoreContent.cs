@@ -33,6 +33,8 @@ internal class CoreList<T>
 
     public void Add(T item) => Change(() => _items.Add(item));
     public void Insert(int index, T item) => Change(() => _items.Insert(index, item));
+    public void RemoveAt(int index) => Change(() => _items.RemoveAt(index));
+    public void Set(int index, T item) => Change(() => _items[index] = item);
     public void Clear() => Change(_items.Clear);
 
     private void Change(Action change)

@@ -168,6 +168,16 @@ namespace Tests.MapViewJobs
             Assert.Same(overlay, Assert.Single(await view.IdentifyGraphicsOverlaysAsync(at, 10, false)).GraphicsOverlay);
             Assert.Single(Assert.Single(await view.IdentifyGraphicsOverlaysAsync(at, 10, false, 1)).Graphics);
 
+            // Removing and replacing graphics and overlays reach what is identified.
+            overlay.Graphics.Remove(near);
+            overlay.Graphics[0] = near;
+            Assert.Equal(new[] { near }, (await view.IdentifyGraphicsOverlayAsync(overlay, at, 10, false)).Graphics);
+            view.GraphicsOverlays.Remove(overlay);
+            Assert.Empty(await view.IdentifyGraphicsOverlaysAsync(at, 10, false));
+            view.GraphicsOverlays.Add(new GraphicsOverlay());
+            view.GraphicsOverlays[0] = overlay;
+            Assert.Same(overlay, Assert.Single(await view.IdentifyGraphicsOverlaysAsync(at, 10, false)).GraphicsOverlay);
+
             var result = await view.IdentifyLayerAsync(layer, at, 10, false);
             Assert.Same(layer, result.LayerContent);
             Assert.Equal(new[] { left, right }, result.GeoElements);
@@ -250,6 +260,11 @@ namespace Tests.MapViewJobs
             Assert.Equal("CoreInsets { Left = 10, Right = 30, Top = 20, Bottom = 40 }", Host.Core(view, "ViewInsets").ToString());
             view.IsAttributionTextVisible = true;
             Assert.Equal(ViewStates.Visible, bar.Visibility);
+
+            // Removing and replacing layers reach the text.
+            map.OperationalLayers.RemoveAt(0);
+            map.OperationalLayers[0] = layer;
+            Host.WaitUntil(() => view.AttributionText == layer.Attribution, "the text names only the remaining layer's source");
         }
 
         [Fact]

@@ -55,6 +55,24 @@ namespace Esri.ArcGISRuntime.Mapping
             base.InsertItem(index, item);
             _coreLayers.Insert(index, item.CoreLayer);
         }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            _coreLayers.RemoveAt(index);
+        }
+
+        protected override void SetItem(int index, Layer item)
+        {
+            base.SetItem(index, item);
+            _coreLayers.Set(index, item.CoreLayer);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            _coreLayers.Clear();
+        }
     }
 
     public sealed class IdentifyLayerResult

@@ -83,6 +83,21 @@ namespace Esri.ArcGISRuntime.UI
             CoreGraphics.Insert(index, item.CoreGraphic);
         }
 
+        protected override void RemoveItem(int index)
+        {
+            this[index].GraphicsOverlay = null;
+            base.RemoveItem(index);
+            CoreGraphics.RemoveAt(index);
+        }
+
+        protected override void SetItem(int index, Graphic item)
+        {
+            this[index].GraphicsOverlay = null;
+            base.SetItem(index, item);
+            item.GraphicsOverlay = _owner;
+            CoreGraphics.Set(index, item.CoreGraphic);
+        }
+
         protected override void ClearItems()
         {
             foreach (var graphic in this)
@@ -143,6 +158,24 @@ namespace Esri.ArcGISRuntime.UI
         {
             base.InsertItem(index, item);
             CoreReference.Insert(index, item.CoreGraphicsOverlay);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            CoreReference.RemoveAt(index);
+        }
+
+        protected override void SetItem(int index, GraphicsOverlay item)
+        {
+            base.SetItem(index, item);
+            CoreReference.Set(index, item.CoreGraphicsOverlay);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            CoreReference.Clear();
         }
     }
 
