@@ -120,8 +120,7 @@ namespace com.google.archivepatcher.shared
         public void uncompress(Stream compressedIn, Stream uncompressedOut)
         {
             var current = createOrResetInflater();
-            using (var inflating = current.inflate(new BufferedStream(compressedIn, inputBufferSize)))
-                inflating.CopyTo(uncompressedOut, outputBufferSize);
+            current.inflate(new BufferedStream(compressedIn, inputBufferSize), uncompressedOut, outputBufferSize);
             uncompressedOut.Flush();
             if (!caching)
                 current.end();
@@ -199,8 +198,7 @@ namespace com.google.archivepatcher.shared
             else
             {
                 var inflater = new Inflater(mode == Mode.UNCOMPRESS_NOWRAP);
-                using (var inflating = inflater.inflate(input))
-                    inflating.CopyTo(output, copyBufferSize);
+                inflater.inflate(input, output, copyBufferSize);
                 inflater.end();
             }
             output.Flush();

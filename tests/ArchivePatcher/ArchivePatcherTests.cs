@@ -90,6 +90,13 @@ namespace Tests.ArchivePatcher
         {
             var corrupt = new byte[] { 0xff, 0xff, 0x00, 0x12, 0x34 };
             Assert.Throws<InvalidDataException>(() => new DeflateUncompressor().Uncompress(new MemoryStream(corrupt), new MemoryStream()));
+
+            // Data cut short, or zlib data without its Adler-32 trailer, is no whole stream.
+            var wrapped = Deflate(Text, nowrap: false);
+            foreach (var (data, nowrap) in new[] { (Deflate(Text)[..^1], true), (wrapped[..^10], false), (wrapped[..^4], false) })
+                Assert.Throws<EndOfStreamException>(() => new DeflateUncompressor { Nowrap = nowrap }.Uncompress(new MemoryStream(data), new MemoryStream()));
+            var pipe = new PartiallyUncompressingPipe(new MemoryStream(), 16);
+            Assert.Throws<EndOfStreamException>(() => pipe.Pipe(new MemoryStream(wrapped[..^4]), PartiallyUncompressingPipe.Mode.UncompressWrapped));
         }
 
         [Fact]
@@ -132,6 +139,10 @@ namespace Tests.ArchivePatcher
             var again = new MemoryStream();
             Assert.Null(DeltaFriendlyFile.GenerateDeltaFriendlyFile(ranges, new Java.IO.File(path), again, false, 1));
             Assert.Equal(output.ToArray(), again.ToArray());
+
+            // A range shorter than its deflate stream.
+            var cut = new ArrayList { new TypedRange(4, first.Length - 1, parameters) };
+            Assert.Throws<EndOfStreamException>(() => DeltaFriendlyFile.GenerateDeltaFriendlyFile(cut, new Java.IO.File(path), new MemoryStream()));
             File.Delete(path);
         }
 

@@ -64,12 +64,41 @@ namespace java.util.zip
 
         public void end() => ended = true;
 
-        // A stream that inflates what it reads from input, as an InflaterInputStream over this inflater.
-        public Stream inflate(Stream input)
+        // Inflates what input holds into output, as an InflaterInputStream over this inflater read to its end.
+        public void inflate(Stream input, Stream output, int bufferSize)
         {
             if (ended)
                 throw new InvalidOperationException("Inflater has been closed");
-            return nowrap ? new DeflateStream(input, CompressionMode.Decompress, true) : new ZLibStream(input, CompressionMode.Decompress, true);
+            input = new EndOfInput(input);
+            using Stream inflating = nowrap ? new DeflateStream(input, CompressionMode.Decompress, true) : new ZLibStream(input, CompressionMode.Decompress, true);
+            var buffer = new byte[bufferSize];
+            for (int read; (read = inflating.Read(buffer, 0, buffer.Length)) > 0;)
+                output.Write(buffer, 0, read);
+        }
+
+        // The compressed input as the inflater reads it: the inflater asks for more only before the end of its stream,
+        // so input that runs out then was cut short.
+        sealed class EndOfInput : Stream
+        {
+            readonly Stream input;
+
+            public EndOfInput(Stream input) => this.input = input;
+
+            public override int Read(byte[] buffer, int offset, int count)
+            {
+                var read = input.Read(buffer, offset, count);
+                return read > 0 || count == 0 ? read : throw new EndOfStreamException("Unexpected end of ZLIB input stream");
+            }
+
+            public override bool CanRead => true;
+            public override bool CanSeek => false;
+            public override bool CanWrite => false;
+            public override long Length => throw new NotSupportedException();
+            public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public override void Flush() {}
+            public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+            public override void SetLength(long value) => throw new NotSupportedException();
+            public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
         }
     }
 }
