@@ -161,7 +161,8 @@ internal sealed class CoreSceneView : CoreGeoView
 
     private double Distance(CorePoint location) => Math.Sqrt(Dot(Local(_camera, location), Local(_camera, location)));
 
-    // The ground the view centers on, at the scale of a pixel there; or the extent of the ground the corners show.
+    // The ground the view centers on, at the scale of a pixel there; or the extent of the ground the view shows at its
+    // corners, the middles of its edges and its center.
     public override CoreViewpoint GetCurrentViewpoint(ViewpointType viewpointType)
     {
         lock (Sync)
@@ -169,8 +170,8 @@ internal sealed class CoreSceneView : CoreGeoView
             var target = Target;
             if (viewpointType == ViewpointType.BoundingGeometry)
             {
-                var corners = Corners.Select(ScreenToBaseSurface).Where(p => p != null).ToList();
-                return new CoreViewpoint(corners.Count > 1 ? CoreGeometryEngine.Extent(corners, CoreSpatialReference.Wgs84) : target, double.NaN, _camera.Heading, _camera);
+                var shown = (from y in new[] { 0, Height / 2.0, Height } from x in new[] { 0, Width / 2.0, Width } select ScreenToBaseSurface(Point(x, y))).Where(p => p != null).ToList();
+                return new CoreViewpoint(shown.Count > 1 ? CoreGeometryEngine.Extent(shown, CoreSpatialReference.Wgs84) : target, double.NaN, _camera.Heading, _camera);
             }
             double scale = Height > 0 ? Distance(target) / FocalY / MetersPerPixel(1) : double.NaN;
             return new CoreViewpoint(target, scale, _camera.Heading, _camera);

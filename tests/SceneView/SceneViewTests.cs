@@ -58,6 +58,11 @@ namespace Tests.SceneViews
             Near(-117.2, extent.XMin, 1e-9);
             Near(-117, extent.XMax, 1e-9);
             Assert.True(extent.YMin < 34 && extent.YMax > 34.1);
+            // Pitched so that the top corners see sky, the extent still holds the ground at the view's center.
+            view.SetViewpointCamera(new Camera(46.54, 7.96, 3200, 120, 65, 0));
+            var target = (MapPoint)view.GetCurrentViewpoint(ViewpointType.CenterAndScale).TargetGeometry;
+            extent = view.GetCurrentViewpoint(ViewpointType.BoundingGeometry).TargetGeometry.Extent;
+            Assert.True(extent.XMin < target.X && target.X < extent.XMax && extent.YMin < target.Y && target.Y < extent.YMax);
 
             Assert.Throws<ArgumentNullException>(() => view.SetViewpointCamera(null));
             await Assert.ThrowsAsync<ArgumentNullException>(() => view.SetViewpointCameraAsync(null));
