@@ -95,11 +95,13 @@ namespace Esri.ArcGISRuntime.UI
         public Color BorderColor { get => _borderColor; set => Set(ref _borderColor, value); }
         public Color DarkBorderColor { get => _darkBorderColor; set => Set(ref _darkBorderColor, value); }
 
-        // Sizes in device independent pixels; a MaxWidth of 0 sets no limit.
+        // Sizes in device independent pixels.
         public double CornerRadius { get => _cornerRadius; set => Set(ref _cornerRadius, value); }
         public double BorderWidth { get => _borderWidth; set => Set(ref _borderWidth, value); }
         public double LeaderHeight { get => _leaderHeight; set => Set(ref _leaderHeight, value); }
         public double LeaderWidth { get => _leaderWidth; set => Set(ref _leaderWidth, value); }
+
+        // In pixels; 0 sets no limit.
         public double MaxWidth { get => _maxWidth; set => Set(ref _maxWidth, value); }
 
         // One side, or several to let the callout choose the one that fits.
