@@ -18,7 +18,16 @@ internal static class CoreContent
     public static void Touch() => Interlocked.Increment(ref s_version);
 }
 
-internal class CoreList<T>
+// A core list as the SDK's collections reach it, whatever its items.
+internal interface ICoreList
+{
+    void Insert(int index, object item);
+    void RemoveAt(int index);
+    void Set(int index, object item);
+    void Clear();
+}
+
+internal class CoreList<T> : ICoreList
 {
     private readonly List<T> _items = new List<T>();
 
@@ -36,6 +45,8 @@ internal class CoreList<T>
     public void RemoveAt(int index) => Change(() => _items.RemoveAt(index));
     public void Set(int index, T item) => Change(() => _items[index] = item);
     public void Clear() => Change(_items.Clear);
+    void ICoreList.Insert(int index, object item) => Insert(index, (T)item);
+    void ICoreList.Set(int index, object item) => Set(index, (T)item);
 
     private void Change(Action change)
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -71,6 +72,38 @@ namespace Esri.ArcGISRuntime.Internal
                 s_wrappers.AddOrUpdate(core, created);
                 return created;
             }
+        }
+    }
+
+    // A collection whose items stand at the same places in a core list: inserting, removing, replacing and clearing reach it.
+    public abstract class CoreListCollection<T> : Collection<T>
+    {
+        private protected abstract ICoreList CoreItems { get; }
+
+        private protected abstract object ToCore(T item);
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            CoreItems.Insert(index, ToCore(item));
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            CoreItems.RemoveAt(index);
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            base.SetItem(index, item);
+            CoreItems.Set(index, ToCore(item));
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            CoreItems.Clear();
         }
     }
 

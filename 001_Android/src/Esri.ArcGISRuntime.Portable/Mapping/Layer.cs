@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using Esri.ArcGISRuntime.Data;
 using Esri.ArcGISRuntime.Internal;
@@ -40,8 +39,8 @@ namespace Esri.ArcGISRuntime.Mapping
         public Renderer Renderer { get; set; }
     }
 
-    // The layers of a map or scene: each one added goes into the core's list too.
-    public sealed class LayerCollection : Collection<Layer>
+    // The layers of a map or scene, in the core's list too.
+    public sealed class LayerCollection : CoreListCollection<Layer>
     {
         private readonly CoreList<CoreLayer> _coreLayers;
 
@@ -50,29 +49,9 @@ namespace Esri.ArcGISRuntime.Mapping
             _coreLayers = coreLayers;
         }
 
-        protected override void InsertItem(int index, Layer item)
-        {
-            base.InsertItem(index, item);
-            _coreLayers.Insert(index, item.CoreLayer);
-        }
+        private protected override ICoreList CoreItems => _coreLayers;
 
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            _coreLayers.RemoveAt(index);
-        }
-
-        protected override void SetItem(int index, Layer item)
-        {
-            base.SetItem(index, item);
-            _coreLayers.Set(index, item.CoreLayer);
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            _coreLayers.Clear();
-        }
+        private protected override object ToCore(Layer item) => item.CoreLayer;
     }
 
     public sealed class IdentifyLayerResult

@@ -58,8 +58,8 @@ namespace Esri.ArcGISRuntime.UI
         internal static Graphic CreateFromCore(CoreGraphic coreGraphic) => CoreWrappers.GetOrCreate(coreGraphic, c => new Graphic(c));
     }
 
-    // The graphics of an overlay: adding and clearing reach the core's list too.
-    public sealed class GraphicCollection : Collection<Graphic>
+    // The graphics of an overlay, each one known to belong to it.
+    public sealed class GraphicCollection : CoreListCollection<Graphic>
     {
         private readonly GraphicsOverlay _owner;
 
@@ -74,28 +74,27 @@ namespace Esri.ArcGISRuntime.UI
             }
         }
 
-        private CoreList<CoreGraphic> CoreGraphics => _owner.CoreGraphicsOverlay.Graphics;
+        private protected override ICoreList CoreItems => _owner.CoreGraphicsOverlay.Graphics;
+
+        private protected override object ToCore(Graphic item) => item.CoreGraphic;
 
         protected override void InsertItem(int index, Graphic item)
         {
-            base.InsertItem(index, item);
             item.GraphicsOverlay = _owner;
-            CoreGraphics.Insert(index, item.CoreGraphic);
+            base.InsertItem(index, item);
         }
 
         protected override void RemoveItem(int index)
         {
             this[index].GraphicsOverlay = null;
             base.RemoveItem(index);
-            CoreGraphics.RemoveAt(index);
         }
 
         protected override void SetItem(int index, Graphic item)
         {
             this[index].GraphicsOverlay = null;
-            base.SetItem(index, item);
             item.GraphicsOverlay = _owner;
-            CoreGraphics.Set(index, item.CoreGraphic);
+            base.SetItem(index, item);
         }
 
         protected override void ClearItems()
@@ -105,7 +104,6 @@ namespace Esri.ArcGISRuntime.UI
                 graphic.GraphicsOverlay = null;
             }
             base.ClearItems();
-            CoreGraphics.Clear();
         }
     }
 
@@ -132,8 +130,8 @@ namespace Esri.ArcGISRuntime.UI
             CoreWrappers.GetOrCreate(coreGraphicsOverlay, c => new GraphicsOverlay(c));
     }
 
-    // The overlays of a view: each one added goes into the core's list too.
-    public sealed class GraphicsOverlayCollection : Collection<GraphicsOverlay>
+    // The overlays of a view, in the core's list too.
+    public sealed class GraphicsOverlayCollection : CoreListCollection<GraphicsOverlay>
     {
         public GraphicsOverlayCollection() : this(new CoreGraphicsOverlayCollection())
         {
@@ -154,29 +152,9 @@ namespace Esri.ArcGISRuntime.UI
         internal static GraphicsOverlayCollection CreateFromCore(CoreGraphicsOverlayCollection coreReference, SynchronizationContext synchronizationContext) =>
             CoreWrappers.GetOrCreate(coreReference, c => new GraphicsOverlayCollection(c));
 
-        protected override void InsertItem(int index, GraphicsOverlay item)
-        {
-            base.InsertItem(index, item);
-            CoreReference.Insert(index, item.CoreGraphicsOverlay);
-        }
+        private protected override ICoreList CoreItems => CoreReference;
 
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            CoreReference.RemoveAt(index);
-        }
-
-        protected override void SetItem(int index, GraphicsOverlay item)
-        {
-            base.SetItem(index, item);
-            CoreReference.Set(index, item.CoreGraphicsOverlay);
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            CoreReference.Clear();
-        }
+        private protected override object ToCore(GraphicsOverlay item) => item.CoreGraphicsOverlay;
     }
 
     public sealed class IdentifyGraphicsOverlayResult
