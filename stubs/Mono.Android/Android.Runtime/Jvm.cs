@@ -21,6 +21,7 @@ namespace Android.Runtime
 
         static long lastHandle;
         static readonly ConcurrentDictionary<IntPtr, object> handles = new ConcurrentDictionary<IntPtr, object>();
+        static readonly ConcurrentDictionary<IntPtr, bool> globals = new ConcurrentDictionary<IntPtr, bool>();
         static readonly ConcurrentDictionary<object, WeakReference<Java.Lang.Object>> peers =
             new ConcurrentDictionary<object, WeakReference<Java.Lang.Object>>(ReferenceEqualityComparer.Instance);
         static readonly ConcurrentDictionary<string, Type> classes = new ConcurrentDictionary<string, Type>
@@ -37,12 +38,15 @@ namespace Android.Runtime
         static int scannedAssemblies;
         static bool loadedAll;
 
-        public static IntPtr NewRef(object value)
+        // A new local reference, or a global one.
+        public static IntPtr NewRef(object value, bool global = false)
         {
             if (value == null)
                 return IntPtr.Zero;
             var handle = (IntPtr)Interlocked.Increment(ref lastHandle);
             handles[handle] = value;
+            if (global)
+                globals[handle] = true;
             return handle;
         }
 
@@ -53,14 +57,26 @@ namespace Android.Runtime
             return handles.TryGetValue(handle, out var value) ? value : throw new ArgumentException($"JNI ERROR: invalid reference 0x{handle:x}");
         }
 
-        public static void Delete(IntPtr handle) => handles.TryRemove(handle, out _);
+        // As a JVM checking JNI does, deleting a reference as the other kind is refused.
+        public static void Delete(IntPtr handle, bool global)
+        {
+            if (handles.ContainsKey(handle) && globals.ContainsKey(handle) != global)
+                throw new InvalidOperationException($"JNI ERROR: {(global ? "DeleteGlobalRef" : "DeleteLocalRef")} on a {(global ? "local" : "global")} reference 0x{handle:x}");
+            handles.TryRemove(handle, out _);
+            globals.TryRemove(handle, out _);
+        }
+
+        public static void Release(IntPtr handle, JniHandleOwnership transfer)
+        {
+            if (transfer != JniHandleOwnership.DoNotTransfer)
+                Delete(handle, transfer == JniHandleOwnership.TransferGlobalRef);
+        }
 
         // The Java object behind a handle; an owned handle is released once read.
         public static object Take(IntPtr handle, JniHandleOwnership transfer)
         {
             var java = Get(handle);
-            if (transfer != JniHandleOwnership.DoNotTransfer)
-                Delete(handle);
+            Release(handle, transfer);
             return java;
         }
 
@@ -112,8 +128,7 @@ namespace Android.Runtime
                 weak.TryGetTarget(out peer);
             if (peer != null && type.IsInstanceOfType(peer))
             {
-                if (transfer != JniHandleOwnership.DoNotTransfer)
-                    Delete(handle);
+                Release(handle, transfer);
                 return peer;
             }
             var peerType = type.IsInterface ? type.Assembly.GetType(type.FullName + "Invoker", true) : BindingOf(java.GetType(), type);

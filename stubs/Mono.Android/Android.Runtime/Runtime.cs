@@ -54,9 +54,9 @@ namespace Android.Runtime
 
     public static unsafe class JNIEnv
     {
-        public static IntPtr NewGlobalRef(IntPtr jobject) => Jvm.NewRef(Jvm.Get(jobject));
-        public static void DeleteGlobalRef(IntPtr jobject) => Jvm.Delete(jobject);
-        public static void DeleteLocalRef(IntPtr jobject) => Jvm.Delete(jobject);
+        public static IntPtr NewGlobalRef(IntPtr jobject) => Jvm.NewRef(Jvm.Get(jobject), true);
+        public static void DeleteGlobalRef(IntPtr jobject) => Jvm.Delete(jobject, true);
+        public static void DeleteLocalRef(IntPtr jobject) => Jvm.Delete(jobject, false);
         public static IntPtr GetObjectClass(IntPtr jobject) => Jvm.NewRef(Jvm.Get(jobject).GetType());
         public static bool IsInstanceOf(IntPtr obj, IntPtr clazz) => ((Type)Jvm.Get(clazz)).IsInstanceOfType(Jvm.Get(obj));
         public static string GetClassNameFromInstance(IntPtr jobject) => Jvm.Get(jobject).GetType().FullName.Replace('+', '$');

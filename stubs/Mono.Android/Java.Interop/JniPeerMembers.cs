@@ -52,7 +52,7 @@ namespace Java.Interop
             get
             {
                 if (classRef == IntPtr.Zero)
-                    classRef = Jvm.NewRef(Jvm.FindClass(name));
+                    classRef = Jvm.NewRef(Jvm.FindClass(name), true);
                 return new JniObjectReference(classRef);
             }
         }

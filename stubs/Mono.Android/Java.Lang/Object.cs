@@ -45,7 +45,10 @@ namespace Java.Lang
 
         protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
         {
-            handle = transfer == JniHandleOwnership.DoNotTransfer ? JNIEnv.NewGlobalRef(value) : value;
+            // The peer keeps a global reference; a local one handed over is released, as Mono.Android does.
+            handle = transfer == JniHandleOwnership.TransferGlobalRef ? value : JNIEnv.NewGlobalRef(value);
+            if (transfer == JniHandleOwnership.TransferLocalRef)
+                JNIEnv.DeleteLocalRef(value);
             Jvm.Bind(Jvm.Get(handle), this);
         }
 

@@ -69,7 +69,7 @@ namespace Com.Google.Archivepatcher.Shared
                 
                 try {
                     
-                    return JavaDictionary<global::Com.Google.Archivepatcher.Shared.JreDeflateParameters, string>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferGlobalRef);
+                    return JavaDictionary<global::Com.Google.Archivepatcher.Shared.JreDeflateParameters, string>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferLocalRef);
                 } finally {
                 }
             }
@@ -96,7 +96,7 @@ namespace Com.Google.Archivepatcher.Shared
                 
                 try {
                     
-                    return JavaDictionary<global::Com.Google.Archivepatcher.Shared.JreDeflateParameters, string>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferGlobalRef);
+                    return JavaDictionary<global::Com.Google.Archivepatcher.Shared.JreDeflateParameters, string>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferLocalRef);
                 } finally {
                 }
             }
@@ -149,7 +149,7 @@ namespace Com.Google.Archivepatcher.Shared
                 
                 try {
                     
-                    return JavaDictionary<global::Com.Google.Archivepatcher.Shared.JreDeflateParameters, string>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferGlobalRef);
+                    return JavaDictionary<global::Com.Google.Archivepatcher.Shared.JreDeflateParameters, string>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferLocalRef);
                 } finally {
                 }
             }
@@ -175,7 +175,7 @@ namespace Com.Google.Archivepatcher.Shared
             const string __id = "getCorpus.()[B";
             
             try {
-                return (byte[]) JNIEnv.GetArray (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferGlobalRef, typeof (byte));
+                return (byte[]) JNIEnv.GetArray (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferLocalRef, typeof (byte));
             } finally {
             }
         }

@@ -118,7 +118,7 @@ namespace Com.Google.Archivepatcher.Shared
                 
                 try {
                     
-                    return Java.Lang.Object.GetObject<Java.Lang.Object> (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferGlobalRef);
+                    return Java.Lang.Object.GetObject<Java.Lang.Object> (_members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null).Handle, JniHandleOwnership.TransferLocalRef);
                 } finally {
                 }
             }
