@@ -208,7 +208,12 @@ namespace Tests.ArchivePatcher
 
             Assert.Equal(1, range.CompareTo((Java.Lang.Object)null));
             Assert.Equal(0, range.CompareTo((Java.Lang.Object)range));
-            Assert.Equal(-1, range.CompareTo((Java.Lang.Object)metadata));
+            Assert.Throws<InvalidCastException>(() => range.CompareTo((Java.Lang.Object)metadata));
+            // Sorting through the general comparable interface orders by offset too.
+            var ranges = new[] { new TypedRange(30, 1, null), range, new TypedRange(10, 2, null), new TypedRange(20, 1, null) };
+            Array.Sort(ranges, (a, b) => ((Java.Lang.IComparable)a).CompareTo(b));
+            Assert.Equal(new[] { 10L, 10L, 20L, 30L }, ranges.Select(r => r.Offset));
+            Assert.Equal(0, ((Java.Lang.IComparable)range).CompareTo(new TypedRange(10, 1, null)));
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace Com.Google.Archivepatcher.Shared
 
             if ((object) this == (object) o) return 0;
 
-            return -1;
+            return CompareTo ((TypedRange) o);
         }
 
         internal static new IntPtr class_ref {
