@@ -270,13 +270,14 @@ namespace Tests.MapViewJobs
             Assert.NotSame(selection, Assert.IsAssignableFrom<object>(Host.Core(view, "SelectionProperties")));
             Assert.NotSame(labeling, Assert.IsAssignableFrom<object>(Host.Core(view, "Labeling")));
             Assert.Same(Host.Internal(grid, "CoreGrid"), Host.Core(view, "Grid"));
-            Host.WaitUntil(() => new[] { "TimeExtent", "SelectionProperties", "Labeling" }.All(changed.Contains), "the changes are reported");
+            Host.WaitUntil(() => new[] { "TimeExtent", "SelectionProperties", "Labeling", "Grid" }.All(changed.Contains), "the changes are reported");
 
             // A new background grid reaches the core; without one the view is white.
             view.BackgroundGrid = null;
             Assert.Equal(Color.White.ToArgb(), await Pixel(view));
             view.BackgroundGrid = new BackgroundGrid(System.Drawing.Color.Red, System.Drawing.Color.Black, 1, 10);
             Assert.Equal(Color.Rgb(255, 0, 0).ToArgb(), await Pixel(view));
+            Host.WaitUntil(() => changed.Contains("BackgroundGrid"), "the new background grid is reported");
 
             var child = new View(Application.Context);
             var parameters = new ViewGroup.LayoutParams(1, 1);

@@ -958,9 +958,10 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
       set
       {
-        UpdateBackgroundGrid(_backgroundGrid, value);
+        var oldValue = _backgroundGrid;
+        UpdateBackgroundGrid(oldValue, value);
 
-        if (_backgroundGrid != value)
+        if (oldValue != value)
         {
           OnPropertyChanged(nameof(BackgroundGrid));
         }
@@ -1018,9 +1019,10 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
       set
       {
-        UpdateGrid(_grid, value);
+        var oldValue = _grid;
+        UpdateGrid(oldValue, value);
 
-        if (_grid != value)
+        if (oldValue != value)
         {
           OnPropertyChanged(nameof(Grid));
         }
