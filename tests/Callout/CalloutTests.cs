@@ -202,8 +202,8 @@ namespace Tests.Callout
         public void CalloutMeasuresItsContentAgainstTheMaxWidths()
         {
             var view = NewMapView();
-            // The smallest limit applies: the view's width less three leader heights, the style's MaxWidth (in pixels),
-            // the definition's (in DIPs). Each character of the detail text is 14 px wide.
+            // The smallest limit applies: the view's width less its left and right insets and three leader heights,
+            // the style's MaxWidth and the definition's (both in DIPs). Each character of the detail text is 14 px wide.
             void Measures(double maxWidth, int limit)
             {
                 Ui(() => view.ShowCalloutAt(At(view, 400, 300), new CalloutDefinition("T", new string('x', 100)) { MaxWidth = maxWidth }));
@@ -211,7 +211,9 @@ namespace Tests.Callout
             }
 
             Measures(double.NaN, 800 - 3 * 20);
-            Ui(() => view.CalloutStyle = new CalloutStyle { MaxWidth = 300 });
+            Ui(() => view.SetViewInsets(10, 0, 20, 0));
+            Measures(double.NaN, 800 - 2 * (10 + 20) - 3 * 20);
+            Ui(() => view.CalloutStyle = new CalloutStyle { MaxWidth = 150 });
             Measures(100, 200);
             Measures(200, 300);
         }
@@ -243,7 +245,7 @@ namespace Tests.Callout
                     style.BorderWidth = 0;
                     style.CornerRadius = 10;
                     style.LeaderHeight = 20;
-                    style.MaxWidth = 150;
+                    style.MaxWidth = 75;
                 });
                 Frame(view);
                 Assert.Equal(new[] { (Color.Lime.ToArgb(), 0f) }, Drawn(callout));

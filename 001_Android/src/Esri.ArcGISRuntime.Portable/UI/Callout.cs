@@ -101,7 +101,7 @@ namespace Esri.ArcGISRuntime.UI
         public double LeaderHeight { get => _leaderHeight; set => Set(ref _leaderHeight, value); }
         public double LeaderWidth { get => _leaderWidth; set => Set(ref _leaderWidth, value); }
 
-        // In pixels; 0 sets no limit.
+        // In device independent pixels; 0 sets no limit.
         public double MaxWidth { get => _maxWidth; set => Set(ref _maxWidth, value); }
 
         // One side, or several to let the callout choose the one that fits.

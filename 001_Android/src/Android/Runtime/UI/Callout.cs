@@ -290,9 +290,9 @@ namespace Esri.ArcGISRuntime.UI
             maxHeight -= (3 * scaledLeaderHeight);
 
             // check the max width of the callout
-            if (CalloutStyle.MaxWidth > 0 && CalloutStyle.MaxWidth < maxWidth)
+            if (CalloutStyle.MaxWidth > 0 && CalloutStyle.MaxWidth * systemDensity < maxWidth)
             {
-                maxWidth = (int)CalloutStyle.MaxWidth;
+                maxWidth = (int)Math.Round(CalloutStyle.MaxWidth * systemDensity);
             }
 
             // check the max width of the content 

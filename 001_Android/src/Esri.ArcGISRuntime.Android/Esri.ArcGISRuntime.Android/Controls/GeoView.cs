@@ -1120,7 +1120,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
                     if (soWidth == 0 && mTextureView != null) soWidth = mTextureView.MeasuredWidth;
                     if (soHeight == 0 && mTextureView != null) soHeight = mTextureView.MeasuredHeight;
-                    System.Drawing.Size safeAreaSize = new System.Drawing.Size((int)(soWidth - Math.Round(ViewInsetsLeft * scale) + Math.Round(ViewInsetsRight * scale)), (int)(soHeight - Math.Round(ViewInsetsTop * scale) + Math.Round(ViewInsetsBottom * scale)));
+                    System.Drawing.Size safeAreaSize = new System.Drawing.Size((int)(soWidth - Math.Round(ViewInsetsLeft * scale) - Math.Round(ViewInsetsRight * scale)), (int)(soHeight - Math.Round(ViewInsetsTop * scale) - Math.Round(ViewInsetsBottom * scale)));
                     _callout.Update(size, safeAreaSize, screenLocation, false);
                 }
             }
