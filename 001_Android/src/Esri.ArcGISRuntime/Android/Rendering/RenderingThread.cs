@@ -308,6 +308,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
           {
             // In this case, the context and device were already created and intialised
             // when the view first loaded - just can a new surface window.
+            EGL14.EglDestroySurface(mEglDisplay, mEglSurface);
             mEglSurface = EGL14.EglCreateWindowSurface(mEglDisplay, mConfigs[0], surfaceTexture, eglAttributes, 0);
           }
 
