@@ -283,8 +283,7 @@ namespace Tests.SceneViews
             view.CameraController = controller;
             Assert.Same(Host.Internal(controller, "CoreCameraController"), Host.Core(view, "CameraController"));
             view.CameraController = null;
-            Assert.Null(view.CameraController);
-            Assert.NotNull(Host.Core(view, "CameraController"));
+            Assert.Same(Host.Internal(Assert.IsType<GlobeCameraController>(view.CameraController), "CoreCameraController"), Host.Core(view, "CameraController"));
             Assert.NotSame(Host.Internal(controller, "CoreCameraController"), Host.Core(view, "CameraController"));
             Host.WaitUntil(() => changes.Count == 9, "the changes are reported");
             Assert.Equal(new[] { "SunTime", "SunLighting", "AmbientLightColor", "AtmosphereEffect", "SpaceEffect", "AnalysisOverlays", "ImageOverlays", "CameraController", "CameraController" }, changes);

@@ -1217,7 +1217,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                     CoreReference.CameraController = controllerToSet.CoreCameraController;
 
                     // Store our camera controller.
-                    _cameraController = value;
+                    _cameraController = controllerToSet;
                     OnPropertyChanged("CameraController");
                 }
             }
