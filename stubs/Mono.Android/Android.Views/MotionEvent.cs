@@ -79,6 +79,9 @@ namespace Android.Views
         public static MotionEvent Obtain(MotionEvent other)
             => new MotionEvent(other.DownTime, other.EventTime, other.Action, (int[])other.ids.Clone(), (float[])other.xs.Clone(), (float[])other.ys.Clone());
 
+        // Events are not pooled here: a recycled one is left to the garbage collector.
+        public void Recycle() {}
+
         public long DownTime { get; }
 
         public long EventTime { get; }

@@ -64,6 +64,7 @@ namespace Esri.ArcGISRuntime.UI
                 previousLocation = new PointF(_currentEvent.GetX(), _currentEvent.GetY());
             }
 
+            _currentEvent?.Recycle();
             _currentEvent = MotionEvent.Obtain(ev);
             _rotateDetector.OnTouchEvent(_currentEvent);
             _scaleDetector.OnTouchEvent(_currentEvent);

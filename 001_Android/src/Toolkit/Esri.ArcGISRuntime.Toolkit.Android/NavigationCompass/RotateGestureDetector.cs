@@ -87,6 +87,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                             Rotation = CalculateRotation(ev);
                             handled = _listener.OnRotate(this);
 
+                            _prevEvent?.Recycle();
                             _prevEvent = MotionEvent.Obtain(ev);
                             handled = true;
                         }
@@ -102,6 +103,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
         private void ResetState()
         {
+            _prevEvent?.Recycle();
             _prevEvent = null;
             _isStarting = false;
             _isSloppyGesture = false;

@@ -32,13 +32,18 @@ namespace Esri.ArcGISRuntime.UI.Controls
                         float x = (_firstTap.GetX() + e.GetX()) / 2;
                         float y = (_firstTap.GetY() + e.GetY()) / 2;
                         _ = _listener.OnTwoFingerTapped(new PointF(x, y));
+                        _firstTap.Recycle();
                         _firstTap = null;
                         consumed = true;
                     }
                     else
+                    {
+                        _firstTap?.Recycle();
                         _firstTap = null;
+                    }
                     break;
                 case MotionEventActions.PointerUp:
+                    _firstTap?.Recycle();
                     if (IsConsideredTap(e))
                         _firstTap = MotionEvent.Obtain(e);
                     else
