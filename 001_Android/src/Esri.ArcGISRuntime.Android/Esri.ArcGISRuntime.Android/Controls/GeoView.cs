@@ -800,7 +800,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 });
 
                 de.DynamicEntityChanged += changedHandler;
-                _calloutOnCloseAction = () => de.DynamicEntityChanged -= changedHandler;
+                _calloutOnCloseAction = () => { tokenSource.Cancel(); de.DynamicEntityChanged -= changedHandler; };
             }
             else
             {
