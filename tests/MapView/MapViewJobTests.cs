@@ -285,6 +285,20 @@ namespace Tests.MapViewJobs
             Host.WaitUntil(() => view.DrawStatus == DrawStatus.Completed, "the resumed view has drawn");
             Assert.True((bool)Host.Core(view, "HasGraphicsResources"));
 
+            // Taken out of its window and put back, a view draws on a new surface and the old EGL surface is destroyed.
+            var frame = new FrameLayout(Application.Context);
+            using var framed = new MapView(Application.Context) { Map = new Map() };
+            frame.AddView(framed);
+            Host.LayOut(frame);
+            Host.WaitUntil(() => framed.DrawStatus == DrawStatus.Completed, "the framed view has drawn");
+            var framedRenderer = Host.Internal(framed, "mRenderer");
+            var surface = Host.Internal(framedRenderer, "mEglSurface");
+            frame.RemoveView(framed);
+            frame.AddView(framed);
+            Host.LayOut(frame);
+            Host.WaitUntil(() => Host.Internal(framedRenderer, "mEglSurface") != surface, "the framed view has a new surface");
+            Assert.True((bool)Host.Internal(surface, "Destroyed"));
+
             var renderer = Host.Internal(view, "mRenderer");
             view.Dispose();
             Host.WaitUntil(() => Host.Internal(renderer, "mHandler") == null, "the rendering thread's loop has ended");

@@ -1,5 +1,5 @@
 // Stand-in for the Android platform (Mono.Android): android.opengl EGL14, GLES20 and GLSurfaceView, a device whose
-// EGL calls succeed; nothing is drawn.
+// EGL calls succeed; nothing is drawn, and a surface only records that it was destroyed.
 using Android.Content;
 using Android.Views;
 
@@ -19,6 +19,7 @@ namespace Android.Opengl
 
     public class EGLSurface : Java.Lang.Object
     {
+        internal bool Destroyed { get; set; }
     }
 
     public class EGL14 : Java.Lang.Object
@@ -72,7 +73,14 @@ namespace Android.Opengl
 
         public static bool EglDestroyContext(EGLDisplay dpy, EGLContext ctx) => true;
 
-        public static bool EglDestroySurface(EGLDisplay dpy, EGLSurface surface) => true;
+        public static bool EglDestroySurface(EGLDisplay dpy, EGLSurface surface)
+        {
+            if (surface != null)
+            {
+                surface.Destroyed = true;
+            }
+            return surface != null;
+        }
 
         public static bool EglReleaseThread() => true;
 

@@ -1,6 +1,7 @@
 // Stand-in for the Android platform (Mono.Android): android.view TextureView. Its surface becomes available in the
 // window's next frame on the main thread after it is first laid out with a non-zero size, and later size changes are
-// reported, as in a hardware-accelerated window.
+// reported, as in a hardware-accelerated window. Leaving the window destroys the surface; the next layout in a window
+// makes a new one.
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -38,6 +39,15 @@ namespace Android.Views
                     surface = new SurfaceTexture(0);
                     SurfaceTextureListener?.OnSurfaceTextureAvailable(surface, Width, Height);
                 }, 16);
+            }
+        }
+
+        protected override void OnDetachedFromWindow()
+        {
+            if (surface != null)
+            {
+                SurfaceTextureListener?.OnSurfaceTextureDestroyed(surface);
+                (surface, surfacePending) = (null, false);
             }
         }
 
