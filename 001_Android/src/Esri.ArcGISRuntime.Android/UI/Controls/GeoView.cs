@@ -674,16 +674,16 @@ namespace Esri.ArcGISRuntime.UI.Controls
         #endregion
 
         #region IDefaultLifecycleObserver
-        void IDefaultLifecycleObserver.OnCreate(ILifecycleOwner p0) { }
-        void IDefaultLifecycleObserver.OnDestroy(ILifecycleOwner p0) => StopRendering(CoreGraphicsHardwareResources.Keep);
-        void IDefaultLifecycleObserver.OnPause(ILifecycleOwner p0) => StopRendering(CoreGraphicsHardwareResources.DestroyResources);
-        void IDefaultLifecycleObserver.OnResume(ILifecycleOwner p0)
+        void IDefaultLifecycleObserver.OnCreate(ILifecycleOwner owner) { }
+        void IDefaultLifecycleObserver.OnDestroy(ILifecycleOwner owner) => StopRendering(CoreGraphicsHardwareResources.Keep);
+        void IDefaultLifecycleObserver.OnPause(ILifecycleOwner owner) => StopRendering(CoreGraphicsHardwareResources.DestroyResources);
+        void IDefaultLifecycleObserver.OnResume(ILifecycleOwner owner)
         {
             if (CoreDevice != null && mTextureView != null && mRenderer != null)
                 StartRendering();
         }
-        void IDefaultLifecycleObserver.OnStart(ILifecycleOwner p0) { }
-        void IDefaultLifecycleObserver.OnStop(ILifecycleOwner p0) { }
+        void IDefaultLifecycleObserver.OnStart(ILifecycleOwner owner) { }
+        void IDefaultLifecycleObserver.OnStop(ILifecycleOwner owner) { }
 
         #endregion
 
@@ -806,8 +806,8 @@ namespace Esri.ArcGISRuntime.UI.Controls
             {
                 // Track the geoelement.
 
-                var namedUiElement = element as INotifyPropertyChanged;
-                if (namedUiElement != null)
+                var notifyingElement = element as INotifyPropertyChanged;
+                if (notifyingElement != null)
                 {
                     PropertyChangedEventHandler changedHandler = (s, e) =>
                     {
@@ -833,12 +833,12 @@ namespace Esri.ArcGISRuntime.UI.Controls
                         }
                     };
 
-                    namedUiElement.PropertyChanged += changedHandler;
+                    notifyingElement.PropertyChanged += changedHandler;
 
                     EventHandler attributeChanged = null;
 
-                    var i = element.Attributes as INotifyAttributeChanged;
-                    if (i != null)
+                    var notifyingAttributes = element.Attributes as INotifyAttributeChanged;
+                    if (notifyingAttributes != null)
                     {
                         if (!string.IsNullOrEmpty(definition.TextExpression) || !string.IsNullOrEmpty(definition.DetailTextExpression))
                         {
@@ -847,7 +847,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                                 UpdateContents(cancellationToken);
                             };
 
-                            i.AttributeChanged += attributeChanged;
+                            notifyingAttributes.AttributeChanged += attributeChanged;
                         }
                     }
 
@@ -855,10 +855,10 @@ namespace Esri.ArcGISRuntime.UI.Controls
                     {
                         tokenSource.Cancel();
 
-                        namedUiElement.PropertyChanged -= changedHandler;
-                        if (attributeChanged != null && i != null)
+                        notifyingElement.PropertyChanged -= changedHandler;
+                        if (attributeChanged != null && notifyingAttributes != null)
                         {
-                            i.AttributeChanged -= attributeChanged;
+                            notifyingAttributes.AttributeChanged -= attributeChanged;
                         }
                     };
                 }

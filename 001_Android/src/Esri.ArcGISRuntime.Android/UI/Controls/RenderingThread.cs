@@ -241,7 +241,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
             EGL14.EglStencilSize, 8,
             EGL14.EglRenderableType, EGL14.EglOpenglEs2Bit,
             EGL14.EglNone};
-            int v = 2;
+            int glesVersion = 2;
             // First try creating the OpenGLES v2 context.
             // Choose an EGL frame buffer configuration that matches the previously set geometry and is compatible with OpenGL ES 2.0
             int[] numConfigs = new int[1];
@@ -286,9 +286,9 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 }
 
                 // OpenGLES v3 context was created successfully.
-                v = 3;
+                glesVersion = 3;
               }
-              Log.Info(TAG, "eglCreateContext succeeded for OpenGLES version " + v);
+              Log.Info(TAG, "eglCreateContext succeeded for OpenGLES version " + glesVersion);
             }
             else
             {
@@ -298,7 +298,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
             // Set the name of the OpenGL libraries in the CoreArcGISRuntimeEnvironment
             // The OpenGLES version depends on the the highest OpenGLES version supported by the current device.
-            CoreArcGISRuntimeEnvironment.SetCustomOpenglLibFilename("libGLESv" + v + ".so");
+            CoreArcGISRuntimeEnvironment.SetCustomOpenglLibFilename("libGLESv" + glesVersion + ".so");
             CoreArcGISRuntimeEnvironment.SetCustomEglLibFilename("libEGL.so");
 
             // Initialize the core device.
@@ -325,7 +325,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
       });
     }
 
-    private bool IsManualRendering
+    private bool IsContinuousRendering
     {
       get => GeoView?.IsManualRendering == false;
     }
@@ -436,7 +436,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
     private bool IsOkToPulse
     {
-      get => IsManualRendering
+      get => IsContinuousRendering
           && GeoView?.CoreGeoView?.IsDisposed == false
           && !mDisposed.Get()
           && mIsPulsing.Get()

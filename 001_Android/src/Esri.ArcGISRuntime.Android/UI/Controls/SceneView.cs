@@ -294,7 +294,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
             var dZ = 0d;
             var dP = 0d;
             var dH = 0d;
-            var doY = 0d;
+            var dY = 0d;
             var dX = 0d;
 
             if (DeviceInteractionHandler.IsKeyPressed("A"))
@@ -329,12 +329,12 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
             if (DeviceInteractionHandler.IsKeyPressed("Up"))
             {
-                doY++;
+                dY++;
             }
 
             if (DeviceInteractionHandler.IsKeyPressed("Down"))
             {
-                doY--;
+                dY--;
             }
 
             if (DeviceInteractionHandler.IsKeyPressed("Left"))
@@ -365,9 +365,9 @@ namespace Esri.ArcGISRuntime.UI.Controls
                     }
 
                     // Handle any forward movement
-                    if (doY != 0.0d)
+                    if (dY != 0.0d)
                     {
-                        cameraInformation = cameraInformation.RotateTo(cameraInformation.Heading, 90.0, cameraInformation.Roll).MoveForward(cameraInformation.Location.Z * (doY * dTimeInSeconds)).RotateTo(cameraInformation.Heading, cameraInformation.Pitch, cameraInformation.Roll);
+                        cameraInformation = cameraInformation.RotateTo(cameraInformation.Heading, 90.0, cameraInformation.Roll).MoveForward(cameraInformation.Location.Z * (dY * dTimeInSeconds)).RotateTo(cameraInformation.Heading, cameraInformation.Pitch, cameraInformation.Roll);
                     }
 
                     // Handle any side to side movement
@@ -403,10 +403,10 @@ namespace Esri.ArcGISRuntime.UI.Controls
             }
 
             // Find out if this is a key that relates to the scene view
-            var isSceneView0HandledKey = s_ContinuousKeys.Contains(keyName);
+            var isSceneViewHandledKey = s_ContinuousKeys.Contains(keyName);
 
             // If it is, check that the scene view key manipulation relates to this manager
-            if (isSceneView0HandledKey && isRepeatNavigating)
+            if (isSceneViewHandledKey && isRepeatNavigating)
             {
                 // Check if any of the handled keys are still pressed
                 if (s_ContinuousKeys.Any(s => DeviceInteractionHandler.IsKeyPressed(s)) == false)
@@ -422,7 +422,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 }
 
                 // Mark that we've handled this key
-                return isSceneView0HandledKey;
+                return isSceneViewHandledKey;
             }
             else
             {
@@ -859,11 +859,11 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 _cumulativeRotation = _cumulativeRotation + rotation;
 
                 // Check for zoom factor and decide if this behavior should be chosen
-                double thresholdTranslate = 0.06;
+                double thresholdZoomFactor = 0.06;
                 double thresholdRotation = 6;
                 double dragThreshold = 25;
                 dragThreshold *= GetScaleFactor();
-                if (Math.Abs(_cumulativeZoomFactor) > thresholdTranslate || Math.Abs(_cumulativeRotation) > thresholdRotation)
+                if (Math.Abs(_cumulativeZoomFactor) > thresholdZoomFactor || Math.Abs(_cumulativeRotation) > thresholdRotation)
                 {
                     _currentMultitouchType = MultitouchManipulationType.RotatePinchZoom;
                 }

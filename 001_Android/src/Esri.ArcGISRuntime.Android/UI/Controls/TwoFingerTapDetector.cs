@@ -59,9 +59,9 @@ namespace Esri.ArcGISRuntime.UI.Controls
             return up.EventTime - up.DownTime < ViewConfiguration.TapTimeout;
         }
 
-        private bool IsConsideredDoubleTap(MotionEvent firstDown, MotionEvent firstUp)
+        private bool IsConsideredDoubleTap(MotionEvent pointerUp, MotionEvent up)
         {
-            return IsConsideredTap(firstUp) && firstUp.EventTime - firstDown.EventTime < ViewConfiguration.DoubleTapTimeout;
+            return IsConsideredTap(up) && up.EventTime - pointerUp.EventTime < ViewConfiguration.DoubleTapTimeout;
         }
     }
 }

@@ -557,34 +557,34 @@ namespace Com.Google.Archivepatcher.Shared
     [Register("parseString", "(Ljava/lang/String;)Lcom/google/archivepatcher/shared/JreDeflateParameters;", "")]
     public static unsafe JreDeflateParameters ParseString(string input)
     {
-      IntPtr num = JNIEnv.NewString(input);
+      IntPtr native_input = JNIEnv.NewString(input);
       try
       {
         JniArgumentValue* jniArgumentValuePtr = stackalloc JniArgumentValue[1];
-        *jniArgumentValuePtr = new JniArgumentValue(num);
+        *jniArgumentValuePtr = new JniArgumentValue(native_input);
         JniObjectReference objectMethod = JreDeflateParameters._members.StaticMethods.InvokeObjectMethod("parseString.(Ljava/lang/String;)Lcom/google/archivepatcher/shared/JreDeflateParameters;", jniArgumentValuePtr);
         return Java.Lang.Object.GetObject<JreDeflateParameters>(objectMethod.Handle, JniHandleOwnership.TransferLocalRef);
       }
       finally
       {
-        JNIEnv.DeleteLocalRef(num);
+        JNIEnv.DeleteLocalRef(native_input);
       }
     }
 
     [Register("valueOf", "(Ljava/lang/String;)Lcom/google/archivepatcher/shared/JreDeflateParameters;", "")]
     public static unsafe JreDeflateParameters ValueOf(string name)
     {
-      IntPtr num = JNIEnv.NewString(name);
+      IntPtr native_name = JNIEnv.NewString(name);
       try
       {
         JniArgumentValue* jniArgumentValuePtr = stackalloc JniArgumentValue[1];
-        *jniArgumentValuePtr = new JniArgumentValue(num);
+        *jniArgumentValuePtr = new JniArgumentValue(native_name);
         JniObjectReference objectMethod = JreDeflateParameters._members.StaticMethods.InvokeObjectMethod("valueOf.(Ljava/lang/String;)Lcom/google/archivepatcher/shared/JreDeflateParameters;", jniArgumentValuePtr);
         return Java.Lang.Object.GetObject<JreDeflateParameters>(objectMethod.Handle, JniHandleOwnership.TransferLocalRef);
       }
       finally
       {
-        JNIEnv.DeleteLocalRef(num);
+        JNIEnv.DeleteLocalRef(native_name);
       }
     }
 
