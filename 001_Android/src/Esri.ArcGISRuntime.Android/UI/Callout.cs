@@ -104,7 +104,7 @@ namespace Esri.ArcGISRuntime.UI
                         int maxWidth = (int)calloutDefinitionView.CalloutDefinition.MaxWidth;
                         if (maxWidth > 0)
                         {
-                            _contentMaxWidth = (int)Math.Round((double)(maxWidth * GeoView.GetScaleFactor()));
+                            _contentMaxWidth = (int)Math.Round(maxWidth * GeoView.GetScaleFactor());
                         }
 
                         // Inherit LeaderOffsets from the content view

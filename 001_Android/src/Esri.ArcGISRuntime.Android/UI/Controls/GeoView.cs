@@ -785,7 +785,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
             {
                 // Track the dynamic entity.
 
-                EventHandler<DynamicEntityChangedEventArgs> changedHandler = (EventHandler<DynamicEntityChangedEventArgs>)((s, e) =>
+                EventHandler<DynamicEntityChangedEventArgs> changedHandler = (s, e) =>
                 {
                     if (cancellationToken.IsCancellationRequested)
                         return;
@@ -797,7 +797,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                     }
 
                     UpdateContents(tokenSource.Token);
-                });
+                };
 
                 de.DynamicEntityChanged += changedHandler;
                 _calloutOnCloseAction = () => { tokenSource.Cancel(); de.DynamicEntityChanged -= changedHandler; };

@@ -996,7 +996,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
           OnDetachAction = (instance, originalSource, weakEventListener) => originalSource.PropertyChanged -= weakEventListener.OnEvent
         };
 
-        ((System.ComponentModel.INotifyPropertyChanged)newValue).PropertyChanged += _backgroundGridWeakEventListener.OnEvent;
+        newValue.PropertyChanged += _backgroundGridWeakEventListener.OnEvent;
       }
     }
 

@@ -131,7 +131,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
         /// <summary>
         /// Initializes a new instance of the <see cref="SceneView"/> class.
         /// </summary>
-        public SceneView(Context context) : this(context, (IAttributeSet)null) { }
+        public SceneView(Context context) : this(context, null) { }
 
         private Esri.ArcGISRuntime.UI.SceneViewInteractionOptions CurrentInteractionOptions { get; set; } = new Esri.ArcGISRuntime.UI.SceneViewInteractionOptions();
 

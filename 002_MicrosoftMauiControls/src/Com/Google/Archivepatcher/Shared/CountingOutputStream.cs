@@ -46,7 +46,7 @@ namespace Com.Google.Archivepatcher.Shared
             try {
                 JniArgumentValue* __args = stackalloc JniArgumentValue [1];
                 __args [0] = new JniArgumentValue (native_out);
-                var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/io/OutputStream;)V", ((object) this).GetType (), __args);
+                var __r = _members.InstanceMethods.StartCreateInstance ("(Ljava/io/OutputStream;)V", GetType (), __args);
                 SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
                 _members.InstanceMethods.FinishCreateInstance ("(Ljava/io/OutputStream;)V", this, __args);
             } finally {

@@ -43,7 +43,7 @@ namespace Com.Google.Archivepatcher.Shared
                 return;
 
             
-            var __r = _members.InstanceMethods.StartCreateInstance ("()V", ((object) this).GetType (), null);
+            var __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType (), null);
             SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
             _members.InstanceMethods.FinishCreateInstance ("()V", this, null);
         }

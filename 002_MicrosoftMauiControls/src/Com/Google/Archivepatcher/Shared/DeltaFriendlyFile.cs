@@ -11,7 +11,7 @@ namespace Com.Google.Archivepatcher.Shared {
 	public class DeltaFriendlyFile : global::Java.Lang.Object {
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.archivepatcher.shared']/class[@name='DeltaFriendlyFile']/field[@name='DEFAULT_COPY_BUFFER_SIZE']"
 		[Register ("DEFAULT_COPY_BUFFER_SIZE")]
-		public const int DefaultCopyBufferSize = (int) 32768;
+		public const int DefaultCopyBufferSize = 32768;
 
 		internal static IntPtr class_ref {
 			get {
@@ -61,7 +61,7 @@ namespace Com.Google.Archivepatcher.Shared {
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [3];
 				__args [0] = new JniArgumentValue (native_rangesToUncompress);
-				__args [1] = new JniArgumentValue (file == null ? IntPtr.Zero : ((global::Java.Lang.Object) file).Handle);
+				__args [1] = new JniArgumentValue (file == null ? IntPtr.Zero : file.Handle);
 				__args [2] = new JniArgumentValue (native_deltaFriendlyOut);
 				var __rm = _members.StaticMethods.InvokeObjectMethod (__id, __args);
 				return global::Android.Runtime.JavaList.FromJniHandle (__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
@@ -86,7 +86,7 @@ namespace Com.Google.Archivepatcher.Shared {
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [5];
 				__args [0] = new JniArgumentValue (native_rangesToUncompress);
-				__args [1] = new JniArgumentValue (file == null ? IntPtr.Zero : ((global::Java.Lang.Object) file).Handle);
+				__args [1] = new JniArgumentValue (file == null ? IntPtr.Zero : file.Handle);
 				__args [2] = new JniArgumentValue (native_deltaFriendlyOut);
 				__args [3] = new JniArgumentValue (generateInverse);
 				__args [4] = new JniArgumentValue (copyBufferSize);

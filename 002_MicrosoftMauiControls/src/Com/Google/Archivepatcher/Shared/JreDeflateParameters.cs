@@ -15,8 +15,8 @@ namespace Com.Google.Archivepatcher.Shared
     [Register("level")]
     public int Level
     {
-      get => JreDeflateParameters._members.InstanceFields.GetInt32Value("level.I", (IJavaPeerable) this);
-      set => JreDeflateParameters._members.InstanceFields.SetValue("level.I", (IJavaPeerable) this, value);
+      get => JreDeflateParameters._members.InstanceFields.GetInt32Value("level.I", this);
+      set => JreDeflateParameters._members.InstanceFields.SetValue("level.I", this, value);
     }
 
     [Register("LEVEL1_STRATEGY0_NOWRAP")]
@@ -510,9 +510,9 @@ namespace Com.Google.Archivepatcher.Shared
     {
       get
       {
-        return JreDeflateParameters._members.InstanceFields.GetBooleanValue("nowrap.Z", (IJavaPeerable) this);
+        return JreDeflateParameters._members.InstanceFields.GetBooleanValue("nowrap.Z", this);
       }
-      set => JreDeflateParameters._members.InstanceFields.SetValue("nowrap.Z", (IJavaPeerable) this, value);
+      set => JreDeflateParameters._members.InstanceFields.SetValue("nowrap.Z", this, value);
     }
 
     [Register("strategy")]
@@ -520,9 +520,9 @@ namespace Com.Google.Archivepatcher.Shared
     {
       get
       {
-        return JreDeflateParameters._members.InstanceFields.GetInt32Value("strategy.I", (IJavaPeerable) this);
+        return JreDeflateParameters._members.InstanceFields.GetInt32Value("strategy.I", this);
       }
-      set => JreDeflateParameters._members.InstanceFields.SetValue("strategy.I", (IJavaPeerable) this, value);
+      set => JreDeflateParameters._members.InstanceFields.SetValue("strategy.I", this, value);
     }
 
     internal static IntPtr class_ref => JreDeflateParameters._members.JniPeerType.PeerReference.Handle;
@@ -591,7 +591,7 @@ namespace Com.Google.Archivepatcher.Shared
     [Register("values", "()[Lcom/google/archivepatcher/shared/JreDeflateParameters;", "")]
     public static unsafe JreDeflateParameters[] Values()
     {
-      return (JreDeflateParameters[]) JNIEnv.GetArray(JreDeflateParameters._members.StaticMethods.InvokeObjectMethod("values.()[Lcom/google/archivepatcher/shared/JreDeflateParameters;", (JniArgumentValue*) null).Handle, JniHandleOwnership.TransferLocalRef, typeof (JreDeflateParameters));
+      return (JreDeflateParameters[]) JNIEnv.GetArray(JreDeflateParameters._members.StaticMethods.InvokeObjectMethod("values.()[Lcom/google/archivepatcher/shared/JreDeflateParameters;", null).Handle, JniHandleOwnership.TransferLocalRef, typeof (JreDeflateParameters));
     }
   }
 }

@@ -122,7 +122,7 @@ namespace Com.Google.Archivepatcher.Shared
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [2];
 				__args [0] = new JniArgumentValue (native_in);
-				__args [1] = new JniArgumentValue ((mode == null) ? IntPtr.Zero : ((global::Java.Lang.Object) mode).Handle);
+				__args [1] = new JniArgumentValue ((mode == null) ? IntPtr.Zero : mode.Handle);
 				return _members.InstanceMethods.InvokeVirtualInt64Method (__id, this, __args);
 			} finally {
 				global::Android.Runtime.JNIEnv.DeleteLocalRef (native_in);

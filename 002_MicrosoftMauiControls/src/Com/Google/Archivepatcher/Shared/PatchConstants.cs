@@ -9,7 +9,7 @@ namespace Com.Google.Archivepatcher.Shared
 	public partial class PatchConstants : global::Java.Lang.Object {
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.google.archivepatcher.shared']/class[@name='PatchConstants']/field[@name='IDENTIFIER']"
 		[global::Android.Runtime.Register ("IDENTIFIER")]
-		public const string Identifier = (string) "GFbFv1_0";
+		public const string Identifier = "GFbFv1_0";
 
 		static readonly JniPeerMembers _members = new XAPeerMembers ("com/google/archivepatcher/shared/PatchConstants", typeof (PatchConstants));
 

@@ -10,10 +10,10 @@ namespace Com.Google.Archivepatcher.Shared
     public class TypedRange : Java.Lang.Object, Java.Lang.IComparable
     {
         public int CompareTo(Java.Lang.Object o) {
-            if ((object) o == null)
+            if (o == null)
                 return 1;
 
-            if ((object) this == (object) o) return 0;
+            if (this == o) return 0;
 
             return CompareTo ((TypedRange) o);
         }
@@ -60,7 +60,7 @@ namespace Com.Google.Archivepatcher.Shared
                 __args [0] = new JniArgumentValue (offset);
                 __args [1] = new JniArgumentValue (length);
                 __args [2] = new JniArgumentValue (native_metadata);
-                var __r = _members.InstanceMethods.StartCreateInstance ("(JJLjava/lang/Object;)V", ((object) this).GetType (), __args);
+                var __r = _members.InstanceMethods.StartCreateInstance ("(JJLjava/lang/Object;)V", GetType (), __args);
                 SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
                 _members.InstanceMethods.FinishCreateInstance ("(JJLjava/lang/Object;)V", this, __args);
             } finally {
@@ -175,7 +175,7 @@ namespace Com.Google.Archivepatcher.Shared
             
             try {
                 JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-                __args [0] = new JniArgumentValue (other == null ? IntPtr.Zero : ((global::Java.Lang.Object) other).Handle);
+                __args [0] = new JniArgumentValue (other == null ? IntPtr.Zero : other.Handle);
                 return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, __args);
             } finally {
                 GC.KeepAlive (other);
