@@ -44,13 +44,13 @@ namespace Esri.ArcGISRuntime.UI.Controls
       bool hasText = !string.IsNullOrWhiteSpace(_text) || !string.IsNullOrWhiteSpace(_detailText);
       bool hasButton = CalloutDefinition.ButtonImage != null;
 
-      int width = -2; //LayoutParams.WrapContent
+      int width = LayoutParams.WrapContent;
       if (!double.IsNaN(CalloutDefinition.MaxWidth) && CalloutDefinition.MaxWidth > 0)
       {
         width = (int)CalloutDefinition.MaxWidth;
       }
 
-      LayoutParameters = new LayoutParams(width, -2);
+      LayoutParameters = new LayoutParams(width, LayoutParams.WrapContent);
 
       var icon = new ImageView(Context) { Id = 1, Visibility = ViewStates.Gone };
       var iconLayoutParams = new RelativeLayout.LayoutParams(maxImageSize, maxImageSize);

@@ -414,7 +414,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
             mRenderer = new RenderingThread(this);
 
             mTextureView.SurfaceTextureListener = mRenderer;
-            base.AddView(mTextureView,0, new LayoutParams(-2, -2));
+            base.AddView(mTextureView,0, new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent));
             mRenderer.Start();
             
             AddAttributionView();

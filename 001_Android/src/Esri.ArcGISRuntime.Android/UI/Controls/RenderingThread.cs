@@ -91,7 +91,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
           StopPulse();
           Dispatcher.RunAsyncAction(() =>
           {
-            GeoView?.StopRendering(0);
+            GeoView?.StopRendering(CoreGraphicsHardwareResources.Keep);
             GeoView?.CreateRenderingErrorMessage(e.Message);
           });
         }
@@ -455,12 +455,12 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
     private void OnPaused()
     {
-      GeoView?.StopRendering(0);
+      GeoView?.StopRendering(CoreGraphicsHardwareResources.Keep);
     }
 
     private void OnRecycle()
     {
-      GeoView?.StopRendering(0);
+      GeoView?.StopRendering(CoreGraphicsHardwareResources.Keep);
     }
 
     // Wraps a managed callback in a Java object implementing Choreographer.IFrameCallback.
