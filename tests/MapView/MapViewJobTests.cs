@@ -19,11 +19,11 @@ using Xunit;
 
 namespace Tests.MapViewJobs
 {
-    // One test per MapView job (M1-M8 of issue 4), through the view as an app uses it.
+    // One test per MapView job, through the view as an app uses it.
     public class MapViewJobTests
     {
         [Fact]
-        public void M1_ShowsAMapOnceLaidOut()
+        public void ShowsAMapOnceLaidOut()
         {
             using var view = Host.Drawn(new MapView(Application.Context, new Attributes()) { Map = new Map() });
 
@@ -34,7 +34,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public void M1_ManualRenderingDrawsOnlyOnRenderFrameWhileOtherViewsReportFrameMetrics()
+        public void ManualRenderingDrawsOnlyOnRenderFrameWhileOtherViewsReportFrameMetrics()
         {
             using var frames = new FrameListener();
             using var automatic = Views.Drawn();
@@ -53,7 +53,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public void M2_TouchGesturesRaiseEventsAndNavigate()
+        public void TouchGesturesRaiseEventsAndNavigate()
         {
             using var view = Views.Drawn();
             GeoViewInputEventArgs tapped = null, doubleTapped = null;
@@ -102,7 +102,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public async Task M3_SetsAndReportsTheViewpoint()
+        public async Task SetsAndReportsTheViewpoint()
         {
             using var view = Views.Drawn();
             var changed = Host.PropertyChanges(view);
@@ -140,7 +140,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public async Task M4_IdentifiesWhatLiesWithinTheTolerance()
+        public async Task IdentifiesWhatLiesWithinTheTolerance()
         {
             var table = new FeatureCollectionTable();
             var layer = new FeatureLayer(table);
@@ -195,7 +195,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public async Task M5_ExportsTheViewAndConvertsImages()
+        public async Task ExportsTheViewAndConvertsImages()
         {
             using var view = Views.Drawn();
             view.BackgroundGrid.Color = System.Drawing.Color.FromArgb(255, 10, 20, 30);
@@ -224,7 +224,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public void M6_AttributionBarShowsTheMapsSourcesAndTakesItsHeightFromTheInsets()
+        public void AttributionBarShowsTheMapsSourcesAndTakesItsHeightFromTheInsets()
         {
             var map = new Map();
             var layer = new FeatureLayer(new FeatureCollectionTable()) { Attribution = "Map data from the first survey of the coast, with corrections" };
@@ -268,7 +268,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public void M7_PausingStopsDrawingAndReleasesTheDevicesResourcesAndDisposeEndsTheRenderingThread()
+        public void PausingStopsDrawingAndReleasesTheDevicesResourcesAndDisposeEndsTheRenderingThread()
         {
             using var frames = new FrameListener();
             var view = Views.Drawn();
@@ -305,7 +305,7 @@ namespace Tests.MapViewJobs
         }
 
         [Fact]
-        public void M8_WhileTheGeometryEditorRunsTapsAddVerticesAndDragsMoveThem()
+        public void WhileTheGeometryEditorRunsTapsAddVerticesAndDragsMoveThem()
         {
             using var view = Views.Drawn();
             var editor = view.GeometryEditor;
