@@ -1050,8 +1050,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
 
         private CalloutDefinitionView GenerateCalloutContents(CalloutDefinition calloutDefinition)
         {
-            var view = new CalloutDefinitionView(Context, calloutDefinition);
-            return view;
+            return new CalloutDefinitionView(Context, calloutDefinition);
         }
 
         /// <summary>Dismisses the <see cref="Callout"/> if it is showing. Does nothing otherwise.</summary>

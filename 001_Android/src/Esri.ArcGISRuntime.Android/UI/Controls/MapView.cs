@@ -182,8 +182,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
       SketchOverlay = new GraphicsOverlay();
 
       SketchEditor = new SketchEditor();
-      var core = CoreReference.GeometryEditor;
-      GeometryEditor = GeometryEditor.CreateFromCore(core) ?? new GeometryEditor();
+      GeometryEditor = GeometryEditor.CreateFromCore(CoreReference.GeometryEditor) ?? new GeometryEditor();
     }
 
     private void InitializeMagnifier()
@@ -260,9 +259,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
     {
       if (location == null) throw new ArgumentNullException(nameof(location));
 
-      var p = CoreReference.LocationToScreen(location.CorePoint);
-
-      return TransformFromDrawSurface(p);
+      return TransformFromDrawSurface(CoreReference.LocationToScreen(location.CorePoint));
     }
 
     /// <summary>Controls whether the map is interactive and handles gesture events.</summary>

@@ -499,13 +499,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 return null;
             }
 
-            var layer = scene.AllLayers.FirstOrDefault((l) => l.CoreLayer.InstanceId == coreLayer.InstanceId);
-            if (layer != null)
-            {
-                return layer;
-            }
-
-            return null;
+            return scene.AllLayers.FirstOrDefault((l) => l.CoreLayer.InstanceId == coreLayer.InstanceId);
         }
 
         /// <summary>
@@ -531,8 +525,7 @@ namespace Esri.ArcGISRuntime.UI.Controls
         /// <returns>Point on the screen.</returns>
         public PointF LocationToScreen(MapPoint location)
         {
-            LocationVisibility visibility;
-            return LocationToScreen(location, out visibility);
+            return LocationToScreen(location, out _);
         }
 
         /// <summary>
