@@ -9,19 +9,19 @@ namespace Esri.ArcGISRuntime.Internal
     {
         private static Handler _handler = new Handler(Looper.MainLooper);
 
-        internal static void RunAsyncAction(Action a, bool highPriority = true)
+        internal static void RunAsyncAction(Action action, bool highPriority = true)
         {
-            _handler.Post(a);
+            _handler.Post(action);
         }
 
-        internal static Task InvokeAsync(Action a)
+        internal static Task InvokeAsync(Action action)
         {
             var tcs = new TaskCompletionSource<bool>();
             RunAsyncAction(() =>
             {
                 try
                 {
-                    a();
+                    action();
                     tcs.TrySetResult(true);
                 }
                 catch (Exception ex)

@@ -653,9 +653,9 @@ namespace Esri.ArcGISRuntime.UI.Controls
         {
             string designImagePath = "Esri.ArcGISRuntime.UI.Controls." + GetType().Name + "DesignImage.jpg";
             Bitmap designBitmap;
-            using (var str = GetType().Assembly.GetManifestResourceStream(designImagePath))
+            using (var stream = GetType().Assembly.GetManifestResourceStream(designImagePath))
             {
-                designBitmap = BitmapFactory.DecodeStream(str);
+                designBitmap = BitmapFactory.DecodeStream(stream);
             }
 
             _previewImageView = new ImageView(Context)
@@ -1114,12 +1114,12 @@ namespace Esri.ArcGISRuntime.UI.Controls
                 if (visibility != LocationVisibility.Invalid)
                 {
                     var scale = GetScaleFactor();
-                    int soWidth = MeasuredWidth;
-                    int soHeight = MeasuredHeight;
+                    int viewWidth = MeasuredWidth;
+                    int viewHeight = MeasuredHeight;
 
-                    if (soWidth == 0 && mTextureView != null) soWidth = mTextureView.MeasuredWidth;
-                    if (soHeight == 0 && mTextureView != null) soHeight = mTextureView.MeasuredHeight;
-                    System.Drawing.Size safeAreaSize = new System.Drawing.Size((int)(soWidth - Math.Round(ViewInsetsLeft * scale) - Math.Round(ViewInsetsRight * scale)), (int)(soHeight - Math.Round(ViewInsetsTop * scale) - Math.Round(ViewInsetsBottom * scale)));
+                    if (viewWidth == 0 && mTextureView != null) viewWidth = mTextureView.MeasuredWidth;
+                    if (viewHeight == 0 && mTextureView != null) viewHeight = mTextureView.MeasuredHeight;
+                    System.Drawing.Size safeAreaSize = new System.Drawing.Size((int)(viewWidth - Math.Round(ViewInsetsLeft * scale) - Math.Round(ViewInsetsRight * scale)), (int)(viewHeight - Math.Round(ViewInsetsTop * scale) - Math.Round(ViewInsetsBottom * scale)));
                     _callout.Update(size, safeAreaSize, screenLocation, false);
                 }
             }
